@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class MessageWindow : MonoBehaviour {
+
+	public UILabel text;
+
+	void ShowMessage(int type){
+
+		switch(type){
+		case 0:
+			if(GlobalParam.langage==0){
+				text.text="探索で獲得したソウルと宝箱を全て失った…";
+			}else{
+				text.text = "Lose all souls and chests gained on journey…";
+			}
+			break;
+		case 1:
+			if(GlobalParam.langage==0){
+				text.text="ラグナロクが開始される時間が５日伸びました\n新たなユニットが使用できるようになりました";
+			}else{
+				text.text = "You have lost the Gold and Treasure Chests that you have acquired…";
+			}
+			break;
+		}
+
+
+
+
+
+
+	}
+}

@@ -1,0 +1,353 @@
+using UnityEngine;
+
+public class BattleFanction : MonoBehaviour
+{
+	public static BattleViwe battleBiwe;
+	public static BattleControler battleControler;
+
+	static float longRangeDamagePar = 0.5f;
+
+	/// <summary>
+	/// Instances this instance.
+	/// </summary>
+	public static void Instance(){
+		battleControler = GameObject.FindWithTag ("BattleControoler").GetComponent<BattleControler> ();
+		battleBiwe = battleControler.battleView;
+	}
+
+	/// <summary>
+	/// Damages the set.
+	/// </summary>
+	/// <returns>The set.</returns>
+	/// <param name="attakerIndex">Attaker index.</param>
+	/// <param name="targetIndex">Target index.</param>
+	/// <param name="skillFlg">If set to <c>true</c> skill flg.</param>
+	/// <param name="longRangeFlg">Long range flg.</param>
+	public static long DamageSet(int attakerIndex , int targetIndex , bool skillFlg , int longRangeFlg){
+		long Damage = 0;
+		long DamageOh = 0;
+
+		int criTiCalCheck = CheckCriticalorMiss (attakerIndex , targetIndex , skillFlg);
+		if (criTiCalCheck == 2) {
+			Damage = -2;
+		} else {
+			float attakAtk = (float)GlobalParam.BattleData [attakerIndex, 1];
+			float targetDeF = (float)GlobalParam.BattleData [targetIndex, 2] + (int)((GlobalParam.defUpState[targetIndex, 0]-GlobalParam.defDownState[targetIndex, 0]) * (float)GlobalParam.BattleData [targetIndex, 2]/100);
+
+			if (attakAtk < 0) {
+				attakAtk = 1;
+			}
+			if (targetDeF < 0) {
+				targetDeF = 1;
+			}
+			float DamageC = (attakAtk * attakAtk) / (attakAtk * attakAtk + targetDeF * targetDeF * (1 + (attakAtk / targetDeF)));
+
+			DamageOh = (long)(attakAtk * DamageC);
+			Damage = (long)( DamageOh  * (1 + (GlobalParam.upState [attakerIndex, 0]-GlobalParam.downState [attakerIndex, 0])/ 100f));
+
+			if (criTiCalCheck == 1) {
+				GlobalParam.criticalFlg = true;
+				if (GlobalParam.BattleData [attakerIndex, 15] == 1) {
+					Damage = (long)( Damage * 1.25f );
+				} else {
+					Damage = (long)( Damage * 1.5f );
+				}
+			}
+			if (GlobalParam.attackCount [attakerIndex, 0] > 0) {
+				Damage = (int)(Damage * GlobalParam.attackCount [attakerIndex, 1] / 100f);
+			}
+
+			if (longRangeFlg != 1) {
+				//armaceFlg
+				bool enemyArmaceFlg = false;
+				bool partyArmaceFlg = false;
+				//partyとenemyの逆転
+				if (GlobalParam.BattleData [attakerIndex, 15] == 1) {
+					if (GlobalParam.EnemyFrontMemberNum <= 0) {
+						partyArmaceFlg = true;
+					}
+					if (GlobalParam.FrontMemberNum <= 0 ) {
+						enemyArmaceFlg = true;
+					}
+				} else {
+					if (GlobalParam.FrontMemberNum <= 0) {
+						partyArmaceFlg = true;
+					}
+					if (GlobalParam.EnemyFrontMemberNum <= 0) {
+						enemyArmaceFlg = true;
+					}
+				}
+				if (!enemyArmaceFlg && GlobalParam.BattleData [attakerIndex, 4] == 1) {
+					Damage = (long)(Damage * longRangeDamagePar);
+				}
+				if (!partyArmaceFlg && GlobalParam.BattleData [targetIndex, 4] == 1) {
+					Damage = (long)(Damage * longRangeDamagePar);
+				}
+			}
+			if (Damage < 1) {
+				Damage = 1;
+			}
+		}
+		return Damage;
+	}
+
+	/// <summary>
+	/// Deads the check.
+	/// </summary>
+	/// <returns><c>true</c>, if check was deaded, <c>false</c> otherwise.</returns>
+	/// <param name="targetIndex">Target index.</param>
+	/// <param name="enemyFlg">If set to <c>true</c> enemy flg.</param>
+	/// <param name="bossFlg">If set to <c>true</c> boss flg.</param>
+	public static bool DeadCheck(int targetIndex , bool enemyFlg , bool bossFlg){
+		bool DeadMemba = false;
+		if (GlobalParam.nowStep != GlobalParam.STEP.BATTLEEND ) {
+			if (GlobalParam.BattleData [targetIndex, 3] <= 0) {
+				GlobalParam.BattleData [targetIndex, 3] = 0;
+				if (enemyFlg == true) {
+					//敵の場合
+					long getGold = GetState.GetDefaltGetSoul (GlobalParam.StartMissionID ,(int) GlobalParam.BattleData [targetIndex, 5]) + GlobalParam.goldPlus;
+					getGold *= GlobalParam.goldBustBunas;
+					getGold += (long)(getGold * GlobalParam.addGoldBunas / 100f);
+					battleBiwe.InstantiateGold (getGold , targetIndex);
+
+					int checkGetTureJar = Random.Range(0 , 100);
+					int dropPar = 0;
+					if( GlobalParam.HevenPartyFlg == false ){
+						dropPar += MissionData.MissionDatas[GlobalParam.MissionID , 0];
+					} else {
+						dropPar += 5;
+					}
+
+					dropPar *= GlobalParam.addDropParBunas;
+
+					if (GlobalParam.bonusEnemyFlg && targetIndex == GlobalParam.maxPartyNum) {
+						battleBiwe.GetSpecialTorejyar (targetIndex);
+						GlobalParam.bonusEnemyFlg = false;
+					} else if (checkGetTureJar <= dropPar || bossFlg ){
+						battleBiwe.GetTorejyar (targetIndex);
+					} 
+					GlobalParam.getGold += getGold;
+
+					DeadMemba = true;
+				} else {
+					//味方の場合
+					if (GlobalParam.bloodNum > 0) {
+						//輸血出来る場合
+						GlobalParam.BattleData [targetIndex, 3] = 1;
+						battleControler.BloodRecover (targetIndex);
+					} else {
+						//輸血出来ない場合
+						DeadMemba = true;
+					}
+				}
+			}
+		}
+		return DeadMemba;
+	}
+	/// <summary>
+	/// Checks the criticalor miss.
+	/// </summary>
+	/// <returns>The criticalor miss.</returns>
+	/// <param name="attakerIndex">Attaker index.</param>
+	/// <param name="targetIndex">Target index.</param>
+	/// <param name="skillFlg">If set to <c>true</c> skill flg.</param>
+	public static int CheckCriticalorMiss(int attakerIndex , int targetIndex , bool skillFlg){
+		GlobalParam.criticalFlg = false;
+		int check = 0;//1に成ったらクリティカル、２に成ったら外れ
+		int criticalRate = 5 + GlobalParam.criticalParBunas [attakerIndex];
+		float attakerAgi = GlobalParam.BattleData[attakerIndex, 6] + GlobalParam.BattleData[attakerIndex, 6] * (GlobalParam.agiDownState[attakerIndex, 0]-GlobalParam.agiUpState[attakerIndex, 0])/100f;
+		float targetAgi = GlobalParam.BattleData[targetIndex, 6] + GlobalParam.BattleData[targetIndex, 6] * (GlobalParam.agiDownState[targetIndex, 0]-GlobalParam.agiUpState[targetIndex, 0])/100f;
+
+		float Misss = (attakerAgi * attakerAgi - targetAgi * targetAgi) / ((attakerAgi + targetAgi) * 8);
+		if (Misss > 30) {
+			Misss = 30;
+		}
+		//素早さによるミスは最大３０％
+		int criti = Random.Range (0, 100);
+		float missT = Random.Range (0f, 100f);
+		if (criti < criticalRate && skillFlg == false) {
+			check = 1;
+		}
+		//ミス率を引いてランダムを取った時の判定でミスするかを判定
+		if( GlobalParam.otherState[targetIndex, 0] != 1 && missT < Misss){
+			check = 2;
+		}
+		return check;
+	}
+
+	/// <summary>
+	/// Targets the choice.
+	/// </summary>
+	/// <returns>The choice.</returns>
+	/// <param name="EnemyFlg">If set to <c>true</c> enemy flg.</param>
+	public static int TargetChoice(bool EnemyFlg){
+		int TargetIndex = -1;
+		//前衛を狙うかのランダム抽選。
+		int RearRandom = Random.Range (0 , 3);	
+		//相手が敵だった時。
+		if (EnemyFlg == true) {
+			int frontCheck = 0;
+			int rearCheck = 0;
+			//前衛にいるキャラクターの数。
+			int[] frontMembaNum = new int[ GlobalParam.maxPartyNum ];
+			//生きているキャラクターの数。
+			int[] rearMembaNum = new int[ GlobalParam.maxPartyNum ];
+			for (int i = 0; i < GlobalParam.maxPartyNum ; i++) {
+				//死んでいなかったら。
+				if (GlobalParam.BattleData [i , 3] > 0) {
+					rearMembaNum[frontCheck] = i;
+					frontCheck++; //生きているキャラクターの数をインクリメント。
+					//前衛にいた場合。
+					if (GlobalParam.BattleData [i , 4] == 0) {
+						frontMembaNum[rearCheck] = i;
+						rearCheck++;//前衛にいるキャラクターの数をインクリメント。
+					}
+				}
+			}
+			//生きているメンバーが一人以上いたら。
+			//１／３の抽選で前衛に一人もいないときと確率で前衛にいるメンバーの中から抽選。
+			if(frontCheck != 0){
+				if (RearRandom == 0 || rearCheck == 0) {
+					int tempRandom = Random.Range (0, frontCheck);
+					TargetIndex = rearMembaNum [tempRandom];
+				} else {
+					int tempRandom = Random.Range (0, rearCheck);
+					TargetIndex = frontMembaNum [tempRandom];
+				}
+			}
+		} else {
+			long frontHp = 0;
+			long rearHp = 0;
+			int frontCheck = 0;
+			int[] rearMembaNum = new int[ GlobalParam.enemyPartyNum ];
+			int rearCheck = 0;
+			int[] frontMembaNum = new int[ GlobalParam.enemyPartyNum ];
+			//tempで体力が一番低いmembaをIndexで保持数は２
+			int frontTempMembaNum = -1;
+			int rearTempMembaNum = -1;
+			//敵が味方を狙う
+			for (int i = 0; i < GlobalParam.enemyPartyNum ; i++) {
+				//死んでいなかったら。
+				if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] > 0) {
+					rearMembaNum[frontCheck] = i + GlobalParam.maxPartyNum;
+					frontCheck++;
+					if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] > 0) {
+						if (frontHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] || frontHp == 0) {
+							frontTempMembaNum = i + GlobalParam.maxPartyNum;
+							frontHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3];
+						}
+					}
+					//前衛にいた場合。
+					if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum , 4] == 0) {
+						frontMembaNum[rearCheck] = i + GlobalParam.maxPartyNum;
+						rearCheck++;
+						if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] > 0) {
+							if (rearHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] || rearHp == 0) {
+								rearTempMembaNum = i + GlobalParam.maxPartyNum;
+								rearHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3];
+							}
+						}
+					}
+				}
+			}
+			if(frontCheck != 0){
+				//１／３の抽選で前衛に一人もいないときと確率で前衛にいるメンバーの中から抽選。
+				if (RearRandom == 0) {
+					if (rearCheck == 0) {
+						int tempRandom = Random.Range (0, frontCheck);
+						TargetIndex = rearMembaNum [tempRandom];
+					} else {
+						int tempRandom = Random.Range (0, rearCheck);
+						TargetIndex = frontMembaNum [tempRandom];
+					}
+				} else {
+					if (rearCheck == 0) {
+						TargetIndex = frontTempMembaNum;
+					} else {
+						TargetIndex = rearTempMembaNum;
+					}
+				}
+			}
+		}
+		return TargetIndex;
+	}
+
+	/// <summary>
+	/// Gets the enemy number.
+	/// </summary>
+	/// <returns>The enemy number.</returns>
+	public static int GetEnemyNum(){
+		int returlNum = 0;
+		int ranbo = UnityEngine.Random.Range(0, 100);
+
+		if (GlobalParam.bossFlg == true || GlobalParam.bonusEnemyFlg == true) {
+			returlNum = 4;
+		} else if (ranbo < 10) {
+			returlNum = 1;
+		} else if (ranbo < 45) {
+			returlNum = 2;
+		} else if (ranbo < 85) {
+			returlNum = 3;
+		} else {
+			returlNum = 4;
+		}
+
+		return returlNum;
+	}
+
+	/// <summary>
+	/// Gets the enemy position.
+	/// </summary>
+	/// <returns>The enemy position.</returns>
+	/// <param name="enemyID">Enemy I.</param>
+	/// <param name="bossFlg">If set to <c>true</c> boss flg.</param>
+	public static int GetEnemyPosition(int enemyID , bool bossFlg){
+		int num = 0;
+		if (bossFlg == true) {
+			int ranbo = UnityEngine.Random.Range(0, 100);
+			if (ranbo < MonsterData.BossMonstarDBData [enemyID, 7]) {
+				num = 1;
+			}
+		} else {
+			int ranbo = UnityEngine.Random.Range(0, 100);
+			if (ranbo < MonsterData.MonstarDBData [enemyID, 7]) {
+				num = 1;
+			}
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// Sets the EX.
+	/// </summary>
+	/// <param name="addEXP">Add EXP.</param>
+	public static void SetEXP(long addEXP){
+		if (GlobalParam.liveMember > 0) {
+			long expAdd = addEXP / GlobalParam.liveMember;
+			bool levelAndp = false;
+			for (int i = 0; i < GlobalParam.maxPartyNum; ++i) {
+				//キャラクターが生きていたら。
+				if (GlobalParam.BattleData [i, 3] > 0 && i != 0 && GlobalParam.NowLP [i] > 0) {
+					int levelUpFlg = 0;
+					long maxEXP = GlobalParam.BattleData [i, 5] + (long)((GlobalParam.BattleData [i, 5] + PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, 14]) * 2) * PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, 14]) * ( 0.45f + PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, 14]) * 0.005f));
+					GlobalParam.HaveExp [i] += expAdd + expAdd * GlobalParam.addExpBunas [i] / 100;
+					while (maxEXP <= GlobalParam.HaveExp [i]) {
+						GlobalParam.HaveExp [i] -= maxEXP;
+						levelUpFlg++;
+					}
+					if (levelUpFlg > 0) {
+						PlayerPrefs.SetInt ("unitLevel" + GlobalParam.BattleData [i, 14], PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, 14]) + levelUpFlg);
+						battleControler.SetActiveUnitStatsu ((int)GlobalParam.BattleData [i, 14], false , i);
+						battleControler.spriteControolor [(int)GlobalParam.BattleData [i, 13]].ShowLevelUp (levelUpFlg);
+						levelAndp = true;
+					}
+					PlayerPrefs.SetString ("unitEXP" + GlobalParam.BattleData [i, 14], GlobalParam.HaveExp [i].ToString ());
+				}
+			}
+			if (levelAndp == true) {
+				battleControler.SetActiveUnitStatsu (0, false , 0);
+			}
+
+		}
+	}
+}

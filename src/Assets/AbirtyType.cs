@@ -1,0 +1,19 @@
+// 装備と魔石の能力の種類 (-1 は無し)
+public enum AbirtyType {
+	ATK = 0,
+	DEF,
+	HP,
+	ATKSPEED,
+	CT,
+	GET_EMEMYSOUL,
+	HOBSE_RECOVERY,
+	TOKUI_BONUS,
+	SKILLPOWER,
+	EXP,
+	NonSTATUSABNORMAL,
+	NonSTATUSDOWN,
+	ATKBONUS,
+	DEFBONUS,
+	HPBONUS,
+	CRITICAL
+}

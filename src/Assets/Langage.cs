@@ -1,0 +1,3 @@
+public enum Langage {
+	JP = 0
+}

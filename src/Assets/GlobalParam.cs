@@ -87,7 +87,7 @@ public class GlobalParam {
 	public static int maxPartyNum = 4;
 	public static int enemyPartyNum = 4;
 	public static int maxHevenPartyNum = 4;
-	public static int maxMissonNum = 30;
+	public static int maxMissonNum = MissionData.MissionDatas.GetLength(0);	//1周のミッション数
 	public static int areaBetweem = 2;
 
 	// 所持数

@@ -1,0 +1,342 @@
+using UnityEngine;
+
+//ダンジョンの進行: 移動、遭遇、戦闘、分かれ道、ボス、クリアと全滅
+public class BattleControler : MonoBehaviour {
+
+	public SpriteControolor[] spriteControolor;	//0-3 味方、4-7 敵
+	public BattleViwe battleView;
+	public GameObject tyutorealPanel;
+	public GameObject resultWindow;
+	public SoundController soundControoler;
+
+	float stepTime = 0.5f;	//1歩の時間
+	int eventStep = 3;		//何歩ごとに遭遇を判定するか
+	float addTime;
+	int stepCount;
+
+	void Start () {
+		Time.timeScale = 1f;
+		BattleFanction.Instance();
+		GetState.GetPlayerStatsu();
+		GlobalParam.getGold = 0;
+		GlobalParam.getTorejyarBox1 = 0;
+		GlobalParam.getTorejyarBox2 = 0;
+		GlobalParam.getTorejyarBox3 = 0;
+		GlobalParam.getSPItemNum = 0;
+		GlobalParam.comboNum = 0;
+		GlobalParam.ultimateRinkNum = 0;
+		GlobalParam.expBunas = 0;
+		GlobalParam.bossFlg = false;
+		GlobalParam.bonusEnemyFlg = false;
+		GlobalParam.SPButtleFlg = false;
+		GlobalParam.bloodNum = FamilyItemData.FamilyItemDatas[2, 1] + PlayerPrefs.GetInt("RunePowerLevel2") * FamilyItemData.FamilyItemDatas[2, 2];
+		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
+			GlobalParam.nowTP[i] = 0f;
+		}
+		SetParty();
+		StartMission();
+		battleView.InstanceData();
+	}
+
+	//保存されたパーティを戦闘データに
+	void SetParty(){
+		int[] member = GetState.GetMissionMember(GlobalParam.HevenPartyFlg);
+		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
+			if (i >= member.Length || member[i] == -1) {
+				GlobalParam.BattleData[i, 0] = -1;
+				GlobalParam.BattleData[i, 3] = 0;
+				GlobalParam.BattleData[i, 10] = -1;
+				GlobalParam.BattleData[i, 13] = i;
+				continue;
+			}
+			GlobalParam.BattleData[i, 14] = member[i];
+			SetActiveUnitStatsu(member[i], GlobalParam.HevenPartyFlg && member[i] != 0, i);
+			GlobalParam.BattleData[i, 3] = GlobalParam.BattleData[i, 12];
+			long exp = 0;
+			long.TryParse(PlayerPrefs.GetString("unitEXP" + member[i], "0"), out exp);
+			GlobalParam.HaveExp[i] = exp;
+		}
+	}
+
+	//レベルアップや装備のあとの能力
+	public void SetActiveUnitStatsu(int unitIndex, bool heven, int partyIndex){
+		int level = unitIndex == 0 ? GetState.GetVarkyLevel() : PlayerPrefs.GetInt((heven ? "HevenUnitLevel" : "unitLevel") + unitIndex);
+		int[] statsu = GetState.GetUnitStatsu(level, unitIndex, partyIndex, heven);
+		long hpUp = statsu[2] - GlobalParam.BattleData[partyIndex, 12];
+		GlobalParam.BattleData[partyIndex, 0] = statsu[8];
+		GlobalParam.BattleData[partyIndex, 1] = statsu[0];
+		GlobalParam.BattleData[partyIndex, 2] = statsu[1];
+		if (GlobalParam.BattleData[partyIndex, 3] > 0) {
+			GlobalParam.BattleData[partyIndex, 3] += hpUp;
+		}
+		GlobalParam.BattleData[partyIndex, 5] = 10;	//経験値の基準
+		GlobalParam.BattleData[partyIndex, 6] = statsu[3];
+		GlobalParam.BattleData[partyIndex, 7] = statsu[9];
+		GlobalParam.BattleData[partyIndex, 8] = statsu[10];
+		GlobalParam.BattleData[partyIndex, 9] = statsu[11];
+		GlobalParam.BattleData[partyIndex, 10] = statsu[6];
+		GlobalParam.BattleData[partyIndex, 11] = 0;
+		GlobalParam.BattleData[partyIndex, 12] = statsu[2];
+		GlobalParam.BattleData[partyIndex, 13] = partyIndex;
+		GlobalParam.BattleData[partyIndex, 15] = 0;
+		GlobalParam.BattleData[partyIndex, 16] = statsu[12];
+		GlobalParam.MaxTP[partyIndex] = statsu[4];
+	}
+
+	//ミッションの始め
+	void StartMission(){
+		QuestEventBuilder.InstanceEncountData();
+		EnemyDataBuilder.InstanceEnemyData();
+		ClearEnemy();
+		GlobalParam.FrontMemberNum = 0;
+		GlobalParam.liveMember = 0;
+		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
+			spriteControolor[i].InstancesSrite();
+			if (GlobalParam.BattleData[i, 3] > 0) {
+				GlobalParam.liveMember++;
+				spriteControolor[i].CharacterMove(0);
+			}
+		}
+		stepCount = 0;
+		addTime = 0f;
+		GlobalParam.nowStep = GlobalParam.STEP.TITLE;
+		GlobalParam.nextStep = GlobalParam.STEP.TITLE;
+		battleView.GameTextShow(0);
+		Invoke("StartMove", 2.5f);
+	}
+
+	void StartMove(){
+		GlobalParam.nowStep = GlobalParam.STEP.MOVE;
+		GlobalParam.nextStep = GlobalParam.STEP.MOVE;
+	}
+
+	void ClearEnemy(){
+		for (int j = 0; j < GlobalParam.enemyPartyNum; j++) {
+			int index = GlobalParam.maxPartyNum + j;
+			GlobalParam.BattleData[index, 0] = -1;
+			GlobalParam.BattleData[index, 3] = 0;
+			GlobalParam.BattleData[index, 13] = index;
+			spriteControolor[index].gameObject.SetActive(false);
+		}
+	}
+
+	void Update () {
+		switch (GlobalParam.nowStep) {
+		case GlobalParam.STEP.MOVE:
+			addTime += Time.deltaTime;
+			if (addTime >= stepTime) {
+				addTime = 0f;
+				Walk();
+			}
+			break;
+		case GlobalParam.STEP.BATTLE:
+			if (GlobalParam.liveMember <= 0) {
+				GameOver();
+			} else if (GlobalParam.enemyLiveNum <= 0) {
+				GlobalParam.nowStep = GlobalParam.STEP.BATTLEEND;
+				GlobalParam.nextStep = GlobalParam.STEP.BATTLEEND;
+				Invoke("EndBattle", 1.5f);
+			}
+			break;
+		case GlobalParam.STEP.JUGEWAIT:
+			if (GlobalParam.nextStep == GlobalParam.STEP.GAMEEND || GlobalParam.nextStep == GlobalParam.STEP.GAMECLEAR) {
+				GlobalParam.nowStep = GlobalParam.nextStep;
+				ShowResult();
+			} else if (GlobalParam.nextStep == GlobalParam.STEP.GAMERESTART) {
+				GlobalParam.nowStep = GlobalParam.STEP.GAMERESTART;
+				NextMission();
+			}
+			break;
+		}
+	}
+
+	//1歩進む
+	void Walk(){
+		GlobalParam.Distance--;
+		stepCount++;
+		if (GlobalParam.Distance <= 0) {
+			GlobalParam.Distance = 0;
+			EndOfMission();
+			return;
+		}
+		if (stepCount % eventStep != 0) {
+			return;
+		}
+		switch (QuestEventBuilder.EventCheck()) {
+		case 0:
+			StartBattle(false);
+			break;
+		case 1:
+			battleView.HealItemShow();
+			break;
+		case 2:
+			battleView.GetTorejyar(-1);
+			break;
+		case 3:
+			GlobalParam.bonusEnemyFlg = true;
+			StartBattle(false);
+			break;
+		}
+	}
+
+	//ミッションの終わり: ボスか分かれ道
+	void EndOfMission(){
+		if (GlobalParam.HevenPartyFlg || MissionData.MissionDatas[GlobalParam.MissionID, 3] != -1) {
+			StartBattle(true);
+		} else {
+			GlobalParam.nowStep = GlobalParam.STEP.JUGEWAIT;
+			GlobalParam.nextStep = GlobalParam.STEP.JUGEWAIT;
+			for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
+				if (GlobalParam.BattleData[i, 3] > 0) {
+					spriteControolor[i].CharacterMove(1);
+				}
+			}
+			battleView.GameTextShow(11);
+			battleView.ShowJugeButton(0);
+		}
+	}
+
+	//敵を並べて戦闘開始
+	void StartBattle(bool boss){
+		GlobalParam.bossFlg = boss;
+		ClearEnemy();
+		GlobalParam.EnemyFrontMemberNum = 0;
+		GlobalParam.enemyLiveNum = 0;
+		int first = GlobalParam.maxPartyNum;
+		if (boss) {
+			for (int j = 1; j < GlobalParam.enemyPartyNum; j++) {
+				if (EscortID() == -1) {
+					break;
+				}
+				EnemyDataBuilder.BuildEnemyData(first + j);
+				ShowEnemy(first + j);
+			}
+			EnemyDataBuilder.BuildEnemyData(first);
+			ShowEnemy(first);
+			battleView.GameTextShow(4);
+		} else {
+			int num = BattleFanction.GetEnemyNum();
+			for (int j = 0; j < num; j++) {
+				EnemyDataBuilder.BuildEnemyData(first + j);
+				ShowEnemy(first + j);
+			}
+		}
+		GlobalParam.nowStep = GlobalParam.STEP.BATTLE;
+		GlobalParam.nextStep = GlobalParam.STEP.BATTLE;
+	}
+
+	//次の護衛の敵 (-1 は無し)
+	int EscortID(){
+		if (GlobalParam.enemyLiveNum > 2) {
+			return -1;
+		}
+		if (GlobalParam.HevenPartyFlg) {
+			return MissionData.HevenMissionDatas[GlobalParam.MissionID, 9 + GlobalParam.enemyLiveNum];
+		}
+		return MissionData.MissionDatas[GlobalParam.MissionID, 9 + GlobalParam.enemyLiveNum];
+	}
+
+	void ShowEnemy(int index){
+		GlobalParam.BattleData[index, 13] = index;
+		GlobalParam.BattleData[index, 15] = 1;
+		spriteControolor[index].gameObject.SetActive(true);
+		spriteControolor[index].InstancesSrite();
+		GlobalParam.enemyLiveNum++;
+	}
+
+	void EndBattle(){
+		ClearEnemy();
+		GlobalParam.bonusEnemyFlg = false;
+		if (GlobalParam.bossFlg) {
+			QuestClear();
+		} else {
+			GlobalParam.nowStep = GlobalParam.STEP.MOVE;
+			GlobalParam.nextStep = GlobalParam.STEP.MOVE;
+		}
+	}
+
+	//ボスを倒した
+	void QuestClear(){
+		GlobalParam.nowStep = GlobalParam.STEP.QUESTCLEAR;
+		GlobalParam.nextStep = GlobalParam.STEP.QUESTCLEAR;
+		battleView.GameTextShow(5);
+		if (GlobalParam.HevenPartyFlg) {
+			PlayerPrefs.SetInt("ClearHevenDansionFlg", 1);
+			Invoke("BackToHome", 3f);
+			return;
+		}
+		if (GlobalParam.MissionID > PlayerPrefs.GetInt("ClearDansion")) {
+			PlayerPrefs.SetInt("ClearDansion", GlobalParam.MissionID);
+		}
+		int dansion = MissionData.MissionDatas[GlobalParam.MissionID, 6];
+		if (PlayerPrefs.GetInt("OpenDansion") == dansion + 1 && dansion + 1 < MissionData.DansionDatas.GetLength(0)) {
+			PlayerPrefs.SetInt("OpenDansion", dansion + 2);
+			PlayerPrefs.SetInt("NewDungeonNum", dansion + 1);
+			if (PlayerPrefs.GetInt("SummonDungeon") < MissionData.SummonAreaData.GetLength(0)) {
+				PlayerPrefs.SetInt("SummonDungeon", PlayerPrefs.GetInt("SummonDungeon") + 1);
+				PlayerPrefs.SetInt("NewSummonDungeonNum", PlayerPrefs.GetInt("SummonDungeon") - 1);
+			}
+		}
+		Invoke("ShowResult", 3f);
+	}
+
+	//先へ進む: 次のミッション (CPを1つ使う)
+	void NextMission(){
+		GlobalParam.MissionID++;
+		GlobalParam.StartMissionID++;
+		GlobalParam.expBunas++;
+		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
+			if (GlobalParam.BattleData[i, 3] > 0) {
+				spriteControolor[i].CharacterMove(6);
+			}
+		}
+		StartMission();
+		battleView.StopAllCoroutines();
+		battleView.InstanceData();
+	}
+
+	//村へ戻って結果を見る
+	void ShowResult(){
+		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
+			spriteControolor[i].gameObject.SetActive(false);
+		}
+		resultWindow.SetActive(true);
+	}
+
+	//全滅: 見つけた宝箱とソウルは失う
+	void GameOver(){
+		GlobalParam.nowStep = GlobalParam.STEP.GAMEOVER;
+		GlobalParam.nextStep = GlobalParam.STEP.GAMEOVER;
+		GlobalParam.getGold = 0;
+		GlobalParam.getTorejyarBox1 = 0;
+		GlobalParam.getTorejyarBox2 = 0;
+		GlobalParam.getTorejyarBox3 = 0;
+		GlobalParam.getSPItemNum = 0;
+		if (GlobalParam.HevenPartyFlg) {
+			PlayerPrefs.SetInt("ClearHevenDansionFlg", -1);
+		}
+		battleView.GameTextShow(6);
+	}
+
+	//ゲームオーバーの窓から戻る
+	public void BackToHome(){
+		GlobalParam.nowStep = GlobalParam.STEP.TITLE;
+		Application.LoadLevel("Main");
+	}
+
+	//復活の翼で倒れた仲間を戻す
+	public void BloodRecover(int index){
+		GlobalParam.bloodNum--;
+		int heal = (int)(GlobalParam.BattleData[index, 12] * 0.5f);
+		heal += heal * GlobalParam.addRecoverBunas[index] / 100;
+		GlobalParam.BattleData[index, 3] = heal;
+		if (GlobalParam.BattleData[index, 3] > GlobalParam.BattleData[index, 12]) {
+			GlobalParam.BattleData[index, 3] = GlobalParam.BattleData[index, 12];
+		}
+		battleView.ShowRezarectionEffect(index, 40, heal);
+		if (PlayerPrefs.GetInt("TrainingTyutorealFlg7") == 0) {
+			tyutorealPanel.SetActive(true);
+			tyutorealPanel.GetComponent<TyutorealControoler>().CallShowText(7);
+		}
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//スキル一覧のプレート
+public class SkillListPlate : MonoBehaviour {
+}

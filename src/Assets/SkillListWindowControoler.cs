@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//スキル一覧の窓
+public class SkillListWindowControoler : MonoBehaviour {
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+//リワード広告: 見終わると10分間、宝箱ドロップ率と獲得ソウルが3倍
+public class UnityAdsExample : MonoBehaviour {
+
+	public const string rewardedPlacement = "rewardedVideo";
+
+	public void ShowRewardedAd(){
+		if (Advertisement.IsReady(rewardedPlacement)) {
+			ShowOptions options = new ShowOptions();
+			options.resultCallback = HandleShowResult;
+			Advertisement.Show(rewardedPlacement, options);
+		} else {
+			Debug.Log("rewarded ad is not ready");
+		}
+	}
+
+	void HandleShowResult(ShowResult result){
+		if (result == ShowResult.Finished) {
+			GlobalParam.goldBustBunas = 3;
+			GlobalParam.addDropParBunas = 3;
+			Invoke("EndBunas", 600f);
+		}
+	}
+
+	void EndBunas(){
+		GlobalParam.goldBustBunas = 1;
+		GlobalParam.addDropParBunas = 1;
+	}
+}

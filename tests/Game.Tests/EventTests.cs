@@ -1,0 +1,36 @@
+using UnityEngine;
+using Xunit;
+
+public class EventTests {
+	public EventTests() {
+		Fresh.State();
+	}
+
+	[Fact]
+	public void OpeningPlaysLineByLineToItsEnd() {
+		Play play = new Play("OpningEvent").Do("wait 3");
+		Assert.Contains("ついにラグナロクが始まった", play.Screen());
+		play.Do("tap", "tap");
+		Assert.Contains("このラグナロクに勝利するには", play.Screen());
+		play.Do("tap", "tap");
+		Assert.Contains("そこでヴァルキュリアよ", play.Screen());
+		play.Taps(40).Do("wait 4");
+		Assert.Contains("scene Main", play.Log());
+		Assert.Equal(0, PlayerPrefs.GetInt("NextEventID"));
+		Assert.True(PlayerPrefs.HasKey("OpningEvenEndFlg"));
+	}
+
+	[Fact]
+	public void SkippedEventEndsAtOnce() {
+		PlayerPrefs.SetInt("NextEventID", 9);
+		GlobalParam.storyMissonID = 9;
+		Play play = new Play("Event").Do("wait 2", "press EventController.SkipButton", "wait 3");
+		Assert.Contains("scene Main", play.Log());
+		Assert.Equal(31f, PlayerPrefs.GetFloat("VarktyPower"));
+		Assert.Equal(0, PlayerPrefs.GetInt("NextEventID"));
+
+		Fresh.State();
+		GlobalParam.storyMissonID = 5;
+		Assert.Contains("scene Battle", new Play("Event").Do("wait 2", "press EventController.SkipButton", "wait 3").Log());
+	}
+}

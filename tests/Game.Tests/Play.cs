@@ -1,0 +1,39 @@
+using System.IO;
+using System.Linq;
+using Example;
+
+// 遊ぶ人のように: シーンを始めて、コマンドを送り、画面を読む
+public class Play {
+	readonly StringWriter output = new StringWriter();
+
+	public Play(string scene) {
+		Host.Start(scene, output);
+	}
+
+	public Play Do(params string[] commands) {
+		foreach (string command in commands) {
+			Host.Command(command, output);
+		}
+		return this;
+	}
+
+	public Play Taps(int count, float wait = 0.3f) {
+		for (int i = 0; i < count; i++) {
+			Do("tap", "wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		}
+		return this;
+	}
+
+	public string Screen() {
+		return string.Join("\n", Host.Screen());
+	}
+
+	// host の出力 (scene NAME など)
+	public string Log() {
+		return output.ToString();
+	}
+
+	public bool Shows(string text) {
+		return Host.Screen().Any(line => line.Contains(text));
+	}
+}

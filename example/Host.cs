@@ -73,9 +73,7 @@ namespace Example {
 				index = int.Parse(className.Substring(open + 1, className.Length - open - 2));
 				className = className.Substring(0, open);
 			}
-			MonoBehaviour component = EngineLoop.Objects.Where(g => g.activeInHierarchy)
-				.SelectMany(g => g.GetComponents<MonoBehaviour>())
-				.Where(c => c.GetType().Name == className).ElementAtOrDefault(index);
+			MonoBehaviour component = Components(className, true).ElementAtOrDefault(index) ?? Components(className, false).ElementAtOrDefault(index);
 			if (component == null) {
 				throw new InvalidOperationException("no active " + part[0]);
 			}
@@ -87,22 +85,33 @@ namespace Example {
 			method.Invoke(component, args.Cast<object>().ToArray());
 		}
 
+		static IEnumerable<MonoBehaviour> Components(string className, bool active) {
+			return EngineLoop.Objects.Where(g => active ? g.activeInHierarchy : EngineLoop.InScene(g))
+				.SelectMany(g => g.GetComponents<MonoBehaviour>())
+				.Where(c => c.GetType().Name == className);
+		}
+
 		// 画面の文字: 有効なラベルとテキストメッシュ
 		public static List<string> Screen() {
 			List<string> lines = new List<string>();
 			foreach (GameObject root in EngineLoop.Roots) {
 				foreach (UILabel label in root.GetComponentsInChildren<UILabel>()) {
 					if (label.enabled && label.text.Length > 0) {
-						lines.Add(label.name + ": " + label.text.Replace("\n", " / "));
+						lines.Add(label.name + ": " + Plain(label.text));
 					}
 				}
 				foreach (TextMesh mesh in root.GetComponentsInChildren<TextMesh>()) {
 					if (mesh.text.Length > 0) {
-						lines.Add(mesh.name + ": " + mesh.text.Replace("\n", " / "));
+						lines.Add(mesh.name + ": " + Plain(mesh.text));
 					}
 				}
 			}
 			return lines;
+		}
+
+		// NGUI の色の記号 ([ffcc00] と [-]) を除き、改行を / に
+		static string Plain(string text) {
+			return System.Text.RegularExpressions.Regex.Replace(text, @"\[([0-9a-fA-F]{6}|-)\]", "").Replace("\n", " / ");
 		}
 
 		static void Show(TextWriter output) {

@@ -10,7 +10,6 @@ namespace Example {
 
 	public static class SceneKit {
 		public const int ArraySize = 8;
-		static readonly HashSet<GameObject> prefabs = new HashSet<GameObject>();
 		static readonly Dictionary<GameObject, int> arraySizes = new Dictionary<GameObject, int>();
 
 		// 新しいオブジェクト (親の下に)
@@ -32,7 +31,6 @@ namespace Example {
 		public static GameObject Prefab(string name, params Type[] components) {
 			GameObject g = new GameObject(name);
 			EngineLoop.MakePrefab(g);
-			prefabs.Add(g);
 			foreach (Type t in components) {
 				g.AddComponent(t);
 			}
@@ -40,11 +38,7 @@ namespace Example {
 		}
 
 		static bool InPrefab(GameObject g) {
-			Transform t = g.transform;
-			while (!ReferenceEquals(t.parent, null)) {
-				t = t.parent;
-			}
-			return prefabs.Contains(t.gameObject);
+			return !EngineLoop.InScene(g);
 		}
 
 		// インスペクターでの TypewriterEffect.onFinished などのつなぎ

@@ -9,6 +9,7 @@ namespace Example {
 			EngineLoop.SceneBuilder["OpningEvent"] = EventScene;
 			EngineLoop.SceneBuilder["Event"] = EventScene;
 			EngineLoop.SceneBuilder["EndingEvent"] = EventScene;
+			EngineLoop.SceneBuilder["Main"] = MainScene;
 		}
 
 		// 効果音 (SoundPlay(26) は FindWithTag で探される)

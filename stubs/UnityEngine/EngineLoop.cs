@@ -39,6 +39,15 @@ namespace UnityEngine {
 			get { return Objects.Where(g => ReferenceEquals(g.transform.parent, null)); }
 		}
 
+		// シーンの中か (プレハブでないか)
+		public static bool InScene(GameObject g) {
+			Transform t = g.transform;
+			while (!ReferenceEquals(t.parent, null)) {
+				t = t.parent;
+			}
+			return !t.gameObject.asset;
+		}
+
 		internal static void Register(GameObject g) {
 			objects.Add(g);
 		}
@@ -87,7 +96,7 @@ namespace UnityEngine {
 					if (m == null) {
 						Debug.Log("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
 					} else {
-						m.Invoke(inv.target, null);
+						Lifecycle.Run(m, inv.target, null);
 					}
 				}
 			}
@@ -226,7 +235,14 @@ namespace UnityEngine {
 		static void Step(Coroutine c) {
 			while (c.routine.Count > 0) {
 				IEnumerator e = c.routine.Peek();
-				if (!e.MoveNext()) {
+				bool more;
+				try {
+					more = e.MoveNext();
+				} catch (Exception ex) {
+					Debug.Log(ex);
+					more = false;
+				}
+				if (!more) {
 					c.routine.Pop();
 					continue;
 				}

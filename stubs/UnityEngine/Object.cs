@@ -169,7 +169,7 @@ namespace UnityEngine {
 				}
 				if (m != null) {
 					sent = true;
-					m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
+					Lifecycle.Run(m, c, m.GetParameters().Length == 0 ? null : new object[] { value });
 				}
 			}
 			if (!sent) {
@@ -368,7 +368,16 @@ namespace UnityEngine {
 		internal static void Call(Component c, string name) {
 			MethodInfo m = Find(c.GetType(), name, 0);
 			if (m != null) {
-				m.Invoke(c, null);
+				Run(m, c, null);
+			}
+		}
+
+		// Unity と同じく、例外はログに出して次へ進む
+		internal static void Run(MethodInfo m, object target, object[] args) {
+			try {
+				m.Invoke(target, args);
+			} catch (TargetInvocationException e) {
+				Debug.Log(e.InnerException);
 			}
 		}
 

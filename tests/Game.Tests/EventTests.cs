@@ -22,10 +22,11 @@ public class EventTests {
 
 	[Fact]
 	public void SkippedEventEndsAtOnce() {
+		GetState.GameDataInstance();
+		PlayerPrefs.SetString("OpningEvenEndFlg", "trus");
 		PlayerPrefs.SetInt("NextEventID", 9);
-		GlobalParam.storyMissonID = 9;
-		Play play = new Play("Event").Do("wait 2", "press EventController.SkipButton", "wait 3");
-		Assert.Contains("scene Main", play.Log());
+		Play play = new Play("Main").Do("wait 2", "press EventController.SkipButton", "wait 3");
+		Assert.Contains("scene Event\nscene Main", play.Log());
 		Assert.Equal(31f, PlayerPrefs.GetFloat("VarktyPower"));
 		Assert.Equal(0, PlayerPrefs.GetInt("NextEventID"));
 

@@ -52,6 +52,8 @@ public class TyutorealControoler : MonoBehaviour {
 	void EndText(){
 		PlayerPrefs.SetInt("TrainingTyutorealFlg" + step, 1);
 		GlobalParam.tyutorealOpenFlg = false;
+		GlobalParam.NotHomeButtonFlg = false;	//説明が終わったら画面を操作できるように
+		GlobalParam.WindowOpenFlg = false;
 		lines = null;
 		gameObject.SetActive(false);
 		if (step == 1) {

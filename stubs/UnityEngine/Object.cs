@@ -464,7 +464,7 @@ namespace UnityEngine {
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map) {
 			for (Type t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType)) {
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && Serializable(f.FieldType)) {
 						f.SetValue(to, CopyValue(f.GetValue(from), map));
 					}
 				}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+// テスト用のセーブ: ゲームが作るとおりに
+public static class Saves {
+	// 新しいセーブで、オープニングとチュートリアルは済み
+	public static void NewGame() {
+		GetState.GameDataInstance();
+		PlayerPrefs.SetString("OpningEvenEndFlg", "trus");
+		PlayerPrefs.SetInt("BalamceFlg3", 1);
+		PlayerPrefs.SetInt("BalamceFlg4", 1);
+		for (int i = 0; i <= 18; i++) {
+			PlayerPrefs.SetInt("TrainingTyutorealFlg" + i, 1);
+		}
+	}
+
+	// 戦士を1人作ってパーティに入れる (召喚と同じ)
+	public static int Warrior(int unitBaseID) {
+		int index = UnitDataGenerate.UnitGenerate(unitBaseID, 1, -1)[0];
+		for (int pos = 0; pos < 3; pos++) {
+			PlayerPrefs.SetInt("UnitItem" + index + "_" + pos, -1);
+		}
+		PlayerPrefs.SetString("unitName" + index, "Warrior" + index);
+		int[] member = GetState.GetMissionMember(false);
+		member[System.Array.IndexOf(member, -1)] = index;
+		GetState.SetAdventureMenber(member, false);
+		return index;
+	}
+}

@@ -16,7 +16,7 @@ namespace Example {
 
 		// 戦士の1行
 		static GameObject UnitPlatePrefab() {
-			GameObject plate = Prefab("UnitPlate", typeof(UnitPlate), typeof(TweenPosition));
+			GameObject plate = Prefab("UnitPlate", typeof(UnitPlate));
 			UnitPlate unitPlate = plate.GetComponent<UnitPlate>();
 			unitPlate.button = new GameObject[2];
 			unitPlate.buttonText = new UILabel[2];
@@ -146,7 +146,9 @@ namespace Example {
 			GameObject unitPlate = UnitPlatePrefab();
 			TeamWindow team = Comp<TeamWindow>("TeamWindow", root, false);
 			team.generatePlate = unitPlate;
-			team.Grid = Comp<UIGrid>("Grid", team.gameObject).gameObject;
+			team.Grid = Obj("Plates", team.gameObject);
+			team.startPlate = Obj("StartPlate", team.gameObject);
+			team.startPlate.transform.position = new Vector3(0.8f, 0.5f, 0f);
 			main.teamWindow = team;
 			juge.teamWindow = team.gameObject;
 			UnitWindowController unitList = Comp<UnitWindowController>("UnitWindow", root, false);

@@ -107,6 +107,7 @@ public class GetState : MonoBehaviour {
 		int[] statsu = new int[13];
 		int[] par = new int[4];	//攻撃 防御 HP 速度 %
 		int[] bunas = new int[16];	//アビリティの合計
+		int[] weapon = null;
 
 		//装備
 		for (int pos = 0; pos < 3; pos++) {
@@ -128,14 +129,18 @@ public class GetState : MonoBehaviour {
 			for (int i = 1; i + 1 < materialData.Length; i += 2) {
 				AddAbirty(bunas, materialData[i], materialData[i + 1]);
 			}
-			if (pos == 0) {
-				int kind = ItemData.ItemDatas[itemData[0], 16];
-				if (kind == unitData[7]) {
-					par[0] += 20 + bunas[(int)AbirtyType.TOKUI_BONUS];
+			if (pos == 0 && ItemData.ItemDatas[itemData[0], 16] == unitData[7]) {
+				weapon = itemData;
+				if (unitData[7] == 3 || unitData[7] == 4) {
+					statsu[12] = 1;	//得意な弓と杖は遠距離攻撃
 				}
-				if (kind == 3 || kind == 4) {
-					statsu[12] = 1;	//弓と杖は後衛でも威力が落ちない
-				}
+			}
+		}
+
+		//得意武器は効果値が1.25倍 (+得意武器ボーナス)
+		if (weapon != null) {
+			for (int i = 0; i < 4; i++) {
+				par[i] += weapon[i + 1] * (25 + bunas[(int)AbirtyType.TOKUI_BONUS]) / 100;
 			}
 		}
 

@@ -33,6 +33,11 @@ public class Play {
 		return output.ToString();
 	}
 
+	// シーンにある T (隠れた窓の中も)
+	public static T Find<T>() where T : UnityEngine.Component {
+		return UnityEngine.EngineLoop.Objects.Where(UnityEngine.EngineLoop.InScene).Select(g => g.GetComponent<T>()).First(c => c != null);
+	}
+
 	public bool Shows(string text) {
 		return Host.Screen().Any(line => line.Contains(text));
 	}

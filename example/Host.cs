@@ -82,7 +82,18 @@ namespace Example {
 			if (method == null) {
 				throw new InvalidOperationException("no method " + target + " with " + args.Length + " arguments");
 			}
+			if (!Clickable(component, method.Name)) {
+				throw new InvalidOperationException("the button of " + target + " is disabled");
+			}
 			method.Invoke(component, args.Cast<object>().ToArray());
+		}
+
+		// NGUI のボタンで押すメソッドなら、押せるボタンが1つはあること
+		static bool Clickable(MonoBehaviour component, string method) {
+			List<UIButton> buttons = EngineLoop.Objects.Where(EngineLoop.InScene)
+				.SelectMany(g => g.GetComponents<UIButton>())
+				.Where(b => b.onClick.Any(d => ReferenceEquals(d.target, component) && d.methodName == method)).ToList();
+			return buttons.Count == 0 || buttons.Any(b => b.enabled && b.isEnabled && (b.gameObject.activeInHierarchy || !component.gameObject.activeInHierarchy));
 		}
 
 		static IEnumerable<MonoBehaviour> Components(string className, bool active) {

@@ -263,6 +263,8 @@ namespace Example {
 			map.needSoulLabel = Label("Fee", map.summonWndow);
 			map.needSoulLabel2 = Label("HighFee", map.summonWndow);
 			GetEinferiaWindowControoler einferia = Comp<GetEinferiaWindowControoler>("EinferiaWindow", root, false);
+			einferia.unitListShowFlg = true;
+			einferia.horaizunNum = 3;
 			einferia.generatePlate = Prefab("UnitSprite", typeof(UnitSprite), typeof(UIButton));
 			Button(einferia.generatePlate, einferia.generatePlate.GetComponent<UnitSprite>(), "UnitDetealWindowOpen");
 			Fill(einferia.generatePlate);

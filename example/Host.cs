@@ -46,6 +46,14 @@ namespace Example {
 					Press(words[1], words.Skip(2).Select(int.Parse).ToArray());
 					EngineLoop.Frame();
 					break;
+				case "type":
+					// 画面のキーボードに打って閉じる
+					if (TouchScreenKeyboard.current != null) {
+						TouchScreenKeyboard.current.text = line.Trim().Length > 4 ? line.Trim().Substring(5) : string.Empty;
+						TouchScreenKeyboard.current.done = true;
+					}
+					EngineLoop.Frame();
+					break;
 				case "show":
 					Show(output);
 					break;

@@ -10,6 +10,8 @@ namespace Example {
 			EngineLoop.SceneBuilder["Event"] = EventScene;
 			EngineLoop.SceneBuilder["EndingEvent"] = EventScene;
 			EngineLoop.SceneBuilder["Main"] = MainScene;
+			EngineLoop.SceneBuilder["Inheritance"] = InheritanceScene;
+			EngineLoop.SceneBuilder["CallInheritance"] = InheritanceScene;
 		}
 
 		// 効果音 (SoundPlay(26) は FindWithTag で探される)

@@ -29,6 +29,9 @@ public class BattleControler : MonoBehaviour {
 		GlobalParam.bossFlg = false;
 		GlobalParam.bonusEnemyFlg = false;
 		GlobalParam.SPButtleFlg = false;
+		if (GlobalParam.HevenPartyFlg) {
+			GlobalParam.MissionID = System.Math.Min(GlobalParam.StartMissionID, MissionData.HevenMissionDatas.GetLength(0) - 1);
+		}
 		GlobalParam.bloodNum = FamilyItemData.FamilyItemDatas[2, 1] + PlayerPrefs.GetInt("RunePowerLevel2") * FamilyItemData.FamilyItemDatas[2, 2];
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
 			GlobalParam.nowTP[i] = 0f;
@@ -262,6 +265,9 @@ public class BattleControler : MonoBehaviour {
 		battleView.GameTextShow(5);
 		if (GlobalParam.HevenPartyFlg) {
 			PlayerPrefs.SetInt("ClearHevenDansionFlg", 1);
+			if (GlobalParam.StartMissionID >= PlayerPrefs.GetInt("ClearHevenDansion")) {
+				PlayerPrefs.SetInt("ClearHevenDansion", GlobalParam.StartMissionID + 1);
+			}
 			Invoke("BackToHome", 3f);
 			return;
 		}

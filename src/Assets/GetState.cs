@@ -10,6 +10,7 @@ public class GetState : MonoBehaviour {
 
 	const int maxSaveIndex = 1000;	//アイテムと魔石の保存番号の上限
 	const long startSoul = 1000;	//はじめのソウル
+	const float varkyPowerPerClear = 10f;	//ラグナロク1勝ごとのヴァルキュリアの強化 (%)
 
 	//新しいデータを作る
 	public static void GameDataInstance(){
@@ -158,7 +159,9 @@ public class GetState : MonoBehaviour {
 
 		float levelPar = 1f + level * 0.1f;
 		if (unitIndex == 0) {
-			levelPar += PlayerPrefs.GetFloat("VarktyPower") / 100f;
+			//ラグナロクで勝つたびにオーディンが強化する
+			int clear = System.Math.Min(PlayerPrefs.GetInt("ClearHevenDansion"), MissionData.HevenMissionDatas.GetLength(0));
+			levelPar += (PlayerPrefs.GetFloat("VarktyPower") + clear * varkyPowerPerClear) / 100f;
 		}
 		for (int i = 0; i < 3; i++) {
 			statsu[i] = (int)(unitData[i] * levelPar * (100 + par[i]) / 100f);

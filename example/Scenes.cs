@@ -11,6 +11,7 @@ namespace Example {
 			EngineLoop.SceneBuilder["EndingEvent"] = EventScene;
 			EngineLoop.SceneBuilder["Main"] = MainScene;
 			EngineLoop.SceneBuilder["Inheritance"] = InheritanceScene;
+			EngineLoop.SceneBuilder["Battle"] = BattleScene;
 			EngineLoop.SceneBuilder["CallInheritance"] = InheritanceScene;
 		}
 

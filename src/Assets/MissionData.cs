@@ -101,9 +101,9 @@ public class MissionData : MonoBehaviour {
 	};
 	public static int[,] DansionTypeDatas = new int[,]{
 //battle,item,treasure,bonus
-		{60,15,15,10},
-		{70,10,15,5},
-		{50,20,20,10}
+		{60,15,15,0},
+		{70,10,15,3},
+		{50,20,20,0}
 	};
 	public static int[,] HevenMissionDatas = new int[,]{
 //areaLevel,distance,encountType,boss,-,-,-,encount1,encount2,encount3/escort1,escort2,escort3,score

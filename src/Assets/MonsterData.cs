@@ -258,10 +258,10 @@ public class MonsterData : MonoBehaviour {
 	};
 	public static float[,] typeBairitu = new float[,]{
 //HP,ATK,DEF,-,WAIT
-		{1.0f,1.0f,1.0f,0f,1.0f},
-		{1.3f,0.9f,1.2f,0f,1.1f},
-		{0.8f,1.3f,0.8f,0f,0.9f},
-		{0.9f,1.1f,0.9f,0f,1.0f}
+		{0.7f,0.8f,0.7f,0f,1.0f},
+		{0.9f,0.7f,0.8f,0f,1.1f},
+		{0.6f,0.9f,0.6f,0f,0.9f},
+		{0.6f,0.8f,0.7f,0f,1.0f}
 	};
 	public static int[,] MonstarEncountData1 = new int[,]{
 //monster,par,dungeon

@@ -781,7 +781,7 @@ public class SpriteControolor : MonoBehaviour
 						if (GlobalParam.defDownState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM2.TIME] <= Time.time - GlobalParam.downDEFStateTime[dataIndex]) {
 							stateObj[1].SetActive(false);
 						} else {
-							StateIconCheck(1);
+							StateIconCheck(2);
 						}
 					}
 				}
@@ -795,7 +795,7 @@ public class SpriteControolor : MonoBehaviour
 						if (GlobalParam.defUpState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM1.TIME] <= Time.time - GlobalParam.upDEFStateTime[dataIndex]) {
 							stateObj[1].SetActive(false);
 						} else {
-							StateIconCheck(1);
+							StateIconCheck(2);
 						}
 						
 					}
@@ -815,7 +815,7 @@ public class SpriteControolor : MonoBehaviour
 						if (GlobalParam.agiDownState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM2.TIME] <= Time.time - GlobalParam.downSPDStateTime[dataIndex]) {
 							stateObj[2].SetActive(false);
 						} else {
-							StateIconCheck(2);
+							StateIconCheck(4);
 						}
 					}
 				}
@@ -830,7 +830,7 @@ public class SpriteControolor : MonoBehaviour
 						if (GlobalParam.agiUpState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM1.TIME] <= Time.time - GlobalParam.upSPDStateTime[dataIndex]) {
 							stateObj[2].SetActive(false);
 						} else {
-							StateIconCheck(2);
+							StateIconCheck(4);
 						}
 						
 					}

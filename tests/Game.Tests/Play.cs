@@ -24,6 +24,14 @@ public class Play {
 		return this;
 	}
 
+	// その戦闘の段階になるまで待つ (最大 seconds 秒)
+	public Play Until(GlobalParam.STEP step, float seconds = 120f) {
+		for (float t = 0; t < seconds && GlobalParam.nowStep != step; t += 0.5f) {
+			Do("wait 0.5");
+		}
+		return this;
+	}
+
 	public string Screen() {
 		return string.Join("\n", Host.Screen());
 	}

@@ -13,6 +13,18 @@ public static class Saves {
 		}
 	}
 
+	// 戦闘: パーティに戦士3人 (レベル level)、ミッション mission から
+	public static Play Battle(int mission, int level) {
+		NewGame();
+		for (int i = 0; i < 3; i++) {
+			PlayerPrefs.SetInt("unitLevel" + Warrior(5 + i * 2), level);
+		}
+		GlobalParam.MissionID = mission;
+		GlobalParam.StartMissionID = mission;
+		GlobalParam.langage = 1;
+		return new Play("Battle");
+	}
+
 	// 戦士を1人作ってパーティに入れる (召喚と同じ)
 	public static int Warrior(int unitBaseID) {
 		int index = UnitDataGenerate.UnitGenerate(unitBaseID, 1, -1)[0];

@@ -21,7 +21,7 @@ public class GoldCoin : MonoBehaviour
 		float addTime = Random.Range (0f, 0.35f);
 
 		Invoke ("CoinDell", hideTime + addTime);
-
+		CoinActive ();
 	}
 
 	void CoinActive ()

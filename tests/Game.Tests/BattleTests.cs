@@ -1,0 +1,108 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests {
+	public BattleTests() {
+		Fresh.State();
+	}
+
+	[Fact]
+	public void BattleIsWonWithItsExpAndSouls() {
+		Play play = Saves.Battle(0, 3).Until(GlobalParam.STEP.MOVE);
+		Assert.Contains("distanceLabel: 120m", play.Screen());
+		Assert.Equal(PlayerPrefs.GetInt("unitLP1") + 1, GlobalParam.NowLP[1]);
+		play.Until(GlobalParam.STEP.BATTLE).Until(GlobalParam.STEP.BATTLEEND);
+		Assert.True(GlobalParam.getGold > 0);
+		Assert.True(GlobalParam.HaveExp[1] > 0 || PlayerPrefs.GetInt("unitLevel1") > 3);
+		Assert.Equal(GlobalParam.HaveExp[1].ToString(), PlayerPrefs.GetString("unitEXP1"));
+		Assert.Contains("goldText: " + GlobalParam.getGold, play.Do("wait 2").Screen());
+	}
+
+	[Fact]
+	public void SkillsOfEachKindTakeEffect() {
+		Play play = Saves.Battle(0, 0).Until(GlobalParam.STEP.BATTLE);
+		int enemy = GlobalParam.maxPartyNum;
+		long hp = GlobalParam.BattleData[enemy, 3];
+		// 攻撃 (強打): 外れなければ敵のHPが減る
+		for (int i = 0; i < 20 && GlobalParam.BattleData[enemy, 3] == hp; i++) {
+			Assert.True(SkillMaster.CheckSkills(0, 0, false));
+		}
+		Assert.True(GlobalParam.BattleData[enemy, 3] < hp);
+		// 回復 (ヒール): 味方全員
+		GlobalParam.BattleData[1, 3] = 1;
+		SkillMaster.CheckSkills(2, 0, false);
+		Assert.True(GlobalParam.BattleData[1, 3] > 1);
+		// 強化 (ウォークライ): 味方の攻撃力アップ
+		SkillMaster.CheckSkills(3, 0, false);
+		Assert.Equal(20, GlobalParam.upState[2, (int)GlobalParam.STATSU_SUB_PARAM1.UPRATE]);
+		// 弱体 (威嚇) と状態異常 (雷撃は麻痺): 確率でかかる
+		for (int i = 0; i < 40 && GlobalParam.downState[enemy, 0] == 0; i++) {
+			SkillMaster.CheckSkills(4, 0, false);
+		}
+		Assert.Equal(20, GlobalParam.downState[enemy, (int)GlobalParam.STATSU_SUB_PARAM2.DOWNRATE]);
+		GlobalParam.BattleData[enemy, 3] = 100000;
+		for (int i = 0; i < 40 && GlobalParam.otherState[enemy, 0] == 0; i++) {
+			SkillMaster.CheckSkills(11, 0, false);
+		}
+		Assert.Equal(1, GlobalParam.otherState[enemy, (int)GlobalParam.STATUSOTHER.STATUSTYPE]);
+		Assert.True(Play.Find<BattleControler>().spriteControolor[enemy].skillStopFlg);
+	}
+
+	[Fact]
+	public void UltimateFiresWhenItsGaugeIsFull() {
+		Play play = Saves.Battle(0, 0).Until(GlobalParam.STEP.BATTLE);
+		BattleViwe view = Play.Find<BattleViwe>();
+		play.Do("press BattleViwe.Skill1Button");
+		Assert.Equal(GlobalParam.STEP.BATTLE, GlobalParam.nowStep);
+		Assert.False(view.skillButton[0].enabled);
+		GlobalParam.nowTP[0] = GlobalParam.MaxTP[0];
+		view.SkillStanbyCheck();
+		Assert.True(view.skillButton[0].enabled);
+		play.Do("press BattleViwe.Skill1Button");
+		Assert.Equal(1, GlobalParam.ultimateRinkNum);
+		play.Do("wait 0.3");
+		Assert.True(GlobalParam.nowTP[0] < 1f);
+
+		PlayerPrefs.SetInt("AutoSkillFlg", 1);
+		GlobalParam.nowTP[1] = GlobalParam.MaxTP[1];
+		play.Do("wait 0.5");
+		Assert.True(GlobalParam.nowTP[1] < GlobalParam.MaxTP[1]);
+	}
+
+	[Fact]
+	public void LevelRisesAtItsExpThreshold() {
+		Saves.Battle(0, 0).Until(GlobalParam.STEP.MOVE);
+		GlobalParam.liveMember = 1;
+		GlobalParam.HaveExp[1] = 0;
+		BattleFanction.SetEXP(9);
+		Assert.Equal(0, PlayerPrefs.GetInt("unitLevel1"));
+		Assert.Equal("9", PlayerPrefs.GetString("unitEXP1"));
+		long atk = GlobalParam.BattleData[1, 1];
+		BattleFanction.SetEXP(1);
+		Assert.Equal(1, PlayerPrefs.GetInt("unitLevel1"));
+		Assert.Equal("0", PlayerPrefs.GetString("unitEXP1"));
+		Assert.True(GlobalParam.BattleData[1, 1] > atk);
+		// レベル1からは 10 + (10+2)*1*0.455 = 15
+		BattleFanction.SetEXP(14);
+		Assert.Equal(1, PlayerPrefs.GetInt("unitLevel1"));
+		BattleFanction.SetEXP(1);
+		Assert.Equal(2, PlayerPrefs.GetInt("unitLevel1"));
+		// CPが0の戦士は育たない
+		GlobalParam.NowLP[1] = 0;
+		BattleFanction.SetEXP(1000);
+		Assert.Equal(2, PlayerPrefs.GetInt("unitLevel1"));
+	}
+
+	[Fact]
+	public void FallenMemberIsRevivedByAFeatherThenFalls() {
+		Saves.Battle(0, 0).Until(GlobalParam.STEP.MOVE);
+		Assert.Equal(1, GlobalParam.bloodNum);
+		GlobalParam.BattleData[1, 3] = 0;
+		Assert.False(BattleFanction.DeadCheck(1, false, false));
+		Assert.Equal(GlobalParam.BattleData[1, 12] / 2, GlobalParam.BattleData[1, 3]);
+		Assert.Equal(0, GlobalParam.bloodNum);
+		GlobalParam.BattleData[1, 3] = 0;
+		Assert.True(BattleFanction.DeadCheck(1, false, false));
+	}
+}

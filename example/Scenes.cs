@@ -12,6 +12,7 @@ namespace Example {
 			EngineLoop.SceneBuilder["Main"] = MainScene;
 			EngineLoop.SceneBuilder["Inheritance"] = InheritanceScene;
 			EngineLoop.SceneBuilder["Battle"] = BattleScene;
+			EngineLoop.SceneBuilder["GameOver"] = GameOverScene;
 			EngineLoop.SceneBuilder["CallInheritance"] = InheritanceScene;
 		}
 
@@ -38,6 +39,19 @@ namespace Example {
 			sprite.gameObject.AddComponent<TweenScale>();
 			sprite.gameObject.AddComponent<TweenScale>().enabled = false;
 			return sprite;
+		}
+
+		// ラグナロクのゲームオーバー: ヴァルキュリアの台詞と時空転移
+		static void GameOverScene() {
+			GameObject root = Obj("GameOverScene", null, false);
+			GameOverControoler controller = Comp<GameOverControoler>("GameOverControoler", root);
+			controller.soundControoler = Sound(root);
+			controller.text = Label("Text", root);
+			Typewriter(controller.text, controller, "TextFinish");
+			controller.pointer = Obj("Pointer", root, false);
+			controller.seanChangeEff = Obj("TimeWarp", root, false);
+			Fill(root);
+			root.SetActive(true);
 		}
 
 		// ストーリーイベント (OpningEvent, Event, EndingEvent)

@@ -65,6 +65,7 @@ public class BattleTests {
 		Assert.True(GlobalParam.nowTP[0] < 1f);
 
 		PlayerPrefs.SetInt("AutoSkillFlg", 1);
+		GlobalParam.BattleData[1, 10] = 23;	//回復でない必殺技は自動で使う
 		GlobalParam.nowTP[1] = GlobalParam.MaxTP[1];
 		play.Do("wait 0.5");
 		Assert.True(GlobalParam.nowTP[1] < GlobalParam.MaxTP[1]);

@@ -40,7 +40,7 @@ public class SaveTests {
 		PlayerPrefs.SetInt("UnitItem1_0", item);
 		int[] armed = GetState.GetUnitStatsu(0, 1, 1, false);
 		Assert.True(armed[0] > bare[0]);
-		Assert.Equal(bare[1], armed[1]);
+		Assert.Equal(bare[2], armed[2]);
 		Assert.Equal(5, armed[8]);
 
 		Assert.True(GetState.GetUnitStatsu(10, 1, 1, false)[0] > armed[0]);

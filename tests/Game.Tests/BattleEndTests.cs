@@ -1,0 +1,106 @@
+using UnityEngine;
+using Xunit;
+
+public class BattleEndTests {
+	public BattleEndTests() {
+		Fresh.State();
+	}
+
+	static int Count(string key) {
+		int count = 0;
+		for (int i = 0; i < 1000; i++) {
+			if (PlayerPrefs.HasKey(key + i)) {
+				count++;
+			}
+		}
+		return count;
+	}
+
+	[Fact]
+	public void ReturningAtATurningPointBanksTheLoot() {
+		Play play = Saves.Battle(0, 5).Until(GlobalParam.STEP.JUGEWAIT);
+		Assert.Contains("GameText: TURNING / POINT", play.Screen());
+		Assert.Contains("YesLabel: Return to the village", play.Screen());
+		long gold = GlobalParam.haveGold + GlobalParam.getGold;
+		int chests = GlobalParam.getTorejyarBox1 + GlobalParam.getTorejyarBox2 + GlobalParam.getTorejyarBox3;
+		GlobalParam.getSPItemNum = 1;
+		play.Do("press JugeButtonController.YesButton", "wait 1");
+		Assert.Equal(GlobalParam.STEP.GAMEEND, GlobalParam.nowStep);
+		Assert.Equal(1, PlayerPrefs.GetInt("SPItem1"));
+		play.Do("wait " + (chests + 3));
+		Assert.Contains("goldLabel: " + GlobalParam.getGold, play.Screen());
+		Assert.Equal(gold.ToString(), PlayerPrefs.GetString("HaveGold"));
+		Assert.Equal(chests, Count("ItemData") + Count("Material"));
+		play.Do("press ResultController.BackToHome", "wait 2");
+		Assert.Contains("scene Battle\nscene Main", play.Log());
+	}
+
+	[Fact]
+	public void GoingForwardCostsCpAndGoesDeeper() {
+		Play play = Saves.Battle(0, 5).Until(GlobalParam.STEP.JUGEWAIT);
+		int cp = PlayerPrefs.GetInt("unitLP1");
+		play.Do("press JugeButtonController.NoButton", "wait 1");
+		Assert.Equal(1, GlobalParam.MissionID);
+		Assert.Equal(1, GlobalParam.expBunas);
+		Assert.Equal(cp - 1, PlayerPrefs.GetInt("unitLP1"));
+		play.Do("wait 2");
+		Assert.Contains("StartTitle: Forest of Beginnings / 1 - 2", play.Screen());
+	}
+
+	[Fact]
+	public void BossClearedShowsTheClearAndTheResult() {
+		Play play = Saves.Battle(2, 30).Until(GlobalParam.STEP.QUESTCLEAR);
+		Assert.Contains("GameText: DUNGEON / CLEAR", play.Screen());
+		Assert.Equal(2, PlayerPrefs.GetInt("ClearDansion"));
+		Assert.Equal(2, PlayerPrefs.GetInt("OpenDansion"));
+		Assert.Equal(1, PlayerPrefs.GetInt("NewDungeonNum"));
+		play.Do("wait 10");
+		Assert.True(Play.Find<ResultController>().gameObject.activeInHierarchy);
+		Assert.Equal((1000 + GlobalParam.getGold).ToString(), PlayerPrefs.GetString("HaveGold"));
+	}
+
+	[Fact]
+	public void DefeatLosesTheLoot() {
+		Play play = Saves.Battle(0, 0).Until(GlobalParam.STEP.BATTLE);
+		GlobalParam.getGold = 50;
+		GlobalParam.getTorejyarBox1 = 2;
+		GlobalParam.bloodNum = 0;
+		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
+			GlobalParam.BattleData[i, 2] = 0;
+			GlobalParam.BattleData[i, 3] = 1;
+			GlobalParam.BattleData[i + GlobalParam.maxPartyNum, 3] *= 1000;
+		}
+		play.Until(GlobalParam.STEP.GAMEOVER, 30).Do("wait 1");
+		Assert.Contains("GameText: YOU / DEFEATED", play.Screen());
+		play.Do("wait 3");
+		Assert.Contains("Lose all souls and chests gained on journey", play.Screen());
+		Assert.Contains("GameOverButtonLabel: Return to village", play.Screen());
+		Assert.Equal(0, GlobalParam.getGold);
+		Assert.Equal(0, GlobalParam.getTorejyarBox1);
+		play.Do("press BattleControler.BackToHome", "wait 0.1");
+		Assert.Contains("scene Battle\nscene Main", play.Log());
+		Assert.Equal("1000", PlayerPrefs.GetString("HaveGold"));
+	}
+
+	[Fact]
+	public void RagnarokResultLeadsToInheritance() {
+		Saves.NewGame();
+		PlayerPrefs.SetFloat("VarktyPower", 3000f);
+		GlobalParam.HevenPartyFlg = true;
+		GlobalParam.StartMissionID = 0;
+		Play play = new Play("Battle").Until(GlobalParam.STEP.QUESTCLEAR, 200).Do("wait 4");
+		Assert.Equal(1, PlayerPrefs.GetInt("ClearHevenDansion"));
+		Assert.Contains("scene Battle\nscene Main\nscene Inheritance", play.Log());
+	}
+
+	[Fact]
+	public void GameOverDialogueResetsAndReturns() {
+		PlayerPrefs.SetFloat("MapPosX", 2f);
+		Play play = new Play("GameOver").Do("wait 5");
+		Assert.Contains("クッ、ラグナロクが始まってしまったか", play.Screen());
+		play.Taps(12, 2f).Do("wait 7");
+		Assert.Equal(-50, PlayerPrefs.GetInt("ActionCount"));
+		Assert.False(PlayerPrefs.HasKey("MapPosX"));
+		Assert.Contains("scene GameOver\nscene Main", play.Log());
+	}
+}

@@ -18,7 +18,6 @@ public class DansionSelectController : MonoBehaviour {
 	//ダンジョンの内容と出撃するパーティ
 	public void generateUnitPlate(int dansion){
 		dansionNum = dansion;
-		int firstMission = MissionData.DansionDatas[dansion, 0];
 		if (GlobalParam.langage == 0) {
 			dansionNameText.text = MissionData.DansionNameJp[dansion];
 			dansionText.text = "地下" + MissionData.DansionDatas[dansion, 1] + "階";
@@ -37,7 +36,6 @@ public class DansionSelectController : MonoBehaviour {
 				}
 			}
 		}
-		GlobalParam.MissionID = firstMission;
 	}
 
 	//出撃

@@ -350,93 +350,9 @@ public class MonsterData : MonoBehaviour {
 		{71,20,11},
 		{77,20,12}
 	};
-	public static int[,] MadTowerMonstarEncountData1 = new int[,]{
-//monster,par,dungeon
-		{0,50,0},
-		{1,40,0},
-		{2,30,0},
-		{6,50,1},
-		{7,40,1},
-		{8,30,1},
-		{12,50,2},
-		{13,40,2},
-		{14,30,2},
-		{18,50,3},
-		{19,40,3},
-		{20,30,3},
-		{24,50,4},
-		{25,40,4},
-		{26,30,4},
-		{30,50,5},
-		{31,40,5},
-		{32,30,5},
-		{36,50,6},
-		{37,40,6},
-		{38,30,6},
-		{42,50,7},
-		{43,40,7},
-		{44,30,7},
-		{48,50,8},
-		{49,40,8},
-		{50,30,8},
-		{54,50,9},
-		{55,40,9},
-		{56,30,9},
-		{60,50,10},
-		{61,40,10},
-		{62,30,10},
-		{66,50,11},
-		{67,40,11},
-		{68,30,11},
-		{72,50,12},
-		{73,40,12},
-		{74,30,12}
-	};
-	public static int[,] MadTowerMonstarEncountData2 = new int[,]{
-//monster,par,dungeon
-		{3,30,0},
-		{4,20,0},
-		{9,30,1},
-		{10,20,1},
-		{15,30,2},
-		{16,20,2},
-		{21,30,3},
-		{22,20,3},
-		{27,30,4},
-		{28,20,4},
-		{33,30,5},
-		{34,20,5},
-		{39,30,6},
-		{40,20,6},
-		{45,30,7},
-		{46,20,7},
-		{51,30,8},
-		{52,20,8},
-		{57,30,9},
-		{58,20,9},
-		{63,30,10},
-		{64,20,10},
-		{69,30,11},
-		{70,20,11},
-		{75,30,12},
-		{76,20,12}
-	};
-	public static int[,] MadTowerMonstarEncountData3 = new int[,]{
-//monster,par,dungeon
-		{5,20,0},
-		{11,20,1},
-		{17,20,2},
-		{23,20,3},
-		{29,20,4},
-		{35,20,5},
-		{41,20,6},
-		{47,20,7},
-		{53,20,8},
-		{59,20,9},
-		{65,20,10},
-		{71,20,11},
-		{77,20,12}
-	};
+	public static int[,] MadTowerMonstarEncountData1 = MonstarEncountData1;	//狂気の塔は同じ並び
+	public static int[,] MadTowerMonstarEncountData2 = MonstarEncountData2;	//狂気の塔は同じ並び
+	public static int[,] MadTowerMonstarEncountData3 = MonstarEncountData3;	//狂気の塔は同じ並び
 	public static int[,] AltimateMonstarEncountData1 = new int[,]{
 //monster,par,mission
 		{150,40,0},

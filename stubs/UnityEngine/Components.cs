@@ -8,7 +8,6 @@ namespace UnityEngine {
 	}
 
 	public class Material : Object {
-		public Color color = Color.white;
 	}
 
 	public class AudioListener : Behaviour {
@@ -16,7 +15,6 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1f;
 		public bool isPlaying;
 		public AudioClip lastPlayed;
 
@@ -48,10 +46,6 @@ namespace UnityEngine {
 
 		public void Play() {
 			isPlaying = true;
-		}
-
-		public void Stop() {
-			isPlaying = false;
 		}
 	}
 

@@ -327,14 +327,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public int childCount {
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index) {
-			return children[index];
-		}
-
 		public IEnumerator GetEnumerator() {
 			return children.ToList().GetEnumerator();
 		}

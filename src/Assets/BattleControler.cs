@@ -106,6 +106,15 @@ public class BattleControler : MonoBehaviour {
 		GlobalParam.nextStep = GlobalParam.STEP.TITLE;
 		battleView.GameTextShow(0);
 		Invoke("StartMove", 2.5f);
+		ShowTyutoreal(3);
+	}
+
+	//はじめてのダンジョン、戦闘、分かれ道でセフィが説明する
+	void ShowTyutoreal(int step){
+		if (!GlobalParam.HevenPartyFlg && PlayerPrefs.GetInt("TrainingTyutorealFlg" + step) == 0) {
+			tyutorealPanel.SetActive(true);
+			tyutorealPanel.GetComponent<TyutorealControoler>().CallShowText(step);
+		}
 	}
 
 	void StartMove(){
@@ -196,6 +205,7 @@ public class BattleControler : MonoBehaviour {
 			}
 			battleView.GameTextShow(11);
 			battleView.ShowJugeButton(0);
+			ShowTyutoreal(5);
 		}
 	}
 
@@ -226,6 +236,7 @@ public class BattleControler : MonoBehaviour {
 		}
 		GlobalParam.nowStep = GlobalParam.STEP.BATTLE;
 		GlobalParam.nextStep = GlobalParam.STEP.BATTLE;
+		ShowTyutoreal(4);
 	}
 
 	//次の護衛の敵 (-1 は無し)

@@ -110,11 +110,9 @@ public class SkillMaster : MonoBehaviour {
 				if (GlobalParam.BattleData[target, 3] > 0) {
 					Ailment(skillID, type, target, effect);
 				}
-				break;
+				continue;
 			}
-			if (type != (int)SkillActionType.Stun) {
-				View.ShowSkillEffect(target, SkillData.SkillDatas[skillID, 5], type, skillID);
-			}
+			View.ShowSkillEffect(target, SkillData.SkillDatas[skillID, 5], type, skillID);
 		}
 		return true;
 	}
@@ -244,10 +242,8 @@ public class SkillMaster : MonoBehaviour {
 		case (int)SkillActionType.Poison:
 			Other(target, 4, effect);
 			break;
-		case (int)SkillActionType.Stun:
-			View.ShowSkillEffect(target, SkillData.SkillDatas[skillID, 5], type, skillID);
-			break;
 		}
+		View.ShowSkillEffect(target, SkillData.SkillDatas[skillID, 5], type, skillID);
 	}
 
 	static void Down(float[,] state, float[] stateTime, int target, int effect){

@@ -61,16 +61,19 @@ public class BattleEndTests {
 
 	[Fact]
 	public void DefeatLosesTheLoot() {
-		Play play = Saves.Battle(0, 0).Until(GlobalParam.STEP.BATTLE);
+		Play play = Saves.Battle(2, 0).Until(GlobalParam.STEP.BATTLE);
 		GlobalParam.getGold = 50;
 		GlobalParam.getTorejyarBox1 = 2;
 		GlobalParam.bloodNum = 0;
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
 			GlobalParam.BattleData[i, 2] = 0;
 			GlobalParam.BattleData[i, 3] = 1;
+			for (int skill = 7; skill <= 10; skill++) {
+				GlobalParam.BattleData[i, skill] = -1;	//回復しないように
+			}
 			GlobalParam.BattleData[i + GlobalParam.maxPartyNum, 3] *= 1000;
 		}
-		play.Until(GlobalParam.STEP.GAMEOVER, 30).Do("wait 1");
+		play.Until(GlobalParam.STEP.GAMEOVER, 90).Do("wait 1");
 		Assert.Contains("GameText: YOU / DEFEATED", play.Screen());
 		play.Do("wait 3");
 		Assert.Contains("Lose all souls and chests gained on journey", play.Screen());

@@ -9,26 +9,38 @@ public class BattleTests {
 
 	[Fact]
 	public void BattleIsWonWithItsExpAndSouls() {
-		Play play = Saves.Battle(0, 3).Until(GlobalParam.STEP.MOVE);
-		Assert.Contains("distanceLabel: 120m", play.Screen());
+		Play play = Saves.Battle(2, 10).Until(GlobalParam.STEP.MOVE);
+		Assert.Contains("distanceLabel: 180m", play.Screen());
 		Assert.Equal(PlayerPrefs.GetInt("unitLP1") + 1, GlobalParam.NowLP[1]);
 		play.Until(GlobalParam.STEP.BATTLE).Until(GlobalParam.STEP.BATTLEEND);
 		Assert.True(GlobalParam.getGold > 0);
-		Assert.True(GlobalParam.HaveExp[1] > 0 || PlayerPrefs.GetInt("unitLevel1") > 3);
+		Assert.True(GlobalParam.HaveExp[1] > 0 || PlayerPrefs.GetInt("unitLevel1") > 10);
 		Assert.Equal(GlobalParam.HaveExp[1].ToString(), PlayerPrefs.GetString("unitEXP1"));
-		Assert.Contains("goldText: " + GlobalParam.getGold, play.Do("wait 2").Screen());
+		for (int i = 0; i < 30 && !play.Shows("goldText: " + GlobalParam.getGold); i++) {
+			play.Do("wait 0.1");	//ソウルの表示は数えながら追いつく
+		}
+		Assert.Contains("goldText: " + GlobalParam.getGold, play.Screen());
 	}
 
 	[Fact]
 	public void SkillsOfEachKindTakeEffect() {
-		Play play = Saves.Battle(0, 0).Until(GlobalParam.STEP.BATTLE);
+		Play play = Saves.Battle(2, 0).Until(GlobalParam.STEP.BATTLE);
 		int enemy = GlobalParam.maxPartyNum;
-		long hp = GlobalParam.BattleData[enemy, 3];
-		// 攻撃 (強打): 外れなければ敵のHPが減る
-		for (int i = 0; i < 20 && GlobalParam.BattleData[enemy, 3] == hp; i++) {
-			Assert.True(SkillMaster.CheckSkills(0, 0, false));
+		long hp = 0;
+		for (int i = enemy; i < enemy + GlobalParam.enemyPartyNum; i++) {
+			GlobalParam.BattleData[i, 3] *= 1000;	//戦闘が終わらないように
+			hp += GlobalParam.BattleData[i, 3];
 		}
-		Assert.True(GlobalParam.BattleData[enemy, 3] < hp);
+		// 攻撃 (強打): 外れなければ敵のHPが減る
+		long left = hp;
+		for (int i = 0; i < 20 && left == hp; i++) {
+			Assert.True(SkillMaster.CheckSkills(0, 0, false));
+			left = 0;
+			for (int j = enemy; j < enemy + GlobalParam.enemyPartyNum; j++) {
+				left += GlobalParam.BattleData[j, 3];
+			}
+		}
+		Assert.True(left < hp);
 		// 回復 (ヒール): 味方全員
 		GlobalParam.BattleData[1, 3] = 1;
 		SkillMaster.CheckSkills(2, 0, false);
@@ -41,17 +53,25 @@ public class BattleTests {
 			SkillMaster.CheckSkills(4, 0, false);
 		}
 		Assert.Equal(20, GlobalParam.downState[enemy, (int)GlobalParam.STATSU_SUB_PARAM2.DOWNRATE]);
-		GlobalParam.BattleData[enemy, 3] = 100000;
-		for (int i = 0; i < 40 && GlobalParam.otherState[enemy, 0] == 0; i++) {
+		int paralysed = -1;
+		for (int i = 0; i < 40 && paralysed == -1; i++) {
 			SkillMaster.CheckSkills(11, 0, false);
+			for (int j = enemy; j < enemy + GlobalParam.enemyPartyNum; j++) {
+				if (GlobalParam.otherState[j, (int)GlobalParam.STATUSOTHER.STATUSTYPE] == 1) {
+					paralysed = j;
+				}
+			}
 		}
-		Assert.Equal(1, GlobalParam.otherState[enemy, (int)GlobalParam.STATUSOTHER.STATUSTYPE]);
-		Assert.True(Play.Find<BattleControler>().spriteControolor[enemy].skillStopFlg);
+		Assert.True(paralysed != -1);
+		Assert.True(Play.Find<BattleControler>().spriteControolor[paralysed].skillStopFlg);
 	}
 
 	[Fact]
 	public void UltimateFiresWhenItsGaugeIsFull() {
-		Play play = Saves.Battle(0, 0).Until(GlobalParam.STEP.BATTLE);
+		Play play = Saves.Battle(2, 0).Until(GlobalParam.STEP.BATTLE);
+		for (int i = GlobalParam.maxPartyNum; i < GlobalParam.maxPartyNum + GlobalParam.enemyPartyNum; i++) {
+			GlobalParam.BattleData[i, 3] *= 1000;	//戦闘が終わらないように
+		}
 		BattleViwe view = Play.Find<BattleViwe>();
 		play.Do("press BattleViwe.Skill1Button");
 		Assert.Equal(GlobalParam.STEP.BATTLE, GlobalParam.nowStep);
@@ -66,6 +86,8 @@ public class BattleTests {
 
 		PlayerPrefs.SetInt("AutoSkillFlg", 1);
 		GlobalParam.BattleData[1, 10] = 23;	//回復でない必殺技は自動で使う
+		GlobalParam.BattleData[1, 3] = GlobalParam.BattleData[1, 12];
+		GlobalParam.otherState[1, 0] = 0;
 		GlobalParam.nowTP[1] = GlobalParam.MaxTP[1];
 		play.Do("wait 0.5");
 		Assert.True(GlobalParam.nowTP[1] < GlobalParam.MaxTP[1]);

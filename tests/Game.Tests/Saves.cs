@@ -17,7 +17,9 @@ public static class Saves {
 	public static Play Battle(int mission, int level) {
 		NewGame();
 		for (int i = 0; i < 3; i++) {
-			PlayerPrefs.SetInt("unitLevel" + Warrior(5 + i * 2), level);
+			int index = Warrior(5 + i * 2);
+			PlayerPrefs.SetInt("unitLevel" + index, level);
+			PlayerPrefs.SetInt("unitLP" + index, 10);
 		}
 		GlobalParam.MissionID = mission;
 		GlobalParam.StartMissionID = mission;

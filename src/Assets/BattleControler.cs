@@ -241,9 +241,6 @@ public class BattleControler : MonoBehaviour {
 
 	//次の護衛の敵 (-1 は無し)
 	int EscortID(){
-		if (GlobalParam.enemyLiveNum > 2) {
-			return -1;
-		}
 		if (GlobalParam.HevenPartyFlg) {
 			return MissionData.HevenMissionDatas[GlobalParam.MissionID, 9 + GlobalParam.enemyLiveNum];
 		}

@@ -165,8 +165,10 @@ namespace Example {
 			}
 			deteal.stackWindow = Obj("EquipMenu", deteal.gameObject);
 			for (int i = 0; i < 3; i++) {
-				deteal.itemText[i] = Label("Item" + i, deteal.stackWindow);
+				deteal.itemText[i] = Label("Item" + i, deteal.gameObject);
+				Button(Obj("ChangeItem" + i, deteal.stackWindow), deteal, "OpenChangeItemWindow");
 			}
+			Button(Obj("SPItem", deteal.stackWindow), deteal, "SPItemButton");
 			main.UnitDetealWindow = deteal.gameObject;
 			juge.unitWindow = deteal.gameObject;
 
@@ -182,7 +184,9 @@ namespace Example {
 			MaterialWindowControoler materialWindow = Comp<MaterialWindowControoler>("MaterialWindow", root, false);
 			materialWindow.generatePlate = MaterialPlatePrefab("MaterialPlate");
 			materialWindow.gridObj = Comp<UIGrid>("Grid", materialWindow.gameObject).gameObject;
-			materialWindow.gridObj2 = Comp<UIGrid>("ShopGrid", itemWindow.gameObject).gameObject;
+			materialWindow.gridObj2 = itemWindow.gridObj;
+			itemWindow.sortText = Label("sortText", itemWindow.gameObject);
+			materialWindow.shopSortText = itemWindow.sortText;
 			materialWindow.noSkillLabel = Label("NoStone", materialWindow.gameObject, false).gameObject;
 			main.materialWindow = materialWindow.gameObject;
 			juge.materialWindow = materialWindow.gameObject;
@@ -213,7 +217,15 @@ namespace Example {
 			BunasWindowControoler bunas = Comp<BunasWindowControoler>("BunasWindow", root, false);
 			ArraySizeFor(bunas.gameObject, FamilyItemData.FamilyItemDatas.GetLength(0));
 			main.bunasItemWindowControoler = bunas;
-			Comp<BunasItemUnlockWindow>("BunasItemUnlockWindow", root, false);
+			BunasItemUnlockWindow unlock = Comp<BunasItemUnlockWindow>("BunasItemUnlockWindow", root, false);
+			Button(Obj("Close", unlock.gameObject), unlock, "Close");
+			for (int i = 0; i < FamilyItemData.FamilyItemDatas.GetLength(0); i++) {
+				ColectionItemPlate runePlate = Comp<ColectionItemPlate>("RunePlate" + i, bunas.gameObject);
+				runePlate.abrtyFlg = true;
+				runePlate.abirtyID = i;
+				runePlate.BunasItemDetealWindow = unlock.gameObject;
+				Button(runePlate.gameObject, runePlate, "ItemDetealWindow");
+			}
 			main.optionWindow = Comp<OptionControoler>("OptionWindow", root, false).gameObject;
 			HelpControoler help = Comp<HelpControoler>("HelpWindow", root, false);
 			ArraySizeFor(help.gameObject, 19);
@@ -221,6 +233,8 @@ namespace Example {
 			help.helpListWindow = Obj("HelpList", help.gameObject, false);
 			help.TextLabel = Label("Text", help.textWindow);
 			help.TitleLabel = Label("Title", help.textWindow);
+			help.nextButton = Button(Obj("Next", help.textWindow), help, "NextButton").gameObject;
+			help.backButton = Button(Obj("Back", help.textWindow), help, "BackButton").gameObject;
 			help.titleLabel = new UILabel[19];
 			for (int i = 0; i < 19; i++) {
 				help.titleLabel[i] = Label("Topic" + i, help.helpListWindow);

@@ -4,6 +4,7 @@ using UnityEngine;
 public class ArratWindow : MonoBehaviour {
 
 	public UILabel text;
+	public MapControoler mapControoler;
 
 	public void ShowText(int id){
 		GlobalParam.WindowOpenFlg = true;
@@ -27,5 +28,8 @@ public class ArratWindow : MonoBehaviour {
 		GlobalParam.NotHomeButtonFlg = false;
 		GlobalParam.WindowOpenFlg = false;
 		gameObject.SetActive(false);
+		if (GlobalParam.mapWindowFlg) {
+			mapControoler.CloseSummonObjWindow();	//召喚の窓を閉じたときのように地図へ戻る
+		}
 	}
 }

@@ -64,12 +64,18 @@ public class TeamWindow : MonoBehaviour {
 		int count = 0;
 		for (int i = 0; i < member.Length; i++) {
 			if (member[i] != index) {
+				if (!GlobalParam.HevenPartyFlg) {
+					PlayerPrefs.SetInt("TeamPositon" + count, PlayerPrefs.GetInt("TeamPositon" + i));	//後ろの戦士の列も詰める
+				}
 				member[count] = member[i];
 				count++;
 			}
 		}
 		for (int i = count; i < member.Length; i++) {
 			member[i] = -1;
+			if (!GlobalParam.HevenPartyFlg) {
+				PlayerPrefs.DeleteKey("TeamPositon" + i);
+			}
 		}
 		if (GlobalParam.HevenPartyFlg) {
 			member = GetState.GetMissionMember(true);

@@ -61,6 +61,7 @@ public class UnitDetealWindow : MonoBehaviour {
 	}
 
 	public void ReInstanceWindow(){
+		GlobalParam.WindowOpenFlg = false;	//秘薬や装備の窓から戻った
 		InstanceDetealPlate(mode, unitIndex, false, -1);
 	}
 

@@ -32,7 +32,11 @@ public class ShopTests {
 		int stonePrice = GetState.MaterialIndexData(stone)[4];
 		play.Do("press MainControoler.CloseItemWindow", "press MainControoler.OpenSellItemWindow", "press ItemWindowControoler.ChangeTab3");
 		Assert.Contains("itemNameLabel: Stone of Defense", play.Screen());
-		play.Do("press MaterialPlate.DisideButton");
+		play.Do("press ItemWindowControoler.SortButton");
+		Assert.Contains("sortText: Rarity: / Low", play.Screen());
+		play.Do("press ItemWindowControoler.ChangeTab0");
+		Assert.DoesNotContain("Stone of Defense", play.Screen());
+		play.Do("press ItemWindowControoler.ChangeTab3", "press MaterialPlate.DisideButton");
 		Assert.False(PlayerPrefs.HasKey("Material" + stone));
 		Assert.Equal(gold + price + stonePrice, GlobalParam.haveGold);
 	}

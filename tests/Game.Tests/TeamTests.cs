@@ -41,14 +41,20 @@ public class TeamTests {
 	[Fact]
 	public void ReleasedWarriorIsGoneFromSaveAndParty() {
 		int index = Saves.Warrior(5);
+		int back = Saves.Warrior(7);
+		PlayerPrefs.SetInt("TeamPositon2", 1);
 		Play play = new Play("Main").Do("wait 1");
 		MainControoler main = Play.Find<MainControoler>();
-		Assert.True(main.charaSprite[1].gameObject.activeSelf);
+		Assert.True(main.charaSprite[2].gameObject.activeSelf);
 		play.Do("press MainControoler.OpenTeamWindow", "press UnitPlate[1].DesideButton", "press JugeButtonController.YesButton");
 		Assert.False(PlayerPrefs.HasKey("UnitData" + index));
 		Assert.False(PlayerPrefs.HasKey("unitName" + index));
-		Assert.Equal(new[] { 0, -1, -1, -1 }, GetState.GetMissionMember(false));
-		Assert.False(main.charaSprite[1].gameObject.activeSelf);
+		Assert.Equal(new[] { 0, back, -1, -1 }, GetState.GetMissionMember(false));
+		Assert.False(main.charaSprite[2].gameObject.activeSelf);
+
+		// 後ろの戦士は列ごと詰める
+		Assert.Equal(1, PlayerPrefs.GetInt("TeamPositon1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("TeamPositon2"));
 	}
 
 	[Fact]
@@ -99,5 +105,7 @@ public class TeamTests {
 		Assert.Equal(cp + 1, PlayerPrefs.GetInt("unitLP" + index));
 		Assert.Equal(0, PlayerPrefs.GetInt("SPItem1"));
 		Assert.Contains("cpText: CP:" + (cp + 1), play.Screen());
+		play.Do("press MainControoler.CloseUnitDetealWindowOpen");
+		Assert.False(play.Shows("cpText"));
 	}
 }

@@ -251,12 +251,12 @@ public class MapControoler : MonoBehaviour {
 					dansionSelecter.mainControoler.soundControoler.SoundPlay(0);
 					summonWndow.SetActive(false);
 					getEinferiaWindowControoler.gameObject.SetActive(true);
+					getEinferiaWindowControoler.pageNum = 0;
 					getEinferiaWindowControoler.GenerateGetUnitPlate(summonDungeonNum);
 
 					if(summonDungeonNum == 7){
 						getEinferiaWindowControoler.NextButtonObj.SetActive(true);
 						getEinferiaWindowControoler.BuckButtonObj.SetActive(false);
-						getEinferiaWindowControoler.pageNum = 0;
 					}else{
 						getEinferiaWindowControoler.NextButtonObj.SetActive(false);
 						getEinferiaWindowControoler.BuckButtonObj.SetActive(false);

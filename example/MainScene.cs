@@ -134,7 +134,7 @@ namespace Example {
 			juge.button = new TweenPosition[] { juge.yesButtonLabel.transform.parent.gameObject.AddComponent<TweenPosition>(), juge.noButtonLabel.transform.parent.gameObject.AddComponent<TweenPosition>() };
 			juge.playerSprite = main.playerSprite.gameObject;
 			juge.blackEff = Comp<TweenAlpha>("BlackEff", root, false).gameObject;
-			juge.adButton = Button(Obj("AdButton", home), juge, "InstanceJugeButton").gameObject;
+			juge.adButton = Obj("AdButton", home);
 			juge.changeWorldButton = Button(Obj("ChangeWorldButton", home), main, "OpenChengeWorld").gameObject;
 			main.jugeButtonController = juge;
 
@@ -285,7 +285,7 @@ namespace Example {
 			einferia.unitTextWindow = Comp<UnitTextWindow>("UnitTextWindow", root, false).gameObject;
 			map.getEinferiaWindowControoler = einferia;
 
-			Comp<ADController>("ADController", root);
+			Button(juge.adButton, Comp<ADController>("ADController", root), "OpenAdWindow");
 			Comp<UnityAdsExample>("UnityAds", root);
 			Fill(root);
 			Fill(unitPlate, itemWindow.generatePlate, itemWindow.generatePlate2, materialWindow.generatePlate, stock.torejyarBox);

@@ -5,6 +5,16 @@ using UnityEngine.Advertisements;
 public class ADController : MonoBehaviour {
 
 	public GameObject gameOverAdButton;
+	public JugeButtonController jugeButtonController;
+
+	//ホームの広告ボタン: 広告を見るか聞く
+	public void OpenAdWindow(){
+		if (!GlobalParam.NotHomeButtonFlg) {
+			GlobalParam.NotHomeButtonFlg = true;
+			jugeButtonController.gameObject.SetActive(true);
+			jugeButtonController.InstanceJugeButton(2, -1, -1);
+		}
+	}
 
 	public void HideAd(){
 		Advertisement.Banner.Hide();

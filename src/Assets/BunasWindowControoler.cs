@@ -9,7 +9,6 @@ public class BunasWindowControoler : MonoBehaviour {
 	public SoundController soundControoler;
 
 	public void ShowWindow(){
-		GlobalParam.haveRunePowerPoint = PlayerPrefs.GetInt("HaveRunepower");
 		runeLabel.text = GlobalParam.haveRunePowerPoint.ToString();
 		for (int i = 0; i < abirtyLabel.Length; i++) {
 			int level = PlayerPrefs.GetInt("RunePowerLevel" + i);
@@ -30,9 +29,10 @@ public class BunasWindowControoler : MonoBehaviour {
 	public void LevelUpButton(int abirtyID){
 		int level = PlayerPrefs.GetInt("RunePowerLevel" + abirtyID);
 		int needRune = NeedRune(abirtyID);
-		if (level < FamilyItemData.FamilyItemDatas[abirtyID, 3] && PlayerPrefs.GetInt("HaveRunepower") >= needRune) {
+		if (level < FamilyItemData.FamilyItemDatas[abirtyID, 3] && GlobalParam.haveRunePowerPoint >= needRune) {
 			soundControoler.SoundPlay(14);
-			PlayerPrefs.SetInt("HaveRunepower", PlayerPrefs.GetInt("HaveRunepower") - needRune);
+			GlobalParam.haveRunePowerPoint -= needRune;
+			PlayerPrefs.SetInt("HaveRunepower", GlobalParam.haveRunePowerPoint);
 			PlayerPrefs.SetInt("RunePowerLevel" + abirtyID, level + 1);
 			GetState.GetPlayerStatsu();
 			text.text = GlobalParam.langage == 0 ? "セフィ:\n能力が上がりました！" : "Sefi:\nYour ability has grown!";

@@ -19,10 +19,10 @@ public class StockCkecker : MonoBehaviour {
 
 	//集め始めてからの時間 (最大6時間)
 	float StockHour(){
-		if (!PlayerPrefs.HasKey("StockStartTime")) {
-			PlayerPrefs.SetString("StockStartTime", DateTime.Now.Ticks.ToString());
+		if (!PlayerPrefs.HasKey("ExpAddTime")) {
+			PlayerPrefs.SetString("ExpAddTime", DateTime.Now.Ticks.ToString());
 		}
-		TimeSpan span = DateTime.Now - new DateTime(long.Parse(PlayerPrefs.GetString("StockStartTime")));
+		TimeSpan span = DateTime.Now - new DateTime(long.Parse(PlayerPrefs.GetString("ExpAddTime")));
 		return Mathf.Clamp01((float)span.TotalHours / maxHour) * maxHour;
 	}
 
@@ -44,7 +44,7 @@ public class StockCkecker : MonoBehaviour {
 		text.text = GlobalParam.langage == 0 ? "セフィ:\nソウルと宝箱を集めておきました！" : "Sefi:\nHere are the souls and chests I collected!";
 		GlobalParam.haveGold += soul;
 		PlayerPrefs.SetString("HaveGold", GlobalParam.haveGold.ToString());
-		PlayerPrefs.SetString("StockStartTime", DateTime.Now.Ticks.ToString());
+		PlayerPrefs.SetString("ExpAddTime", DateTime.Now.Ticks.ToString());
 		maxBuge.SetActive(false);
 
 		GameObject gold = InstanceBox(2);

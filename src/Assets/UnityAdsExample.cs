@@ -5,6 +5,7 @@ using UnityEngine.Advertisements;
 public class UnityAdsExample : MonoBehaviour {
 
 	public const string rewardedPlacement = "rewardedVideo";
+	public MainControoler mainControoler;
 
 	public void ShowRewardedAd(){
 		if (Advertisement.IsReady(rewardedPlacement)) {
@@ -13,6 +14,7 @@ public class UnityAdsExample : MonoBehaviour {
 			Advertisement.Show(rewardedPlacement, options);
 		} else {
 			Debug.Log("rewarded ad is not ready");
+			BackToHome();
 		}
 	}
 
@@ -22,6 +24,13 @@ public class UnityAdsExample : MonoBehaviour {
 			GlobalParam.addDropParBunas = 3;
 			Invoke("EndBunas", 600f);
 		}
+		BackToHome();
+	}
+
+	//いいえのときと同じくホームに戻す
+	void BackToHome(){
+		GlobalParam.NotHomeButtonFlg = false;
+		mainControoler.ShowText(0);
 	}
 
 	void EndBunas(){

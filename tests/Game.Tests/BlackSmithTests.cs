@@ -40,7 +40,7 @@ public class BlackSmithTests {
 
 	[Fact]
 	public void SefisBoxHandsOverWhatTimeCollected() {
-		PlayerPrefs.SetString("StockStartTime", DateTime.Now.AddHours(-3).Ticks.ToString());
+		PlayerPrefs.SetString("ExpAddTime", DateTime.Now.AddHours(-3).Ticks.ToString());
 		long gold = GlobalParam.haveGold;
 		Play play = new Play("Main").Do("wait 1");
 		Assert.True(Play.Find<StockCkecker>().maxBuge.activeInHierarchy);

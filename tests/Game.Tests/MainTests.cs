@@ -119,10 +119,17 @@ public class MainTests {
 		Fresh.State();
 		Saves.NewGame();
 		GlobalParam.debugModeFlg = true;
+		PlayerPrefs.SetString("ExpAddTime", System.DateTime.Now.AddHours(-3).Ticks.ToString());
 		Play play = new Play("Main").Do("wait 1");
+		Assert.True(Play.Find<StockCkecker>().maxBuge.activeInHierarchy);
 		Assert.Contains("maxHaveTorejyarLabel: 30", play.Screen());
 		play.Do("press DebugPloblam.DebuMaxTorejyarAdd");
 		Assert.Equal(35, PlayerPrefs.GetInt("maxHaveTorejyar"));
+		play.Do("press DebugPloblam.RunePowerPlus", "press MainControoler.OpenBunasItemWindow", "press BunasWindowControoler.LevelUpButton 0");
+		Assert.Equal(1, PlayerPrefs.GetInt("RunePowerLevel0"));
+		Assert.Equal(90, PlayerPrefs.GetInt("HaveRunepower"));
+		play.Do("press MainControoler.CloseBunasItemWindow", "press DebugPloblam.TorejyarReset", "wait 1");
+		Assert.False(Play.Find<StockCkecker>().maxBuge.activeInHierarchy);
 		play.Do("press DebugPloblam.DetaReset", "wait 0.1");
 		Assert.Contains("scene OpningEvent", play.Log());
 	}
@@ -130,10 +137,13 @@ public class MainTests {
 	[Fact]
 	public void RewardedAdOfferGivesNothingHere() {
 		Saves.NewGame();
-		Play play = new Play("Main").Do("wait 1", "press JugeButtonController.InstanceJugeButton 2 -1 -1", "press JugeButtonController.YesButton", "wait 5");
+		Play play = new Play("Main").Do("wait 1", "press ADController.OpenAdWindow", "wait 5");
+		Assert.Contains("JugeText: Watch an ad", play.Screen());
+		play.Do("press JugeButtonController.YesButton", "wait 5");
 		Assert.Equal(1, GlobalParam.goldBustBunas);
 		Assert.Equal(1, GlobalParam.addDropParBunas);
-		play.Do("press JugeButtonController.InstanceJugeButton 2 -1 -1", "press JugeButtonController.NoButton");
+		Assert.False(GlobalParam.NotHomeButtonFlg);
+		play.Do("press ADController.OpenAdWindow", "press JugeButtonController.NoButton");
 		Assert.True(PlayerPrefs.HasKey("AdButtonTime"));
 	}
 }

@@ -61,6 +61,7 @@ namespace Example {
 			unitList.generatePlate = unitPlate;
 			unitList.Grid = Comp<UIGrid>("Grid", unitList.gameObject).gameObject;
 			controller.unitWindowController = unitList;
+			juge.unitWindow = unitList.gameObject;
 			controller.changeUintPlate = Instantiate(unitPlate, unitList.gameObject).GetComponent<UnitPlate>();
 			controller.changeUintPlate.gameObject.SetActive(true);
 

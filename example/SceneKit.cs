@@ -11,6 +11,9 @@ namespace Example {
 	public static class SceneKit {
 		public const int ArraySize = 8;
 		static readonly Dictionary<GameObject, int> arraySizes = new Dictionary<GameObject, int>();
+		// ゲームのコードが null かどうかで分かれるフィールド: シーンに無いクラスなら空のまま
+		static readonly string[] nullTested = { "TorejyarBox.stockChecker", "TorejyarBox.resultControoler", "TorejyarBox.inheritanceControoler",
+			"DropItemMove.stockChecker", "DropItemMove.resultControoler", "DropItemMove.inheritanceControoler" };
 
 		// 新しいオブジェクト (親の下に)
 		public static GameObject Obj(string name, GameObject parent = null, bool active = true) {
@@ -83,6 +86,9 @@ namespace Example {
 				foreach (FieldInfo f in Fields(c.GetType())) {
 					object value = f.GetValue(c);
 					if (value is UnityEngine.Object o ? o != null : value != null) {
+						continue;
+					}
+					if (Array.IndexOf(nullTested, f.DeclaringType.Name + "." + f.Name) >= 0 && Existing(f.FieldType) == null) {
 						continue;
 					}
 					int count = arraySizes.TryGetValue(c.gameObject, out int size) ? size : ArraySize;

@@ -98,7 +98,7 @@ public class GlobalParam {
 	public static int materialHaveNum;
 
 	// プレイヤー
-	public static int langage;
+	public static int langage = Application.systemLanguage.ToString() != "Japanese" ? 1 : 0;	//機械の言語 (Main と同じ決まり)
 	public static long haveGold;
 	public static int haveRunePowerPoint;
 	public static int addVarkryPower;

@@ -99,6 +99,7 @@ public class BattleEndTests {
 	[Fact]
 	public void GameOverDialogueResetsAndReturns() {
 		PlayerPrefs.SetFloat("MapPosX", 2f);
+		GlobalParam.langage = 0;	//この台詞は日本語だけ
 		Play play = new Play("GameOver").Do("wait 5");
 		Assert.Contains("クッ、ラグナロクが始まってしまったか", play.Screen());
 		play.Taps(12, 2f).Do("wait 7");

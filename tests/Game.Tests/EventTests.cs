@@ -9,11 +9,11 @@ public class EventTests {
 	[Fact]
 	public void OpeningPlaysLineByLineToItsEnd() {
 		Play play = new Play("OpningEvent").Do("wait 3");
-		Assert.Contains("ついにラグナロクが始まった", play.Screen());
+		Assert.Contains("Ragnarok has begun.", play.Screen());
 		play.Do("tap", "tap");
-		Assert.Contains("このラグナロクに勝利するには", play.Screen());
+		Assert.Contains("O', Valkyrie!", play.Screen());
 		play.Do("tap", "tap");
-		Assert.Contains("そこでヴァルキュリアよ", play.Screen());
+		Assert.Contains("The giants are already encroaching on Asgard.", play.Screen());
 		play.Taps(40).Do("wait 4");
 		Assert.Contains("scene Main", play.Log());
 		Assert.Equal(0, PlayerPrefs.GetInt("NextEventID"));

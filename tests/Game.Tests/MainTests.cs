@@ -43,6 +43,7 @@ public class MainTests {
 		try {
 			Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
 			Fresh.State();
+			GlobalParam.langage = 0;	//日本語の機械で始めたときのように
 			Saves.NewGame();
 			GlobalParam.HevenPartyFlg = true;
 			play = new Play("Main").Do("wait 1");

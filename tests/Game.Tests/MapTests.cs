@@ -28,7 +28,7 @@ public class MapTests {
 	public void DungeonStartsItsMissionInBattle() {
 		Play play = new Play("Main").Do("wait 1", "press MainControoler.OpenMapWindow", "wait 0.5", "press MapControoler.TapMapObj 0 -1");
 		Assert.Contains("DansionName: Forest of Beginnings", play.Screen());
-		Assert.Contains("Member0: ヴァルキュリア Lv.1", play.Screen());
+		Assert.Contains("Member0: Valkyrie Lv.1", play.Screen());
 		play.Do("press DansionSelectController.StartButton", "wait 2.5");
 		Assert.Contains("scene Battle", play.Log());
 		Assert.Equal(0, GlobalParam.MissionID);

@@ -97,6 +97,7 @@ namespace Example {
 			view.skillButtonObj = Obj("SkillButtons", root);
 			for (int i = 0; i < 4; i++) {
 				view.skillButton[i] = ButtonWithLabel("SkillButton" + i, view.skillButtonObj, view, "Skill" + (i + 1) + "Button");
+				view.skillButton[i].enabled = false;	//ゲージが溜まった戦士のだけ押せる
 				view.skillLabel[i] = Label("SkillName" + i, view.skillButton[i].gameObject);
 				view.playerTpBar[i] = Comp<UIProgressBar>("TPBar" + i, view.skillButtonObj, false);
 				view.TPBarObj[i] = view.playerTpBar[i].gameObject;
@@ -147,6 +148,7 @@ namespace Example {
 			result.materialPlate = MaterialPlateInScene("ResultMaterialPlate", result.gameObject);
 			result.backFeed = Comp<TweenAlpha>("BackFeed", root, false).gameObject;
 			result.SPItemPlate = Obj("SPItemPlate", result.gameObject, false);
+			Button(Obj("CloseButton", result.SPItemPlate), result, "CloseSPItemPlate");
 			Button(Obj("BackButton", result.gameObject), result, "BackToHome");
 			battle.resultWindow = result.gameObject;
 

@@ -16,6 +16,9 @@ public class BattleControler : MonoBehaviour {
 
 	void Start () {
 		Time.timeScale = 1f;
+		if (PlayerPrefs.GetInt("PlaySpeedType") == 1) {	//設定の速さ x2 (デバッグでは x15 にもできる)
+			Time.timeScale = GlobalParam.debugModeFlg && PlayerPrefs.GetInt("debugFastBattleFlg") == 1 ? 15f : 2f;
+		}
 		BattleFanction.Instance();
 		GetState.GetPlayerStatsu();
 		GlobalParam.getGold = 0;
@@ -109,9 +112,9 @@ public class BattleControler : MonoBehaviour {
 		ShowTyutoreal(3);
 	}
 
-	//はじめてのダンジョン、戦闘、分かれ道でセフィが説明する
+	//はじめてのダンジョン、戦闘、分かれ道でセフィが説明する (説明中でなければ)
 	void ShowTyutoreal(int step){
-		if (!GlobalParam.HevenPartyFlg && PlayerPrefs.GetInt("TrainingTyutorealFlg" + step) == 0) {
+		if (!GlobalParam.HevenPartyFlg && !tyutorealPanel.activeSelf && PlayerPrefs.GetInt("TrainingTyutorealFlg" + step) == 0) {
 			tyutorealPanel.SetActive(true);
 			tyutorealPanel.GetComponent<TyutorealControoler>().CallShowText(step);
 		}
@@ -276,7 +279,7 @@ public class BattleControler : MonoBehaviour {
 			if (GlobalParam.StartMissionID >= PlayerPrefs.GetInt("ClearHevenDansion")) {
 				PlayerPrefs.SetInt("ClearHevenDansion", GlobalParam.StartMissionID + 1);
 			}
-			Invoke("BackToHome", 3f);
+			Invoke("ShowResult", 3f);	//ソウルと宝箱を受け取ってから Main へ (そこからヴァルハラへ)
 			return;
 		}
 		if (GlobalParam.MissionID > PlayerPrefs.GetInt("ClearDansion")) {
@@ -296,6 +299,7 @@ public class BattleControler : MonoBehaviour {
 
 	//先へ進む: 次のミッション (CPを1つ使う)
 	void NextMission(){
+		HideTurningPoint();
 		GlobalParam.MissionID++;
 		GlobalParam.StartMissionID++;
 		GlobalParam.expBunas++;
@@ -311,10 +315,17 @@ public class BattleControler : MonoBehaviour {
 
 	//村へ戻って結果を見る
 	void ShowResult(){
+		HideTurningPoint();
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
 			spriteControolor[i].gameObject.SetActive(false);
 		}
 		resultWindow.SetActive(true);
+	}
+
+	//分かれ道の表示は自分では消えない
+	void HideTurningPoint(){
+		battleView.SendMessage("HideBossText");
+		battleView.AreaLabel.gameObject.SetActive(false);
 	}
 
 	//全滅: 見つけた宝箱とソウルは失う

@@ -105,7 +105,7 @@ public class SkillMaster : MonoBehaviour {
 			default:
 				//弱体と状態異常: ダメージ (列9) のあと確率でかかる
 				if (SkillData.SkillDatas[skillID, 9] > 0 && Damage(skillID, userIndex, target, SkillData.SkillDatas[skillID, 9], ultimateFlg) < 0) {
-					break;
+					continue;	//外れたら何もかからない
 				}
 				if (GlobalParam.BattleData[target, 3] > 0) {
 					Ailment(skillID, type, target, effect);

@@ -45,6 +45,7 @@ public class BattleEndTests {
 		Assert.Equal(cp - 1, PlayerPrefs.GetInt("unitLP1"));
 		play.Do("wait 2");
 		Assert.Contains("StartTitle: Forest of Beginnings / 1 - 2", play.Screen());
+		Assert.False(play.Shows("TURNING"));
 	}
 
 	[Fact]
@@ -93,6 +94,10 @@ public class BattleEndTests {
 		GlobalParam.StartMissionID = 0;
 		Play play = new Play("Battle").Until(GlobalParam.STEP.QUESTCLEAR, 200).Do("wait 4");
 		Assert.Equal(1, PlayerPrefs.GetInt("ClearHevenDansion"));
+		// 勝てばソウルと宝箱は結果の画面で受け取る
+		Assert.True(Play.Find<ResultController>().gameObject.activeInHierarchy);
+		Assert.Equal((1000 + GlobalParam.getGold).ToString(), PlayerPrefs.GetString("HaveGold"));
+		play.Do("wait 10", "press ResultController.BackToHome", "wait 4");
 		Assert.Contains("scene Battle\nscene Main\nscene Inheritance", play.Log());
 	}
 

@@ -64,11 +64,29 @@ public class BattleTests {
 		}
 		Assert.True(paralysed != -1);
 		Assert.True(Play.Find<BattleControler>().spriteControolor[paralysed].skillStopFlg);
+		// 気絶 (スタン): 効かない敵には、ダメージが外れても気絶はかからない
+		SpriteControolor[] sprites = Play.Find<BattleControler>().spriteControolor;
+		GlobalParam.BattleData[0, 6] = 100000;	//遅い攻撃ほど外れる (最大30%)
+		for (int j = enemy; j < enemy + GlobalParam.enemyPartyNum; j++) {
+			GlobalParam.otherState[j, 0] = 0;
+			GlobalParam.otherStateRegist[j] = 100;
+		}
+		for (int i = 0; i < 40; i++) {
+			for (int j = enemy; j < enemy + GlobalParam.enemyPartyNum; j++) {
+				sprites[j].AttackAddTime = 0f;
+			}
+			SkillMaster.CheckSkills(16, 0, false);
+			for (int j = enemy; j < enemy + GlobalParam.enemyPartyNum; j++) {
+				Assert.NotEqual(-1.5f, sprites[j].AttackAddTime);
+			}
+		}
 	}
 
 	[Fact]
-	public void UltimateFiresWhenItsGaugeIsFull() {
+	public void UltimateFiresWhenItsGaugeIsFullAtTheChosenSpeed() {
+		PlayerPrefs.SetInt("PlaySpeedType", 1);	//設定で x2
 		Play play = Saves.Battle(2, 0).Until(GlobalParam.STEP.BATTLE);
+		Assert.Equal(2f, Time.timeScale);
 		for (int i = GlobalParam.maxPartyNum; i < GlobalParam.maxPartyNum + GlobalParam.enemyPartyNum; i++) {
 			GlobalParam.BattleData[i, 3] *= 1000;	//戦闘が終わらないように
 		}
@@ -83,6 +101,8 @@ public class BattleTests {
 		Assert.Equal(1, GlobalParam.ultimateRinkNum);
 		play.Do("wait 0.3");
 		Assert.True(GlobalParam.nowTP[0] < 1f);
+		play.Do("wait 3");
+		Assert.Equal(2f, Time.timeScale);	//必殺技のあとも設定の速さ
 
 		PlayerPrefs.SetInt("AutoSkillFlg", 1);
 		GlobalParam.BattleData[1, 10] = 23;	//回復でない必殺技は自動で使う
@@ -91,6 +111,14 @@ public class BattleTests {
 		GlobalParam.nowTP[1] = GlobalParam.MaxTP[1];
 		play.Do("wait 0.5");
 		Assert.True(GlobalParam.nowTP[1] < GlobalParam.MaxTP[1]);
+
+		// デバッグ版では x15 にできる
+		Fresh.State();
+		GlobalParam.debugModeFlg = true;
+		PlayerPrefs.SetInt("PlaySpeedType", 1);
+		PlayerPrefs.SetInt("debugFastBattleFlg", 1);
+		Saves.Battle(2, 0);
+		Assert.Equal(15f, Time.timeScale);
 	}
 
 	[Fact]

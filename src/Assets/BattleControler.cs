@@ -206,6 +206,7 @@ public class BattleControler : MonoBehaviour {
 					spriteControolor[i].CharacterMove(1);
 				}
 			}
+			MissionClear();
 			battleView.GameTextShow(11);
 			battleView.ShowJugeButton(0);
 			ShowTyutoreal(5);
@@ -282,9 +283,7 @@ public class BattleControler : MonoBehaviour {
 			Invoke("ShowResult", 3f);	//ソウルと宝箱を受け取ってから Main へ (そこからヴァルハラへ)
 			return;
 		}
-		if (GlobalParam.MissionID > PlayerPrefs.GetInt("ClearDansion")) {
-			PlayerPrefs.SetInt("ClearDansion", GlobalParam.MissionID);
-		}
+		MissionClear();
 		int dansion = MissionData.MissionDatas[GlobalParam.MissionID, 6];
 		if (PlayerPrefs.GetInt("OpenDansion") == dansion + 1 && dansion + 1 < MissionData.DansionDatas.GetLength(0)) {
 			PlayerPrefs.SetInt("OpenDansion", dansion + 2);
@@ -294,14 +293,37 @@ public class BattleControler : MonoBehaviour {
 				PlayerPrefs.SetInt("NewSummonDungeonNum", PlayerPrefs.GetInt("SummonDungeon") - 1);
 			}
 		}
-		Invoke("ShowResult", 3f);
+		Invoke("AskGoForward", 3f);
 	}
 
-	//先へ進む: 次のミッション (CPを1つ使う)
+	//ボスのあと: 先へ進むか村へ戻るか
+	void AskGoForward(){
+		GlobalParam.nowStep = GlobalParam.STEP.JUGEWAIT;
+		GlobalParam.nextStep = GlobalParam.STEP.JUGEWAIT;
+		battleView.ShowJugeButton(4);
+	}
+
+	//ミッションをクリア: 最高の通し番号を残す。はじめてのクリアで物語が進む
+	void MissionClear(){
+		if (GlobalParam.StartMissionID <= PlayerPrefs.GetInt("ClearDansion")) {
+			return;
+		}
+		PlayerPrefs.SetInt("ClearDansion", GlobalParam.StartMissionID);
+		for (int i = 1; i < EventData.eventCntorrolData.GetLength(0); i++) {
+			if (EventData.eventCntorrolData[i, 1] == GlobalParam.StartMissionID) {
+				PlayerPrefs.SetInt("NextEventID", i);
+			}
+		}
+		if (GlobalParam.StartMissionID == MissionData.MissionDatas.GetLength(0) - 1) {
+			PlayerPrefs.SetInt("NextEventID", 5);	//カインの狂気の塔へ
+		}
+	}
+
+	//先へ進む: 次のミッション (CPを1つ使う)。表の先は狂気の塔で、表をくり返す
 	void NextMission(){
 		HideTurningPoint();
-		GlobalParam.MissionID++;
 		GlobalParam.StartMissionID++;
+		GlobalParam.MissionID = GlobalParam.StartMissionID % MissionData.MissionDatas.GetLength(0);
 		GlobalParam.expBunas++;
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
 			if (GlobalParam.BattleData[i, 3] > 0) {

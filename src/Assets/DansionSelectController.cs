@@ -45,8 +45,8 @@ public class DansionSelectController : MonoBehaviour {
 			mainControoler.soundControoler.SoundPlay(9);
 			mainControoler.soundControoler.CallBGMStop();
 			GlobalParam.HevenPartyFlg = false;
-			GlobalParam.MissionID = MissionData.DansionDatas[dansionNum, 0];
-			GlobalParam.StartMissionID = GlobalParam.MissionID;
+			GlobalParam.StartMissionID = MissionData.DansionDatas[dansionNum, 0];
+			GlobalParam.MissionID = GlobalParam.StartMissionID % MissionData.MissionDatas.GetLength(0);	//狂気の塔は表の先
 			blackEff.SetActive(true);
 			blackEff.GetComponent<TweenAlpha>().PlayReverse();
 			Invoke("ChangeSean", 2f);

@@ -55,7 +55,7 @@ public class MissionData : MonoBehaviour {
 		{27,3,9,640,-40},
 		{30,3,10,700,40},
 		{33,3,11,760,120},
-		{33,3,12,820,-200}
+		{36,3,12,820,-200}	//狂気の塔: MissionDatas の先から
 	};
 	public static int[,] AreaDatas = new int[,]{
 //-,-,-,-,-,encount1,encount2,encount3,areaLevel

@@ -55,9 +55,36 @@ public class BattleEndTests {
 		Assert.Equal(2, PlayerPrefs.GetInt("ClearDansion"));
 		Assert.Equal(2, PlayerPrefs.GetInt("OpenDansion"));
 		Assert.Equal(1, PlayerPrefs.GetInt("NewDungeonNum"));
-		play.Do("wait 10");
+		play.Until(GlobalParam.STEP.JUGEWAIT, 10);
+		Assert.Contains("NoLabel: Return to the village", play.Screen());
+		play.Do("press JugeButtonController.NoButton", "wait 10");
 		Assert.True(Play.Find<ResultController>().gameObject.activeInHierarchy);
 		Assert.Equal((1000 + GlobalParam.getGold).ToString(), PlayerPrefs.GetString("HaveGold"));
+	}
+
+	[Fact]
+	public void PastTheLastMissionsBossTheMadTowerGoesOn() {
+		Saves.NewGame();
+		PlayerPrefs.SetFloat("VarktyPower", 3000f);	//負けないように
+		GlobalParam.MissionID = 35;
+		GlobalParam.StartMissionID = 35;
+		GlobalParam.langage = 1;
+		Play play = new Play("Battle").Until(GlobalParam.STEP.JUGEWAIT, 600);
+		Assert.Contains("YesLabel: Go forward", play.Screen());
+		Assert.Equal(35, PlayerPrefs.GetInt("ClearDansion"));
+		Assert.Equal(5, PlayerPrefs.GetInt("NextEventID"));	//カインの塔へのイベント
+		play.Do("press JugeButtonController.YesButton", "wait 0.5");
+		Assert.Equal(36, GlobalParam.StartMissionID);
+		Assert.Equal(0, GlobalParam.MissionID);
+		Assert.Contains("StartTitle: Mad Tower / 1 - 1", play.Screen());
+	}
+
+	[Fact]
+	public void FirstClearOfMissionSixBringsTheFirstStoryEvent() {
+		Play play = Saves.Battle(6, 30).Until(GlobalParam.STEP.JUGEWAIT);
+		Assert.Equal(1, PlayerPrefs.GetInt("NextEventID"));
+		play.Do("press JugeButtonController.YesButton", "wait 10", "press ResultController.BackToHome", "wait 3");
+		Assert.Contains("scene Battle\nscene Main\nscene Event", play.Log());
 	}
 
 	[Fact]

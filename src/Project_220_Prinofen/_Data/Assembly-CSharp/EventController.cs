@@ -293,6 +293,8 @@ public class EventController : MonoBehaviour {
 
 	void SeanChangeMain(){
 		if (GlobalParam.storyMissonID == 5) {
+			GlobalParam.StartMissionID = MissionData.MissionDatas.GetLength (0);	//狂気の塔の1階へ
+			GlobalParam.MissionID = 0;
 			Application.LoadLevel ("Battle");
 		} else {
 			Application.LoadLevel ("Main");

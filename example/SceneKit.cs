@@ -12,8 +12,8 @@ namespace Example {
 		public const int ArraySize = 8;
 		static readonly Dictionary<GameObject, int> arraySizes = new Dictionary<GameObject, int>();
 		// ゲームのコードが null かどうかで分かれるフィールド: シーンに無いクラスなら空のまま
-		static readonly string[] nullTested = { "TorejyarBox.stockChecker", "TorejyarBox.resultControoler", "TorejyarBox.inheritanceControoler",
-			"DropItemMove.stockChecker", "DropItemMove.resultControoler", "DropItemMove.inheritanceControoler" };
+		// (DropItemMove はプレハブにしかなく、箱から受け取る)
+		static readonly string[] nullTested = { "TorejyarBox.stockChecker", "TorejyarBox.resultControoler", "TorejyarBox.inheritanceControoler" };
 
 		// 新しいオブジェクト (親の下に)
 		public static GameObject Obj(string name, GameObject parent = null, bool active = true) {

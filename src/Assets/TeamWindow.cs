@@ -61,25 +61,22 @@ public class TeamWindow : MonoBehaviour {
 	//パーティから外す
 	public void UnitCancel(int index){
 		int[] member = GetState.GetMissionMember(GlobalParam.HevenPartyFlg);
-		int count = 0;
-		for (int i = 0; i < member.Length; i++) {
-			if (member[i] != index) {
-				if (!GlobalParam.HevenPartyFlg) {
-					PlayerPrefs.SetInt("TeamPositon" + count, PlayerPrefs.GetInt("TeamPositon" + i));	//後ろの戦士の列も詰める
+		if (GlobalParam.HevenPartyFlg) {
+			member[index] = -1;	//ヴァルハラでは保存番号の場所
+		} else {
+			//後ろの戦士を列ごと詰める
+			int count = 0;
+			for (int i = 0; i < member.Length; i++) {
+				if (member[i] != index) {
+					PlayerPrefs.SetInt("TeamPositon" + count, PlayerPrefs.GetInt("TeamPositon" + i));
+					member[count] = member[i];
+					count++;
 				}
-				member[count] = member[i];
-				count++;
 			}
-		}
-		for (int i = count; i < member.Length; i++) {
-			member[i] = -1;
-			if (!GlobalParam.HevenPartyFlg) {
+			for (int i = count; i < member.Length; i++) {
+				member[i] = -1;
 				PlayerPrefs.DeleteKey("TeamPositon" + i);
 			}
-		}
-		if (GlobalParam.HevenPartyFlg) {
-			member = GetState.GetMissionMember(true);
-			member[index] = -1;
 		}
 		GetState.SetAdventureMenber(member, GlobalParam.HevenPartyFlg);
 		ShowParty();

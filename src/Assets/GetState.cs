@@ -126,7 +126,7 @@ public class GetState : MonoBehaviour {
 			for (int i = 0; i < 3; i++) {
 				AddAbirty(bunas, itemData[6 + i * 2], itemData[7 + i * 2]);
 			}
-			int[] materialData = ItemMaterialIndexData(itemIndex);
+			int[] materialData = heven ? ToData(PlayerPrefs.GetString("HevenItemMaterialData" + unitIndex + "_" + pos)) : ItemMaterialIndexData(itemIndex);
 			for (int i = 1; i + 1 < materialData.Length; i += 2) {
 				AddAbirty(bunas, materialData[i], materialData[i + 1]);
 			}

@@ -1283,7 +1283,7 @@ public class InheritanceControoler : MonoBehaviour
 			AddLilepointFlg = false;
 			EndAddLikePoint();
 		}
-		else if (lilePoint <= 0)
+		else if (nowLikePoint + tmpLikePoint <= 0)
 		{
 			lilePoint = 0;
 			AddLilepointFlg = false;
@@ -1578,7 +1578,7 @@ public class InheritanceControoler : MonoBehaviour
 				if (MissionData.SummonAreaData[GlobalParam.CallEinferiaArea,i * 2 + 4] != -1)
 				{
 					tmpOdd += MissionData.SummonAreaData[GlobalParam.CallEinferiaArea,i * 2 + 5];
-					if (randumNumber <= tmpOdd)
+					if (randumNumber < tmpOdd)
 					{
 						// 見つかった
 						unitID = MissionData.SummonAreaData[GlobalParam.CallEinferiaArea,i * 2 + 4];
@@ -2025,7 +2025,9 @@ public class InheritanceControoler : MonoBehaviour
 			if (PlayerPrefs.GetInt("HevenUnitItem" + index + "_" + i) != -1)
 			{
 				PlayerPrefs.SetString("HevenItemData" + index + "_" + i, PlayerPrefs.GetString("ItemData" + tmpData[i]));
+				PlayerPrefs.SetString("HevenItemMaterialData" + index + "_" + i, string.Join(",", GetState.ItemMaterialIndexData(tmpData[i])));
 				PlayerPrefs.DeleteKey("ItemData" + tmpData[i]);
+				PlayerPrefs.DeleteKey("ItemMaterialData" + tmpData[i]);
 			}
 			else
 			{
@@ -2165,7 +2167,7 @@ public class InheritanceControoler : MonoBehaviour
 		
 		totalSoul2 = totalSoul;
 		
-		if (totalSoul > PlayerPrefs.GetInt("BestScore"))
+		if (totalSoul > long.Parse(PlayerPrefs.GetString("BestScore", "0")))
 		{
 			PlayerPrefs.SetString("BestScore", totalSoul.ToString());
 		}

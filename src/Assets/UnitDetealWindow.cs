@@ -51,9 +51,8 @@ public class UnitDetealWindow : MonoBehaviour {
 		for (int i = 0; i < skillText.Length; i++) {
 			skillText[i].text = "-";
 			if (skills[i] != -1) {
-				int index = unitIndex < GlobalParam.maxPartyNum ? unitIndex : GlobalParam.maxPartyNum;
 				string skillName = GlobalParam.langage == 0 ? SkillData.SkillNameJp[skills[i]] : SkillData.SkillNameEn[skills[i]];
-				string skillTextStr = GlobalParam.langage == 0 ? SkillDetealWindow.SkillTextShowJP(skills[i], index) : SkillDetealWindow.SkillTextShowEn(skills[i], index);
+				string skillTextStr = GlobalParam.langage == 0 ? SkillDetealWindow.SkillTextShowJP(skills[i], unitIndex) : SkillDetealWindow.SkillTextShowEn(skills[i], unitIndex);
 				skillText[i].text = skillName + "\n" + skillTextStr;
 			}
 		}

@@ -22,6 +22,7 @@ public class UnityAdsExample : MonoBehaviour {
 		if (result == ShowResult.Finished) {
 			GlobalParam.goldBustBunas = 3;
 			GlobalParam.addDropParBunas = 3;
+			CancelInvoke("EndBunas");	//前の広告の10分は新しい10分に替わる
 			Invoke("EndBunas", 600f);
 		}
 		BackToHome();

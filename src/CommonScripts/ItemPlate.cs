@@ -122,7 +122,7 @@ public class ItemPlate : MonoBehaviour {
 				if ( !_isRendered ) {
 				if(gameObject.transform.position.y >= 1.6f){
 					if(posIndex == 0 && PlayerPrefs.GetInt("UnitItem" + unitIndex + "_" + itemPos) != -1 && type != 2&& type != 5 && type != 6&& type != 9){
-						if(itemListIndex + skipCount < GetState.haveItemDataList.Count){
+						if(itemListIndex + skipCount -1 < GetState.haveItemDataList.Count){
 							itemListIndex += skipCount -1;
 							posIndex += skipCount;
 							gameObject.transform.position = new Vector3(startPlate.transform.position.x,startPlate.transform.position.y - plateMargin * posIndex,startPlate.transform.position.z);

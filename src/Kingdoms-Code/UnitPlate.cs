@@ -73,6 +73,7 @@ public class UnitPlate : MonoBehaviour
 		defaltPos = base.gameObject.transform.position;
 		unitDetealType = type;
 		index = _index;
+		unitID = _index;
 		charaSprite.gameObject.SetActive(true);
 		int level;
 		int[] unitStatsu;

@@ -261,6 +261,10 @@ public class SkillDetealWindow : MonoBehaviour
     
     public static string SkillTextShowEn(int skillID, int index)
     {
+        if (index >= GlobalParam.maxPartyNum)
+        {
+            index = GlobalParam.maxPartyNum; //ダミースキルはスキル補正は発生しない
+        }
         string text = string.Empty;
         switch(SkillData.SkillDatas[skillID, 3])
         {
@@ -749,11 +753,11 @@ public class SkillDetealWindow : MonoBehaviour
                      break;
                      
                  case (int)AbirtyType.ATKBONUS:
-                     Text += "攻撃力 [fff700]" + koukaNum + "%[-]UP";
+                     Text += "ATK [fff700]" + koukaNum + "%[-]UP";
                      break;
                  
                  case (int)AbirtyType.DEFBONUS:
-                     Text += "防御力 [fff700]" + koukaNum + "%[-]UP";
+                     Text += "DEF [fff700]" + koukaNum + "%[-]UP";
                      break;
                      
                  case (int)AbirtyType.HPBONUS:

@@ -80,6 +80,24 @@ public class BattleEndTests {
 	}
 
 	[Fact]
+	public void AutoFloorAtTheTablesLastMissionStillAsks() {
+		Saves.NewGame();
+		PlayerPrefs.SetFloat("VarktyPower", 3000f);
+		PlayerPrefs.SetInt("AutoFloorFlg", 1);
+		PlayerPrefs.SetInt("ClearDansion", 80);	//狂気の塔を登ったあと、表の最後のミッションへ
+		GlobalParam.MissionID = 35;
+		GlobalParam.StartMissionID = 35;
+		GlobalParam.langage = 1;
+		System.IO.TextWriter error = System.Console.Error;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetError(log);	//Debug.Log の出る先
+		Play play = new Play("Battle").Until(GlobalParam.STEP.JUGEWAIT, 600).Do("wait 1");
+		System.Console.SetError(error);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Contains("NoLabel: Return to the village", play.Screen());
+	}
+
+	[Fact]
 	public void FirstClearOfMissionSixBringsTheFirstStoryEvent() {
 		Play play = Saves.Battle(6, 30).Until(GlobalParam.STEP.JUGEWAIT);
 		Assert.Equal(1, PlayerPrefs.GetInt("NextEventID"));
@@ -131,9 +149,9 @@ public class BattleEndTests {
 	[Fact]
 	public void GameOverDialogueResetsAndReturns() {
 		PlayerPrefs.SetFloat("MapPosX", 2f);
-		GlobalParam.langage = 0;	//この台詞は日本語だけ
+		GlobalParam.langage = 1;
 		Play play = new Play("GameOver").Do("wait 5");
-		Assert.Contains("クッ、ラグナロクが始まってしまったか", play.Screen());
+		Assert.Contains("Text: Valkyrie: / Ugh, so Ragnarok has begun", play.Screen());
 		play.Taps(12, 2f).Do("wait 7");
 		Assert.Equal(-50, PlayerPrefs.GetInt("ActionCount"));
 		Assert.False(PlayerPrefs.HasKey("MapPosX"));

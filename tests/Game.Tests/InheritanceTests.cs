@@ -56,16 +56,35 @@ public class InheritanceTests {
 	public void OdinRatesTheWarriorSentToValhalla() {
 		int warrior = Saves.Warrior(5);
 		PlayerPrefs.SetInt("unitLP" + warrior, 0);
+		PlayerPrefs.SetInt("unitLevel" + warrior, 60);	//オーディンの信頼が上がる強さ
+		PlayerPrefs.SetInt("HaveLikePoint", 0);
+		PlayerPrefs.SetString("BestScore", "99999999");
+		int ring = ItemDataGenerate.ItemGenerate(15, 2, 0);
+		PlayerPrefs.SetInt("UnitItem" + warrior + "_2", ring);
+		PlayerPrefs.SetString("ItemMaterialData" + ring, "0,0,50");	//攻撃 +50% の魔石
+		int attack = GetState.GetUnitStatsu(60, warrior, -1, false)[0];
 		string record = PlayerPrefs.GetString("UnitData" + warrior);
 		GlobalParam.deleatIndex = warrior;
 		GlobalParam.HevenPartyFlg = true;
 		GetState.GetPlayerStatsu();
-		Play play = new Play("Inheritance").Do("wait 2").Taps(30, 1.5f);
+		Play play = new Play("Inheritance").Do("wait 2");
+		for (int i = 0; i < 30 && !play.Shows("TrustCount"); i++) {
+			play.Taps(1, 1.5f);
+		}
+		play.Do("wait 2");
+		Assert.Contains("TrustCount: 9", play.Screen());	//0 から数え上げる
+		play.Taps(10, 1.5f);
 		Assert.Contains("scene Inheritance\nscene Main", play.Log());
 		Assert.True(long.Parse(PlayerPrefs.GetString("HaveGold")) >= 1500);
 		Assert.True(PlayerPrefs.GetInt("HaveRunepower") > 0);
-		Assert.NotEqual(10, PlayerPrefs.GetInt("HaveLikePoint"));
+		Assert.Equal(9, PlayerPrefs.GetInt("HaveLikePoint"));
+		Assert.Equal("99999999", PlayerPrefs.GetString("BestScore"));
 		Assert.Equal(record, PlayerPrefs.GetString("HevenUnitData1"));
+		// 魔石は送った指輪と共にヴァルハラへ。空いた番号の新しい指輪は別物
+		Assert.False(PlayerPrefs.HasKey("ItemMaterialData" + ring));
+		Assert.Equal(ring, ItemDataGenerate.ItemGenerate(15, 2, 0));
+		PlayerPrefs.SetString("ItemMaterialData" + ring, "0,1,50");
+		Assert.Equal(attack, GetState.GetUnitStatsu(60, 1, -1, true)[0]);
 		Assert.False(PlayerPrefs.HasKey("UnitData" + warrior));
 		Assert.Equal(new[] { 0, 1, -1, -1 }, GetState.GetMissionMember(true));
 		Assert.Equal(new[] { 0, -1, -1, -1 }, GetState.GetMissionMember(false));

@@ -26,9 +26,12 @@ public class MainTests {
 
 		Fresh.State();
 		Saves.NewGame();
+		PlayerPrefs.DeleteKey("BalamceFlg3");	//その調整の前のセーブ
+		PlayerPrefs.SetFloat("VarktyPower", 31f);
 		play = new Play("Main").Do("wait 0.1");
 		Assert.DoesNotContain("scene Event", play.Log());
 		Assert.DoesNotContain("scene Inheritance", play.Log());
+		Assert.Equal(31f, PlayerPrefs.GetFloat("VarktyPower"));
 	}
 
 	[Fact]

@@ -22,6 +22,7 @@ public class TeamTests {
 		float x = Plate(1).transform.position.x;
 		play.Do("press UnitPlate[1].PosChangeButton");
 		Assert.Equal(1, PlayerPrefs.GetInt("TeamPositon1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("UnitPos" + first));
 		Assert.NotEqual(x, Plate(1).transform.position.x);
 
 		// ヴァルハラの戦士は外して、一覧から戻せる

@@ -37,7 +37,7 @@ public class BattleFanction : MonoBehaviour
 			if (attakAtk < 0) {
 				attakAtk = 1;
 			}
-			if (targetDeF < 0) {
+			if (targetDeF <= 0) {
 				targetDeF = 1;
 			}
 			float DamageC = (attakAtk * attakAtk) / (attakAtk * attakAtk + targetDeF * targetDeF * (1 + (attakAtk / targetDeF)));
@@ -54,7 +54,7 @@ public class BattleFanction : MonoBehaviour
 				}
 			}
 			if (GlobalParam.attackCount [attakerIndex, 0] > 0) {
-				Damage = (int)(Damage * GlobalParam.attackCount [attakerIndex, 1] / 100f);
+				Damage = (long)(Damage * GlobalParam.attackCount [attakerIndex, 1] / 100f);
 			}
 
 			if (longRangeFlg != 1) {

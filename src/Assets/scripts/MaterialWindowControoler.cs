@@ -86,6 +86,8 @@ public class MaterialWindowControoler : MonoBehaviour {
 		haveSkillNum.text=GlobalParam.materialHaveNum+ " / " + GlobalParam.maxHaveMaterialNumShow;
 		if(GlobalParam.materialHaveNum >= GlobalParam.maxHaveMaterialNumShow){
 			haveSkillNum.color=overColor;
+		}else{
+			haveSkillNum.color=Color.white;
 		}
 
 		

@@ -116,7 +116,7 @@ public class MainControoler : MonoBehaviour
                 }
             }
             Debug.Log(PlayerPrefs.GetInt("VarktyPower"));
-            PlayerPrefs.SetFloat("VarktyPower", PlayerPrefs.GetInt("VarktyPower") + karyPower);
+            PlayerPrefs.SetFloat("VarktyPower", PlayerPrefs.GetFloat("VarktyPower") + karyPower);
             Debug.Log(PlayerPrefs.GetInt("VarktyPower"));
 
             if (PlayerPrefs.GetInt("ClearDansion") == 150)
@@ -790,7 +790,7 @@ public class MainControoler : MonoBehaviour
 	   }
 	   else
 	   {
-		  textWindow.GetComponentInChildren<UILabel>().text = "A [fff900]" + ItemData.ItemNameJp[itemIDNum] + "[-] has appeared!";
+		  textWindow.GetComponentInChildren<UILabel>().text = "A [fff900]" + ItemData.ItemNameEn[itemIDNum] + "[-] has appeared!";
 	   }
 
 	   textWindow.GetComponentInChildren<TweenScale>().ResetToBeginning();

@@ -531,11 +531,10 @@ public class BattleViwe : MonoBehaviour {
 		if(!GlobalParam.lowEffectFlg){
 			Vector3 effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].z);
 			GameObject eff = Instantiate(HitEff[40],effpos,HitEff[40].transform.rotation) as GameObject;
-			InstanceTextObj(targetDataIndex,healPoint,true,false);
 			Destroy(eff,1.5f);
-		}else{
-			soundControoler.SoundPlay(14);
 		}
+		InstanceTextObj(targetDataIndex,healPoint,true,false);
+		soundControoler.SoundPlay(14);
 		
 		Vector3 Txtpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].y,-1);
 
@@ -559,7 +558,7 @@ public class BattleViwe : MonoBehaviour {
 				damageObj.GetComponent<TextMesh>().text = damage.ToString();
 			}else{
 				GameObject damageObj = Instantiate(this.DamageText,pos,this.DamageText.transform.rotation) as GameObject;
-				damageObj.GetComponent<TextMesh>().text = damage.ToString();
+				damageObj.GetComponent<TextMesh>().text = damage == -1 ? "Miss" : damage.ToString();
 
 				if(criticalFlg){
 					damageObj.GetComponent<TextMesh>().color = this.CriticalDamageColor;

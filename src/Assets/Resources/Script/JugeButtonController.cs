@@ -174,6 +174,7 @@ public class JugeButtonController : MonoBehaviour {
 
 			if(PlayerPrefs.GetInt("AutoFloorFlg")==1 &&
 				PlayerPrefs.GetInt("ClearDansion")>=GlobalParam.MissionID+1 &&
+				GlobalParam.MissionID+1<MissionData.MissionDatas.GetLength(0) &&
 				MissionData.MissionDatas[GlobalParam.MissionID,6]==MissionData.MissionDatas[GlobalParam.MissionID+1,6]){
 
 				Invoke("NoButton",0.7f);

@@ -18,7 +18,7 @@ public class MessageWindow : MonoBehaviour {
 			if(GlobalParam.langage==0){
 				text.text="ラグナロクが開始される時間が５日伸びました\n新たなユニットが使用できるようになりました";
 			}else{
-				text.text = "You have lost the Gold and Treasure Chests that you have acquired…";
+				text.text = "The start of Ragnarok has been put off by 5 days\nA new unit can now be used";
 			}
 			break;
 		}

@@ -257,7 +257,7 @@ public class ItemWindowControoler : MonoBehaviour
 						}
 				}
 
-				if (tabNum == -1) {
+				if (tabNum == -1 && tabType != 3) {
 						haveNumLabel.text = GlobalParam.itemHaveNum + " / " + GlobalParam.maxHaveItemNumShow;
 						if (GlobalParam.itemHaveNum >= GlobalParam.maxHaveItemNumShow) {
 								haveNumLabel.color = itemOverColor;

@@ -160,6 +160,7 @@ public class EventController : MonoBehaviour {
 							TalkEffect (System.Convert.ToInt32 (EventData.eventTextEn [nextNum, 1]));
 						}
 					}
+					nextNum = 0;
 				}
 			}
 

@@ -119,6 +119,32 @@ public class GameOverControoler : MonoBehaviour {
 				text.text = "ヴァルキリー:\n次こそは勝つぞ";
 				break;
 			}
+		}else{
+			switch (textNum){
+			case 1:
+				text.text = "Valkyrie:\nUgh, so Ragnarok has begun";
+				break;
+				
+			case 2:
+				text.text = "Valkyrie:\nBut there's no need to give up yet";
+				break;
+				
+			case 3:
+				text.text = "Valkyrie:\nI just have to go back to the past once more through time";
+				break;
+				
+			case 4:
+				text.text = "Valkyrie:\nThe gods we defeated will come back, but the equipment we have, my level and the lands we freed will all remain";
+				break;
+			
+			case 5:
+				text.text = "Valkyrie:\nIn other words, a new game, only stronger";
+				break;
+			
+			case 6:
+				text.text = "Valkyrie:\nNext time we'll win";
+				break;
+			}
 		}
 		text.gameObject.GetComponent<TypewriterEffect> ().ResetToBeginning ();
 	}

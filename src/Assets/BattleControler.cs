@@ -49,15 +49,15 @@ public class BattleControler : MonoBehaviour {
 		int[] member = GetState.GetMissionMember(GlobalParam.HevenPartyFlg);
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
 			if (i >= member.Length || member[i] == -1) {
-				GlobalParam.BattleData[i, 0] = -1;
-				GlobalParam.BattleData[i, 3] = 0;
-				GlobalParam.BattleData[i, 10] = -1;
-				GlobalParam.BattleData[i, 13] = i;
+				GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.ENEMYID] = -1;
+				GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] = 0;
+				GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.SPSKILL1] = -1;
+				GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.TARGETINFO] = i;
 				continue;
 			}
-			GlobalParam.BattleData[i, 14] = member[i];
+			GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.DATAINDEX] = member[i];
 			SetActiveUnitStatsu(member[i], GlobalParam.HevenPartyFlg && member[i] != 0, i);
-			GlobalParam.BattleData[i, 3] = GlobalParam.BattleData[i, 12];
+			GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP_MAX];
 			long exp = 0;
 			long.TryParse(PlayerPrefs.GetString("unitEXP" + member[i], "0"), out exp);
 			GlobalParam.HaveExp[i] = exp;
@@ -68,24 +68,24 @@ public class BattleControler : MonoBehaviour {
 	public void SetActiveUnitStatsu(int unitIndex, bool heven, int partyIndex){
 		int level = unitIndex == 0 ? GetState.GetVarkyLevel() : PlayerPrefs.GetInt((heven ? "HevenUnitLevel" : "unitLevel") + unitIndex);
 		int[] statsu = GetState.GetUnitStatsu(level, unitIndex, partyIndex, heven);
-		long hpUp = statsu[2] - GlobalParam.BattleData[partyIndex, 12];
-		GlobalParam.BattleData[partyIndex, 0] = statsu[8];
-		GlobalParam.BattleData[partyIndex, 1] = statsu[0];
-		GlobalParam.BattleData[partyIndex, 2] = statsu[1];
-		if (GlobalParam.BattleData[partyIndex, 3] > 0) {
-			GlobalParam.BattleData[partyIndex, 3] += hpUp;
+		long hpUp = statsu[2] - GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.HP_MAX];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.ENEMYID] = statsu[8];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.ATK] = statsu[0];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.DEF] = statsu[1];
+		if (GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.HP] > 0) {
+			GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.HP] += hpUp;
 		}
-		GlobalParam.BattleData[partyIndex, 5] = 10;	//経験値の基準
-		GlobalParam.BattleData[partyIndex, 6] = statsu[3];
-		GlobalParam.BattleData[partyIndex, 7] = statsu[9];
-		GlobalParam.BattleData[partyIndex, 8] = statsu[10];
-		GlobalParam.BattleData[partyIndex, 9] = statsu[11];
-		GlobalParam.BattleData[partyIndex, 10] = statsu[6];
-		GlobalParam.BattleData[partyIndex, 11] = 0;
-		GlobalParam.BattleData[partyIndex, 12] = statsu[2];
-		GlobalParam.BattleData[partyIndex, 13] = partyIndex;
-		GlobalParam.BattleData[partyIndex, 15] = 0;
-		GlobalParam.BattleData[partyIndex, 16] = statsu[12];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.LEVEL] = 10;	//経験値の基準
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.WAIT] = statsu[3];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.SKILL1] = statsu[9];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.SKILL1 + 1] = statsu[10];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.SKILL1 + 2] = statsu[11];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.SPSKILL1] = statsu[6];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.ELEMENT] = 0;
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.HP_MAX] = statsu[2];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.TARGETINFO] = partyIndex;
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.ENEMYFLG] = 0;
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.CRIRATE] = statsu[12];
 		GlobalParam.MaxTP[partyIndex] = statsu[4];
 	}
 
@@ -98,7 +98,7 @@ public class BattleControler : MonoBehaviour {
 		GlobalParam.liveMember = 0;
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
 			spriteControolor[i].InstancesSrite();
-			if (GlobalParam.BattleData[i, 3] > 0) {
+			if (GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] > 0) {
 				GlobalParam.liveMember++;
 				spriteControolor[i].CharacterMove(0);
 			}
@@ -128,9 +128,9 @@ public class BattleControler : MonoBehaviour {
 	void ClearEnemy(){
 		for (int j = 0; j < GlobalParam.enemyPartyNum; j++) {
 			int index = GlobalParam.maxPartyNum + j;
-			GlobalParam.BattleData[index, 0] = -1;
-			GlobalParam.BattleData[index, 3] = 0;
-			GlobalParam.BattleData[index, 13] = index;
+			GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.ENEMYID] = -1;
+			GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.HP] = 0;
+			GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.TARGETINFO] = index;
 			spriteControolor[index].gameObject.SetActive(false);
 		}
 	}
@@ -202,7 +202,7 @@ public class BattleControler : MonoBehaviour {
 			GlobalParam.nowStep = GlobalParam.STEP.JUGEWAIT;
 			GlobalParam.nextStep = GlobalParam.STEP.JUGEWAIT;
 			for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
-				if (GlobalParam.BattleData[i, 3] > 0) {
+				if (GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] > 0) {
 					spriteControolor[i].CharacterMove(1);
 				}
 			}
@@ -252,8 +252,8 @@ public class BattleControler : MonoBehaviour {
 	}
 
 	void ShowEnemy(int index){
-		GlobalParam.BattleData[index, 13] = index;
-		GlobalParam.BattleData[index, 15] = 1;
+		GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.TARGETINFO] = index;
+		GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.ENEMYFLG] = 1;
 		spriteControolor[index].gameObject.SetActive(true);
 		spriteControolor[index].InstancesSrite();
 		GlobalParam.enemyLiveNum++;
@@ -326,7 +326,7 @@ public class BattleControler : MonoBehaviour {
 		GlobalParam.MissionID = GlobalParam.StartMissionID % MissionData.MissionDatas.GetLength(0);
 		GlobalParam.expBunas++;
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
-			if (GlobalParam.BattleData[i, 3] > 0) {
+			if (GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] > 0) {
 				spriteControolor[i].CharacterMove(6);
 			}
 		}
@@ -374,11 +374,11 @@ public class BattleControler : MonoBehaviour {
 	//復活の翼で倒れた仲間を戻す
 	public void BloodRecover(int index){
 		GlobalParam.bloodNum--;
-		int heal = (int)(GlobalParam.BattleData[index, 12] * 0.5f);
+		int heal = (int)(GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.HP_MAX] * 0.5f);
 		heal += heal * GlobalParam.addRecoverBunas[index] / 100;
-		GlobalParam.BattleData[index, 3] = heal;
-		if (GlobalParam.BattleData[index, 3] > GlobalParam.BattleData[index, 12]) {
-			GlobalParam.BattleData[index, 3] = GlobalParam.BattleData[index, 12];
+		GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.HP] = heal;
+		if (GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.HP] > GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.HP_MAX]) {
+			GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[index, (int)GlobalParam.STRUCT.HP_MAX];
 		}
 		battleView.ShowRezarectionEffect(index, 40, heal);
 		if (PlayerPrefs.GetInt("TrainingTyutorealFlg7") == 0) {

@@ -152,9 +152,9 @@ public class BattleViwe : MonoBehaviour {
 		int index = 0;
 
 		for(var i=0;i<GlobalParam.maxPartyNum;i++){
-			if(GlobalParam.BattleData[i,10] != -1){
-				playerTpBar[(int)GlobalParam.BattleData[i,13]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
-				TPBarObj[(int)GlobalParam.BattleData[i,13]].SetActive(true);
+			if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1] != -1){
+				playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
+				TPBarObj[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].SetActive(true);
 			}
 		}
 
@@ -248,7 +248,7 @@ public class BattleViwe : MonoBehaviour {
 			GlobalParam.nowTP[index] = (float)GlobalParam.MaxTP[index];
 			SkillStanbyCheck();
 		}
-		playerTpBar[(int)GlobalParam.BattleData[index,13]].value = (float)GlobalParam.nowTP[index]/(float)GlobalParam.MaxTP[index];
+		playerTpBar[(int)GlobalParam.BattleData[index,(int)GlobalParam.STRUCT.TARGETINFO]].value = (float)GlobalParam.nowTP[index]/(float)GlobalParam.MaxTP[index];
 	}
 
 
@@ -256,7 +256,7 @@ public class BattleViwe : MonoBehaviour {
 		while(true){
 			if(GlobalParam.nowStep == GlobalParam.STEP.BATTLE){
 				for(var i=0;i<GlobalParam.maxPartyNum;i++){
-					if(GlobalParam.BattleData[i,3] >0 && GlobalParam.otherState[i,0] != 1 && GlobalParam.otherState[i,0] != 3 && GlobalParam.BattleData[i,10] != -1 && GlobalParam.nowTP[i] < (float)GlobalParam.MaxTP[i]){
+					if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] >0 && GlobalParam.otherState[i,(int)GlobalParam.STATUSOTHER.STATUSTYPE] != 1 && GlobalParam.otherState[i,(int)GlobalParam.STATUSOTHER.STATUSTYPE] != 3 && GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1] != -1 && GlobalParam.nowTP[i] < (float)GlobalParam.MaxTP[i]){
 						TpBarMove(i);
 					}
 				}
@@ -270,7 +270,7 @@ public class BattleViwe : MonoBehaviour {
 			if(GlobalParam.nowStep == GlobalParam.STEP.BATTLE && PlayerPrefs.GetInt("AutoSkillFlg") == 1){
 				int autoUseTmpIndex =  SkillAIControoler.UltimateSkillAI();
 				if(autoUseTmpIndex != -1){
-				    battleControler.spriteControolor[GlobalParam.BattleData[autoUseTmpIndex,13]].DoUltimateSkill();
+				    battleControler.spriteControolor[GlobalParam.BattleData[autoUseTmpIndex,(int)GlobalParam.STRUCT.TARGETINFO]].DoUltimateSkill();
 					SkillStanbyCheck();
 				}
 			}
@@ -446,7 +446,7 @@ public class BattleViwe : MonoBehaviour {
 	}
 	
 	void ShowResult(){
-		if(GlobalParam.BattleData[0,3] <=0 ){
+		if(GlobalParam.BattleData[0,(int)GlobalParam.STRUCT.HP] <=0 ){
 			GameTextShow(3);
 		}else{
 			GameTextShow(2);
@@ -507,7 +507,7 @@ public class BattleViwe : MonoBehaviour {
 		}
 
 		if(damage != -1){
-			battleControler.spriteControolor[(int)GlobalParam.BattleData[targetDataIndex,13]].HitDamage(damage);
+			battleControler.spriteControolor[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].HitDamage(damage);
 		}else{
 			soundControoler.SoundPlay(30);//未記入のダメージスキルを使ったときMiss表示
 		}
@@ -515,7 +515,7 @@ public class BattleViwe : MonoBehaviour {
 
 	public void ShowHealEffect(int targetDataIndex,int effectNum,int healPoint){
 		if(!GlobalParam.lowEffectFlg){
-			Vector3 effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].z);
+			Vector3 effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].z);
 			GameObject eff = Instantiate(HitEff[14],effpos,HitEff[14].transform.rotation) as GameObject;
 			Destroy(eff,1.5f);
 		}
@@ -529,14 +529,14 @@ public class BattleViwe : MonoBehaviour {
 	public void ShowRezarectionEffect(int targetDataIndex,int effectNum,int healPoint){
 
 		if(!GlobalParam.lowEffectFlg){
-			Vector3 effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].z);
+			Vector3 effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].z);
 			GameObject eff = Instantiate(HitEff[40],effpos,HitEff[40].transform.rotation) as GameObject;
 			Destroy(eff,1.5f);
 		}
 		InstanceTextObj(targetDataIndex,healPoint,true,false);
 		soundControoler.SoundPlay(14);
 		
-		Vector3 Txtpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].y,-1);
+		Vector3 Txtpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y,-1);
 
 		GameObject TxtObj = Instantiate(skillText,Txtpos,this.skillText.transform.rotation) as GameObject;
 		if(GlobalParam.langage == 0){
@@ -549,7 +549,7 @@ public class BattleViwe : MonoBehaviour {
 	}
 	
 	private void InstanceTextObj(int targetDataIndex,long damage,bool healFlg,bool criticalFlg){
-		int charaSpriteIndex = (int)GlobalParam.BattleData[targetDataIndex,13];
+		int charaSpriteIndex = (int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO];
 
 		if(charaSpriteIndex != -1){
 			Vector3 pos = new Vector3(GlobalParam.targetObjPos[charaSpriteIndex].x,GlobalParam.targetObjPos[charaSpriteIndex].y,-1);
@@ -671,8 +671,8 @@ public class BattleViwe : MonoBehaviour {
 			if(targetIndex == -1){
 				torejarBoxInstance.transform.position = Vector3.zero;
 			}else{
-				torejarBoxInstance.transform.position = new Vector3(GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],0],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],1],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],2]);
-				torejarBoxInstance.GetComponent<UISprite>().depth = battleControler.spriteControolor[(int)GlobalParam.BattleData[targetIndex,13]].GetComponent<UISprite>().depth;
+				torejarBoxInstance.transform.position = new Vector3(GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],0],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],1],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],2]);
+				torejarBoxInstance.GetComponent<UISprite>().depth = battleControler.spriteControolor[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponent<UISprite>().depth;
 			}
 		
 			torejarBoxInstance.transform.localScale = new Vector3(1,1,1);
@@ -734,12 +734,12 @@ public class BattleViwe : MonoBehaviour {
 			}
 
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){
-				if(GlobalParam.BattleData[i,3] > 0){
-						HealNum = (int)(GlobalParam.BattleData[i,12]*0.15f);
+				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
+						HealNum = (int)(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]*0.15f);
 						HealNum = HealNum + (int)(HealNum * GlobalParam.addRecoverBunas[i]/100);
-						GlobalParam.BattleData[i,3] += HealNum;
-						if(GlobalParam.BattleData[i,3] > GlobalParam.BattleData[i,12]){
-							GlobalParam.BattleData[i,3] = GlobalParam.BattleData[i,12];
+						GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] += HealNum;
+						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]){
+							GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX];
 						}
 						
 						ShowHealEffect(i,14,HealNum);
@@ -753,12 +753,12 @@ public class BattleViwe : MonoBehaviour {
 				textWindow.GetComponentInChildren<UILabel>().text = "Your HP recovered!";
 			}
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){
-				if(GlobalParam.BattleData[i,3] > 0){
-						HealNum = (int)(GlobalParam.BattleData[i,12]*0.40f);
+				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
+						HealNum = (int)(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]*0.40f);
 						HealNum = HealNum + (int)(HealNum * GlobalParam.addRecoverBunas[i]/100);
-						GlobalParam.BattleData[i,3] += HealNum;
-						if(GlobalParam.BattleData[i,3] > GlobalParam.BattleData[i,12]){
-							GlobalParam.BattleData[i,3] = GlobalParam.BattleData[i,12];
+						GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] += HealNum;
+						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]){
+							GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX];
 						}
 						
 						ShowHealEffect(i,14,HealNum);
@@ -773,12 +773,12 @@ public class BattleViwe : MonoBehaviour {
 			}
 
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){ 
-				if(GlobalParam.BattleData[i,3] > 0){
-						HealNum = (int)(GlobalParam.BattleData[i,12]*0.65f);
+				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
+						HealNum = (int)(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]*0.65f);
 						HealNum = HealNum + (int)(HealNum * GlobalParam.addRecoverBunas[i]/100);
-						GlobalParam.BattleData[i,3] += HealNum;
-						if(GlobalParam.BattleData[i,3] > GlobalParam.BattleData[i,12]){
-							GlobalParam.BattleData[i,3] = GlobalParam.BattleData[i,12];
+						GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] += HealNum;
+						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]){
+							GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX];
 						}
 						
 						ShowHealEffect(i,14,HealNum);
@@ -788,7 +788,7 @@ public class BattleViwe : MonoBehaviour {
 		case 3:
 			float tpNum = Random.Range(2.0f,7.5f);
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){ 
-				if(GlobalParam.BattleData[i,3] > 0){
+				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
 						GlobalParam.nowTP[i] += tpNum;
 						if(GlobalParam.nowTP[i] > (float)GlobalParam.MaxTP[i]){
 							GlobalParam.nowTP[i] = (float)GlobalParam.MaxTP[i];
@@ -799,7 +799,7 @@ public class BattleViwe : MonoBehaviour {
 							GlobalParam.nowTP[i] = GlobalParam.MaxTP[i];
 							SkillStanbyCheck();
 						}
-						playerTpBar[(int)GlobalParam.BattleData[i,13]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
+						playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
 				}
 			}
 
@@ -819,11 +819,11 @@ public class BattleViwe : MonoBehaviour {
 			}
 
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){ 
-				if(GlobalParam.BattleData[i,3] > 0){
-						HealNum = (int)(GlobalParam.BattleData[i,12]*0.20f);
-						GlobalParam.BattleData[i,3] -= HealNum;
-						if(GlobalParam.BattleData[i,3] <= 0){
-							GlobalParam.BattleData[i,3] = 1;
+				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
+						HealNum = (int)(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]*0.20f);
+						GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] -= HealNum;
+						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] <= 0){
+							GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] = 1;
 						}
 
 						ShowEffect(i,15,-1);
@@ -840,14 +840,14 @@ public class BattleViwe : MonoBehaviour {
 
 			var reduceTP = Random.Range(2.0f,6.5f);
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){ 
-				if(GlobalParam.BattleData[i,3] > 0){
+				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
 						GlobalParam.nowTP[i] -= reduceTP;
 						if(GlobalParam.nowTP[i] < 0){
 							GlobalParam.nowTP[i] = 0;
 						}
 
 						ShowEffect(i,15,-1);
-						playerTpBar[(int)GlobalParam.BattleData[i,13]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
+						playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
 				}
 			}
 			break;
@@ -857,7 +857,7 @@ public class BattleViwe : MonoBehaviour {
 	}
 	
 	public void ShowGetExp(long getExp,int targetIndex){
-		Vector3 pos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,13]].y,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,13]].z);
+		Vector3 pos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].z);
 		GameObject expTextObj = Instantiate(GetEXPText,pos,this.DamageText.transform.rotation) as GameObject;
 		
 		Destroy(expTextObj,2);
@@ -865,7 +865,7 @@ public class BattleViwe : MonoBehaviour {
 		expTextObj.GetComponent<TextMesh>().text = "Exp +"+getExp;
 	}
 	public void ShowSkillText(int targetDataIndex,int skillID,bool UltimateFlg){
-		Vector3 skillTextPos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].y-0.5f,-1);
+		Vector3 skillTextPos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y-0.5f,-1);
 		
 		GameObject skillUseText;
 		if(UltimateFlg){
@@ -890,7 +890,7 @@ public class BattleViwe : MonoBehaviour {
 	/// <param name="skillID">Skill I.</param>
 	public void ShowSkillEffect(int dataIndex,int effectNum,int skillType,int skillID){
 
-		int charaSpriteIndex = (int)GlobalParam.BattleData[dataIndex,13];
+		int charaSpriteIndex = (int)GlobalParam.BattleData[dataIndex,(int)GlobalParam.STRUCT.TARGETINFO];
 		int showEffectNum = charaSpriteIndex;
 
 		switch (skillType){
@@ -973,7 +973,7 @@ public class BattleViwe : MonoBehaviour {
 		GlobalParam.nextStep = GlobalParam.STEP.SKILLPLAY;
 		GlobalParam.nowStep = GlobalParam.STEP.SKILLPLAY;
 		timeScalSpeed = Time.timeScale;
-		int charaSpriteIndex = (int)GlobalParam.BattleData[skillUseIndex,13];
+		int charaSpriteIndex = (int)GlobalParam.BattleData[skillUseIndex,(int)GlobalParam.STRUCT.TARGETINFO];
 
 		uitimateWindow[0].SetActive(true);
 		uitimateWindow[0].GetComponent<TweenPosition>().from = new Vector3(uitimateWindow[0].GetComponent<TweenPosition>().from.x,UnitData.TweenMovePos[charaSpriteIndex,1]+80,uitimateWindow[0].GetComponent<TweenPosition>().from.z);
@@ -999,7 +999,7 @@ public class BattleViwe : MonoBehaviour {
 
 		soundControoler.SoundPlay(18);
 
-		battleControler.spriteControolor[GlobalParam.BattleData[skillUseIndex,13]].UltimateCharaSpriteShow();
+		battleControler.spriteControolor[GlobalParam.BattleData[skillUseIndex,(int)GlobalParam.STRUCT.TARGETINFO]].UltimateCharaSpriteShow();
 
 		if(GlobalParam.langage == 0){
 			uitimateWindow[1].GetComponentInChildren<UILabel>().text = SkillData.SkillNameJp[skillId];
@@ -1008,8 +1008,8 @@ public class BattleViwe : MonoBehaviour {
 		}
 
 		for(var i=0;i<battleControler.spriteControolor.Length;i++){
-			if(GlobalParam.BattleData[i,0] != -1 && skillUseIndex != i){
-				battleControler.spriteControolor[GlobalParam.BattleData[i,13]].GetComponent<UISprite>().depth -= 10;
+			if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.ENEMYID] != -1 && skillUseIndex != i){
+				battleControler.spriteControolor[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponent<UISprite>().depth -= 10;
 			}
 		}
 
@@ -1057,14 +1057,14 @@ public class BattleViwe : MonoBehaviour {
 		Time.timeScale = timeScalSpeed;
 		
 		for(var i=0;i<battleControler.spriteControolor.Length;i++){
-			if(GlobalParam.BattleData[i,0] != -1){
-				battleControler.spriteControolor[GlobalParam.BattleData[i,13]].GetComponent<UISprite>().depth = battleControler.spriteControolor[GlobalParam.BattleData[i,13]].defaltDethpe;
+			if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.ENEMYID] != -1){
+				battleControler.spriteControolor[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponent<UISprite>().depth = battleControler.spriteControolor[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].defaltDethpe;
 			}
 
 		}
 		
-		battleControler.spriteControolor[GlobalParam.BattleData[ultimateSkillUserIndex,13]].DoUltimateSkill();
-		battleControler.spriteControolor[GlobalParam.BattleData[ultimateSkillUserIndex,13]].UltimateCharaSpriteShowOff();
+		battleControler.spriteControolor[GlobalParam.BattleData[ultimateSkillUserIndex,(int)GlobalParam.STRUCT.TARGETINFO]].DoUltimateSkill();
+		battleControler.spriteControolor[GlobalParam.BattleData[ultimateSkillUserIndex,(int)GlobalParam.STRUCT.TARGETINFO]].UltimateCharaSpriteShowOff();
 
 		SkillStanbyCheck();
 
@@ -1123,10 +1123,10 @@ public class BattleViwe : MonoBehaviour {
 
 		GameObject SPItemInstance  = Instantiate(SPItemObj) as GameObject;
 		SPItemInstance.transform.parent = UIPanel.gameObject.transform;
-		SPItemInstance.transform.position = new Vector3(GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],0],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],1],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],2]);
+		SPItemInstance.transform.position = new Vector3(GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],0],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],1],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],2]);
 		UISprite[] uiSprites = SPItemInstance.GetComponentsInChildren<UISprite>();
-		uiSprites[0].depth = battleControler.spriteControolor[GlobalParam.BattleData[targetIndex,13]].GetComponent<UISprite>().depth;
-		uiSprites[1].depth = battleControler.spriteControolor[GlobalParam.BattleData[targetIndex,13]].GetComponent<UISprite>().depth -1;
+		uiSprites[0].depth = battleControler.spriteControolor[GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponent<UISprite>().depth;
+		uiSprites[1].depth = battleControler.spriteControolor[GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponent<UISprite>().depth -1;
 		
 		SPItemInstance.transform.localScale = new Vector3(1,1,1);
 		// 進化の秘薬
@@ -1185,7 +1185,7 @@ public class BattleViwe : MonoBehaviour {
 
 		if(!GlobalParam.lowEffectFlg){
 			if(effectID == -1){
-				Vector3 effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].z);
+				Vector3 effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].z);
 				GameObject deadEffectObj = Instantiate(deadEff,effpos,deadEff.transform.rotation) as GameObject;
 				Destroy(deadEffectObj,1);
 			}else if(subEffectID != -1){
@@ -1194,9 +1194,9 @@ public class BattleViwe : MonoBehaviour {
 			}else{
 				Vector3 effpos;
 				if(QuestData.effectDatas[effectID,0] == 1){
-					effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]].z);
+					effpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y-0.8f,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].z);
 				}else{
-					effpos = GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,13]];
+					effpos = GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]];
 				}
 				GameObject eff = Instantiate(HitEff[effectID],effpos,HitEff[effectID].transform.rotation) as GameObject;
 				Destroy(eff,1.0f);
@@ -1254,7 +1254,7 @@ public class BattleViwe : MonoBehaviour {
 					coinType = 12;
 				}
 				
-				Vector3 pos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,13]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,13]].y,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,13]].z);
+				Vector3 pos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO]].z);
 				GameObject goldObjInstantiate = Instantiate(goldObj,pos,goldObj.transform.rotation) as GameObject;
 				goldObjInstantiate.GetComponent<GoldCoin>().soundController = soundControoler;
 				goldObjInstantiate.SendMessage("GetGolgType",coinType);
@@ -1321,7 +1321,7 @@ public class BattleViwe : MonoBehaviour {
 
 	public void ShowStealItem(int itemID,int targetIndex){
 
-		Vector3 pos = new Vector3(GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],0],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],1],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,13],2]);
+		Vector3 pos = new Vector3(GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],0],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],1],GlobalParam.objDefaltPos[(int)GlobalParam.BattleData[targetIndex,(int)GlobalParam.STRUCT.TARGETINFO],2]);
 		GameObject DropObj = Instantiate(dropItem,pos,this.DamageText.transform.rotation) as GameObject;
 		DropObj.transform.parent = UIPanel.gameObject.transform;
 		DropObj.transform.localScale = new Vector3(1,1,1);
@@ -1340,23 +1340,23 @@ public class BattleViwe : MonoBehaviour {
 		
 		for(var i=0;i<GlobalParam.maxPartyNum;i++){
 			
-			if(GlobalParam.BattleData[i,10] != -1){
-				if(GlobalParam.BattleData[i,3] >0){
+			if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1] != -1){
+				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] >0){
 					if(GlobalParam.langage == 0){
-						if(GlobalParam.BattleData[i,10] == 403){
-							skillLabel[(int)GlobalParam.BattleData[i,13]].text = "セレスティアル\nストーム";
+						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1] == 403){
+							skillLabel[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].text = "セレスティアル\nストーム";
 						}else{
-							skillLabel[(int)GlobalParam.BattleData[i,13]].text = SkillData.SkillNameJp[GlobalParam.BattleData[i,10]];
+							skillLabel[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].text = SkillData.SkillNameJp[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1]];
 						}
 					}else{
-						skillLabel[(int)GlobalParam.BattleData[i,13]].text = SkillData.SkillNameEn[GlobalParam.BattleData[i,10]];
+						skillLabel[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].text = SkillData.SkillNameEn[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1]];
 					}
 				}else{
-					skillButton[GlobalParam.BattleData[i,13]].GetComponent<UIButton>().enabled = false;
-					skillButton[GlobalParam.BattleData[i,13]].GetComponent<UIButton>().defaultColor = buttonColor[1];
-					skillButton[(int)GlobalParam.BattleData[i,13]].GetComponentInChildren<UILabel>().text = "-";
-					skillLabel[(int)GlobalParam.BattleData[i,13]].color = buttonColor[1];
-					TPBarObj[(int)GlobalParam.BattleData[i,13]].SetActive(false);
+					skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponent<UIButton>().enabled = false;
+					skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponent<UIButton>().defaultColor = buttonColor[1];
+					skillButton[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponentInChildren<UILabel>().text = "-";
+					skillLabel[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].color = buttonColor[1];
+					TPBarObj[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].SetActive(false);
 				}
 			}
 		}
@@ -1366,26 +1366,26 @@ public class BattleViwe : MonoBehaviour {
 	public void SkillStanbyCheck(){
 		if(GlobalParam.nowStep != GlobalParam.STEP.GAMEOVER && GlobalParam.nowStep != GlobalParam.STEP.QUESTCLEAR){
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){
-				if(GlobalParam.BattleData[i,10] != -1){
-					if(GlobalParam.BattleData[i,3] > 0){
-						if(GlobalParam.MaxTP[i] <= (int)GlobalParam.nowTP[i] && !battleControler.spriteControolor[GlobalParam.BattleData[i,13]].skillStopFlg && GlobalParam.otherState[i,0] != 1 && GlobalParam.otherState[i,0] != 3){
-							skillButton[GlobalParam.BattleData[i,13]].enabled = true;
-							skillButton[GlobalParam.BattleData[i,13]].defaultColor = buttonColor[0];
-							skillButton[GlobalParam.BattleData[i,13]].GetComponentInChildren<UILabel>().color = buttonColor[0];
+				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1] != -1){
+					if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
+						if(GlobalParam.MaxTP[i] <= (int)GlobalParam.nowTP[i] && !battleControler.spriteControolor[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].skillStopFlg && GlobalParam.otherState[i,(int)GlobalParam.STATUSOTHER.STATUSTYPE] != 1 && GlobalParam.otherState[i,(int)GlobalParam.STATUSOTHER.STATUSTYPE] != 3){
+							skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].enabled = true;
+							skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].defaultColor = buttonColor[0];
+							skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponentInChildren<UILabel>().color = buttonColor[0];
 
 							if(PlayerPrefs.GetInt("TrainingTyutorealFlg6") == 0){
 								battleControler.tyutorealPanel.SetActive(true);
 								battleControler.tyutorealPanel.GetComponent<TyutorealControoler>().CallShowText(6);
 							}
 						}else{
-							skillButton[GlobalParam.BattleData[i,13]].enabled = false;
-							skillButton[GlobalParam.BattleData[i,13]].defaultColor = buttonColor[1];
-							skillButton[GlobalParam.BattleData[i,13]].GetComponentInChildren<UILabel>().color = buttonColor[1];
+							skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].enabled = false;
+							skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].defaultColor = buttonColor[1];
+							skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponentInChildren<UILabel>().color = buttonColor[1];
 						}
 					}else{
-						skillButton[GlobalParam.BattleData[i,13]].enabled = false;
-						skillButton[GlobalParam.BattleData[i,13]].defaultColor = buttonColor[1];
-						skillButton[GlobalParam.BattleData[i,13]].GetComponentInChildren<UILabel>().color = buttonColor[1];
+						skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].enabled = false;
+						skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].defaultColor = buttonColor[1];
+						skillButton[GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].GetComponentInChildren<UILabel>().color = buttonColor[1];
 					}
 				}
 			}
@@ -1399,7 +1399,7 @@ public class BattleViwe : MonoBehaviour {
 		if(GlobalParam.nowStep == GlobalParam.STEP.BATTLE){
 			var skillUserIndex = 0;
 			if(GlobalParam.nowTP[skillUserIndex] >= GlobalParam.MaxTP[skillUserIndex]){
-				StartUltimateSkill(skillUserIndex,(int)GlobalParam.BattleData[skillUserIndex,10]);
+				StartUltimateSkill(skillUserIndex,(int)GlobalParam.BattleData[skillUserIndex,(int)GlobalParam.STRUCT.SPSKILL1]);
 			}
 		}
 	}
@@ -1407,7 +1407,7 @@ public class BattleViwe : MonoBehaviour {
 		if(GlobalParam.nowStep == GlobalParam.STEP.BATTLE){
 			var skillUserIndex = 1;
 			if(GlobalParam.nowTP[skillUserIndex] >= GlobalParam.MaxTP[skillUserIndex]){
-				StartUltimateSkill(skillUserIndex,(int)GlobalParam.BattleData[skillUserIndex,10]);
+				StartUltimateSkill(skillUserIndex,(int)GlobalParam.BattleData[skillUserIndex,(int)GlobalParam.STRUCT.SPSKILL1]);
 			}
 		}
 	}
@@ -1415,7 +1415,7 @@ public class BattleViwe : MonoBehaviour {
 		if(GlobalParam.nowStep == GlobalParam.STEP.BATTLE){
 			var skillUserIndex = 2;
 			if(GlobalParam.nowTP[skillUserIndex] >= GlobalParam.MaxTP[skillUserIndex]){
-				StartUltimateSkill(skillUserIndex,(int)GlobalParam.BattleData[skillUserIndex,10]);
+				StartUltimateSkill(skillUserIndex,(int)GlobalParam.BattleData[skillUserIndex,(int)GlobalParam.STRUCT.SPSKILL1]);
 			}
 		}
 	}
@@ -1423,7 +1423,7 @@ public class BattleViwe : MonoBehaviour {
 		if(GlobalParam.nowStep == GlobalParam.STEP.BATTLE){
 			var skillUserIndex = 3;
 			if(GlobalParam.nowTP[skillUserIndex] >= GlobalParam.MaxTP[skillUserIndex]){
-				StartUltimateSkill(skillUserIndex,(int)GlobalParam.BattleData[skillUserIndex,10]);
+				StartUltimateSkill(skillUserIndex,(int)GlobalParam.BattleData[skillUserIndex,(int)GlobalParam.STRUCT.SPSKILL1]);
 			}
 		}
 	}

@@ -73,10 +73,10 @@ public class SkillMaster : MonoBehaviour {
 				}
 				break;
 			case (int)SkillActionType.Recovery:
-				Heal(target, (int)(GlobalParam.BattleData[target, 12] * effect / 100));
+				Heal(target, (int)(GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP_MAX] * effect / 100));
 				break;
 			case (int)SkillActionType.Recovery_Cure:
-				Heal(target, (int)(GlobalParam.BattleData[target, 12] * effect / 100));
+				Heal(target, (int)(GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP_MAX] * effect / 100));
 				if (GlobalParam.otherState[target, (int)GlobalParam.STATUSOTHER.STATUSTYPE] != 0) {
 					GlobalParam.otherState[target, (int)GlobalParam.STATUSOTHER.TIME] = 0.001f;	//次の確認で解ける
 				}
@@ -100,14 +100,14 @@ public class SkillMaster : MonoBehaviour {
 				break;
 			case (int)SkillActionType.Buff_DefRecovery:
 				Up(GlobalParam.defUpState, GlobalParam.upDEFStateTime, target, effect);
-				Heal(target, (int)(GlobalParam.BattleData[target, 12] * Power(SkillData.SkillDatas[skillID, 9], userIndex) / 100));
+				Heal(target, (int)(GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP_MAX] * Power(SkillData.SkillDatas[skillID, 9], userIndex) / 100));
 				break;
 			default:
 				//弱体と状態異常: ダメージ (列9) のあと確率でかかる
 				if (SkillData.SkillDatas[skillID, 9] > 0 && Damage(skillID, userIndex, target, SkillData.SkillDatas[skillID, 9], ultimateFlg) < 0) {
 					continue;	//外れたら何もかからない
 				}
-				if (GlobalParam.BattleData[target, 3] > 0) {
+				if (GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP] > 0) {
 					Ailment(skillID, type, target, effect);
 				}
 				continue;
@@ -136,7 +136,7 @@ public class SkillMaster : MonoBehaviour {
 		case 2:
 			int low = -1;
 			for (int i = allyFirst; i < allyFirst + allyNum; i++) {
-				if (GlobalParam.BattleData[i, 3] > 0 && (low == -1 || GlobalParam.BattleData[i, 3] * 100 / GlobalParam.BattleData[i, 12] < GlobalParam.BattleData[low, 3] * 100 / GlobalParam.BattleData[low, 12])) {
+				if (GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] > 0 && (low == -1 || GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] * 100 / GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP_MAX] < GlobalParam.BattleData[low, (int)GlobalParam.STRUCT.HP] * 100 / GlobalParam.BattleData[low, (int)GlobalParam.STRUCT.HP_MAX])) {
 					low = i;
 				}
 			}
@@ -156,7 +156,7 @@ public class SkillMaster : MonoBehaviour {
 
 	static void AddAlive(List<int> targets, int first, int num){
 		for (int i = first; i < first + num; i++) {
-			if (GlobalParam.BattleData[i, 0] != -1 && GlobalParam.BattleData[i, 3] > 0) {
+			if (GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.ENEMYID] != -1 && GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] > 0) {
 				targets.Add(i);
 			}
 		}
@@ -170,7 +170,7 @@ public class SkillMaster : MonoBehaviour {
 	static long Damage(int skillID, int userIndex, int target, int power, bool ultimateFlg){
 		long damage = BattleFanction.DamageSet(userIndex, target, true, SkillData.SkillDatas[skillID, 10]);
 		if (damage == -2) {
-			View.battleControler.spriteControolor[GlobalParam.BattleData[target, 13]].AttackMissTextShow();
+			View.battleControler.spriteControolor[GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.TARGETINFO]].AttackMissTextShow();
 			return -2;
 		}
 		damage = damage * power / 100 + damage * power * GlobalParam.skillPowerBunas[userIndex] / 10000;
@@ -183,13 +183,13 @@ public class SkillMaster : MonoBehaviour {
 	}
 
 	static void Heal(int target, int heal){
-		if (GlobalParam.BattleData[target, 3] <= 0) {
+		if (GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP] <= 0) {
 			return;
 		}
 		heal += heal * GlobalParam.addRecoverBunas[target] / 100;
-		GlobalParam.BattleData[target, 3] += heal;
-		if (GlobalParam.BattleData[target, 3] > GlobalParam.BattleData[target, 12]) {
-			GlobalParam.BattleData[target, 3] = GlobalParam.BattleData[target, 12];
+		GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP] += heal;
+		if (GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP] > GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP_MAX]) {
+			GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.HP_MAX];
 		}
 		View.ShowHealEffect(target, 14, heal);
 	}
@@ -202,7 +202,7 @@ public class SkillMaster : MonoBehaviour {
 
 	//弱体と状態異常 (抵抗されたらレジスト)
 	static void Ailment(int skillID, int type, int target, int effect){
-		SpriteControolor sprite = View.battleControler.spriteControolor[GlobalParam.BattleData[target, 13]];
+		SpriteControolor sprite = View.battleControler.spriteControolor[GlobalParam.BattleData[target, (int)GlobalParam.STRUCT.TARGETINFO]];
 		bool statsuDown = type == (int)SkillActionType.Debuff_Atk || type == (int)SkillActionType.Debuff_Def || type == (int)SkillActionType.Debuff_AtkDef
 			|| type == (int)SkillActionType.Debuff_AtkSpeed || type == (int)SkillActionType.Debuff_Atk_AtkSpeed;
 		int regist = statsuDown ? GlobalParam.stateDownRegist[target] : GlobalParam.otherStateRegist[target];

@@ -114,14 +114,14 @@ public class SpriteControolor : MonoBehaviour
 
 			if (GlobalParam.bossFlg || GlobalParam.bonusEnemyFlg) {//ボス出現フラグが立っていて、最後のエネミーデータ求めた時
 				if (posDataIndex == GlobalParam.maxPartyNum) {
-					formationPos = BattleFanction.GetEnemyPosition ((int)GlobalParam.BattleData [dataIndex, 0],true);
+					formationPos = BattleFanction.GetEnemyPosition ((int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],true);
 				} else {
-					formationPos = BattleFanction.GetEnemyPosition ((int)GlobalParam.BattleData [dataIndex, 0],false);
+					formationPos = BattleFanction.GetEnemyPosition ((int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],false);
 				}
 			} else {
-				formationPos = BattleFanction.GetEnemyPosition ((int)GlobalParam.BattleData [dataIndex, 0],false);
+				formationPos = BattleFanction.GetEnemyPosition ((int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],false);
 			}
-			GlobalParam.BattleData [dataIndex, 14] = posDataIndex;
+			GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.DATAINDEX] = posDataIndex;
 		}else{///味方の場合
 			dataIndex = posDataIndex;
 			tmpHp = GlobalParam.BattleData[dataIndex,(int)GlobalParam.STRUCT.HP];//ゲージのムーブ用変数に与える
@@ -130,13 +130,13 @@ public class SpriteControolor : MonoBehaviour
 			} else {
 				formationPos = PlayerPrefs.GetInt ("TeamPositon" + dataIndex);	//前後列をプレイヤーデータから引っ張る
 			}
-			if (GlobalParam.BattleData [dataIndex, 3] == 0) {//HP0のとき
+			if (GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.HP] == 0) {//HP0のとき
 				deadFlg = true;			//死んでいる状態に
 				GlobalParam.NowLP [dataIndex] = 0;
 			} else {
-				if (PlayerPrefs.GetInt ("unitLP" + GlobalParam.BattleData [dataIndex, 14]) > 0 && !GlobalParam.HevenPartyFlg) {
-					GlobalParam.NowLP [dataIndex] = PlayerPrefs.GetInt ("unitLP" + GlobalParam.BattleData [dataIndex, 14]);
-					PlayerPrefs.SetInt ("unitLP" + GlobalParam.BattleData [dataIndex, 14], PlayerPrefs.GetInt ("unitLP" + GlobalParam.BattleData [dataIndex, 14]) - 1);
+				if (PlayerPrefs.GetInt ("unitLP" + GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.DATAINDEX]) > 0 && !GlobalParam.HevenPartyFlg) {
+					GlobalParam.NowLP [dataIndex] = PlayerPrefs.GetInt ("unitLP" + GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.DATAINDEX]);
+					PlayerPrefs.SetInt ("unitLP" + GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.DATAINDEX], PlayerPrefs.GetInt ("unitLP" + GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.DATAINDEX]) - 1);
 				} else {
 					GlobalParam.NowLP [dataIndex] = 0;
 				}
@@ -339,7 +339,7 @@ public class SpriteControolor : MonoBehaviour
 				HPBar.gameObject.SetActive (true);	//表示用のHPゲージをアクティブに
 				if (dataIndex != 0 && !GlobalParam.HevenPartyFlg) {
 					CPlabel.gameObject.SetActive (true);
-					CPlabel.text = "CP:" + PlayerPrefs.GetInt ("unitLP" + GlobalParam.BattleData [dataIndex, 14]);
+					CPlabel.text = "CP:" + PlayerPrefs.GetInt ("unitLP" + GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.DATAINDEX]);
 				}
 			}
 		}
@@ -378,22 +378,22 @@ public class SpriteControolor : MonoBehaviour
 			if (GlobalParam.bossFlg || GlobalParam.bonusEnemyFlg) {//ボス出現フラグ
 				if (posDataIndex == GlobalParam.maxPartyNum) {//エネミーデータの最終位置だったら ボスデータとして呼び出す
 					if (MonsterData.BossMonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 6] == 1) {
-						spriteName = "player_" + MonsterData.BossMonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 0].ToString ();
+						spriteName = "player_" + MonsterData.BossMonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], (int)GlobalParam.BASEMONSTARTABLE.ID].ToString ();
 					} else {
-						spriteName = "monster_" + MonsterData.BossMonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 0].ToString ();
+						spriteName = "monster_" + MonsterData.BossMonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], (int)GlobalParam.BASEMONSTARTABLE.ID].ToString ();
 					}
 				} else {
 					if (MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 6] == 1) {
-						spriteName = "player_" + MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 0].ToString ();
+						spriteName = "player_" + MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], (int)GlobalParam.BASEMONSTARTABLE.ID].ToString ();
 					} else {
-						spriteName = "monster_" + MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 0].ToString ();
+						spriteName = "monster_" + MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], (int)GlobalParam.BASEMONSTARTABLE.ID].ToString ();
 					}
 				}
 			} else {
 				if (MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 6] == 1) {
-					spriteName = "player_" + MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 0].ToString ();
+					spriteName = "player_" + MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], (int)GlobalParam.BASEMONSTARTABLE.ID].ToString ();
 				} else {
-					spriteName = "monster_" + MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], 0].ToString ();
+					spriteName = "monster_" + MonsterData.MonstarDBData [(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID], (int)GlobalParam.BASEMONSTARTABLE.ID].ToString ();
 				}
 			}
 
@@ -514,7 +514,7 @@ public class SpriteControolor : MonoBehaviour
 	public void HitDamage(long damage){//ダメージが入った時
 
 		if (!deadFlg) {
-			GlobalParam.BattleData [dataIndex, 3] -= damage;//ダメージ分ライフを減らす
+			GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.HP] -= damage;//ダメージ分ライフを減らす
 
 			//仮変数
 			bool bossFlg = false;

@@ -31,8 +31,8 @@ public class BattleFanction : MonoBehaviour
 		if (criTiCalCheck == 2) {
 			Damage = -2;
 		} else {
-			float attakAtk = (float)GlobalParam.BattleData [attakerIndex, 1];
-			float targetDeF = (float)GlobalParam.BattleData [targetIndex, 2] + (int)((GlobalParam.defUpState[targetIndex, 0]-GlobalParam.defDownState[targetIndex, 0]) * (float)GlobalParam.BattleData [targetIndex, 2]/100);
+			float attakAtk = (float)GlobalParam.BattleData [attakerIndex, (int)GlobalParam.STRUCT.ATK];
+			float targetDeF = (float)GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.DEF] + (int)((GlobalParam.defUpState[targetIndex, (int)GlobalParam.STATSU_SUB_PARAM1.UPRATE]-GlobalParam.defDownState[targetIndex, (int)GlobalParam.STATSU_SUB_PARAM2.DOWNRATE]) * (float)GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.DEF]/100);
 
 			if (attakAtk < 0) {
 				attakAtk = 1;
@@ -43,11 +43,11 @@ public class BattleFanction : MonoBehaviour
 			float DamageC = (attakAtk * attakAtk) / (attakAtk * attakAtk + targetDeF * targetDeF * (1 + (attakAtk / targetDeF)));
 
 			DamageOh = (long)(attakAtk * DamageC);
-			Damage = (long)( DamageOh  * (1 + (GlobalParam.upState [attakerIndex, 0]-GlobalParam.downState [attakerIndex, 0])/ 100f));
+			Damage = (long)( DamageOh  * (1 + (GlobalParam.upState [attakerIndex, (int)GlobalParam.STATSU_SUB_PARAM1.UPRATE]-GlobalParam.downState [attakerIndex, (int)GlobalParam.STATSU_SUB_PARAM2.DOWNRATE])/ 100f));
 
 			if (criTiCalCheck == 1) {
 				GlobalParam.criticalFlg = true;
-				if (GlobalParam.BattleData [attakerIndex, 15] == 1) {
+				if (GlobalParam.BattleData [attakerIndex, (int)GlobalParam.STRUCT.ENEMYFLG] == 1) {
 					Damage = (long)( Damage * 1.25f );
 				} else {
 					Damage = (long)( Damage * 1.5f );
@@ -62,7 +62,7 @@ public class BattleFanction : MonoBehaviour
 				bool enemyArmaceFlg = false;
 				bool partyArmaceFlg = false;
 				//partyとenemyの逆転
-				if (GlobalParam.BattleData [attakerIndex, 15] == 1) {
+				if (GlobalParam.BattleData [attakerIndex, (int)GlobalParam.STRUCT.ENEMYFLG] == 1) {
 					if (GlobalParam.EnemyFrontMemberNum <= 0) {
 						partyArmaceFlg = true;
 					}
@@ -77,10 +77,10 @@ public class BattleFanction : MonoBehaviour
 						enemyArmaceFlg = true;
 					}
 				}
-				if (!enemyArmaceFlg && GlobalParam.BattleData [attakerIndex, 4] == 1) {
+				if (!enemyArmaceFlg && GlobalParam.BattleData [attakerIndex, (int)GlobalParam.STRUCT.FORMATION] == 1) {
 					Damage = (long)(Damage * longRangeDamagePar);
 				}
-				if (!partyArmaceFlg && GlobalParam.BattleData [targetIndex, 4] == 1) {
+				if (!partyArmaceFlg && GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.FORMATION] == 1) {
 					Damage = (long)(Damage * longRangeDamagePar);
 				}
 			}
@@ -101,11 +101,11 @@ public class BattleFanction : MonoBehaviour
 	public static bool DeadCheck(int targetIndex , bool enemyFlg , bool bossFlg){
 		bool DeadMemba = false;
 		if (GlobalParam.nowStep != GlobalParam.STEP.BATTLEEND ) {
-			if (GlobalParam.BattleData [targetIndex, 3] <= 0) {
-				GlobalParam.BattleData [targetIndex, 3] = 0;
+			if (GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.HP] <= 0) {
+				GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.HP] = 0;
 				if (enemyFlg == true) {
 					//敵の場合
-					long getGold = GetState.GetDefaltGetSoul (GlobalParam.StartMissionID ,(int) GlobalParam.BattleData [targetIndex, 5]) + GlobalParam.goldPlus;
+					long getGold = GetState.GetDefaltGetSoul (GlobalParam.StartMissionID ,(int) GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.LEVEL]) + GlobalParam.goldPlus;
 					getGold *= GlobalParam.goldBustBunas;
 					getGold += (long)(getGold * GlobalParam.addGoldBunas / 100f);
 					battleBiwe.InstantiateGold (getGold , targetIndex);
@@ -133,7 +133,7 @@ public class BattleFanction : MonoBehaviour
 					//味方の場合
 					if (GlobalParam.bloodNum > 0) {
 						//輸血出来る場合
-						GlobalParam.BattleData [targetIndex, 3] = 1;
+						GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.HP] = 1;
 						battleControler.BloodRecover (targetIndex);
 					} else {
 						//輸血出来ない場合
@@ -155,8 +155,8 @@ public class BattleFanction : MonoBehaviour
 		GlobalParam.criticalFlg = false;
 		int check = 0;//1に成ったらクリティカル、２に成ったら外れ
 		int criticalRate = 5 + GlobalParam.criticalParBunas [attakerIndex];
-		float attakerAgi = GlobalParam.BattleData[attakerIndex, 6] + GlobalParam.BattleData[attakerIndex, 6] * (GlobalParam.agiDownState[attakerIndex, 0]-GlobalParam.agiUpState[attakerIndex, 0])/100f;
-		float targetAgi = GlobalParam.BattleData[targetIndex, 6] + GlobalParam.BattleData[targetIndex, 6] * (GlobalParam.agiDownState[targetIndex, 0]-GlobalParam.agiUpState[targetIndex, 0])/100f;
+		float attakerAgi = GlobalParam.BattleData[attakerIndex, (int)GlobalParam.STRUCT.WAIT] + GlobalParam.BattleData[attakerIndex, (int)GlobalParam.STRUCT.WAIT] * (GlobalParam.agiDownState[attakerIndex, (int)GlobalParam.STATSU_SUB_PARAM2.DOWNRATE]-GlobalParam.agiUpState[attakerIndex, (int)GlobalParam.STATSU_SUB_PARAM1.UPRATE])/100f;
+		float targetAgi = GlobalParam.BattleData[targetIndex, (int)GlobalParam.STRUCT.WAIT] + GlobalParam.BattleData[targetIndex, (int)GlobalParam.STRUCT.WAIT] * (GlobalParam.agiDownState[targetIndex, (int)GlobalParam.STATSU_SUB_PARAM2.DOWNRATE]-GlobalParam.agiUpState[targetIndex, (int)GlobalParam.STATSU_SUB_PARAM1.UPRATE])/100f;
 
 		float Misss = (attakerAgi * attakerAgi - targetAgi * targetAgi) / ((attakerAgi + targetAgi) * 8);
 		if (Misss > 30) {
@@ -169,7 +169,7 @@ public class BattleFanction : MonoBehaviour
 			check = 1;
 		}
 		//ミス率を引いてランダムを取った時の判定でミスするかを判定
-		if( GlobalParam.otherState[targetIndex, 0] != 1 && missT < Misss){
+		if( GlobalParam.otherState[targetIndex, (int)GlobalParam.STATUSOTHER.STATUSTYPE] != 1 && missT < Misss){
 			check = 2;
 		}
 		return check;
@@ -194,11 +194,11 @@ public class BattleFanction : MonoBehaviour
 			int[] rearMembaNum = new int[ GlobalParam.maxPartyNum ];
 			for (int i = 0; i < GlobalParam.maxPartyNum ; i++) {
 				//死んでいなかったら。
-				if (GlobalParam.BattleData [i , 3] > 0) {
+				if (GlobalParam.BattleData [i , (int)GlobalParam.STRUCT.HP] > 0) {
 					rearMembaNum[frontCheck] = i;
 					frontCheck++; //生きているキャラクターの数をインクリメント。
 					//前衛にいた場合。
-					if (GlobalParam.BattleData [i , 4] == 0) {
+					if (GlobalParam.BattleData [i , (int)GlobalParam.STRUCT.FORMATION] == 0) {
 						frontMembaNum[rearCheck] = i;
 						rearCheck++;//前衛にいるキャラクターの数をインクリメント。
 					}
@@ -228,23 +228,23 @@ public class BattleFanction : MonoBehaviour
 			//敵が味方を狙う
 			for (int i = 0; i < GlobalParam.enemyPartyNum ; i++) {
 				//死んでいなかったら。
-				if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] > 0) {
+				if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] > 0) {
 					rearMembaNum[frontCheck] = i + GlobalParam.maxPartyNum;
 					frontCheck++;
-					if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] > 0) {
-						if (frontHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] || frontHp == 0) {
+					if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] > 0) {
+						if (frontHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] || frontHp == 0) {
 							frontTempMembaNum = i + GlobalParam.maxPartyNum;
-							frontHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3];
+							frontHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP];
 						}
 					}
 					//前衛にいた場合。
-					if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum , 4] == 0) {
+					if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum , (int)GlobalParam.STRUCT.FORMATION] == 0) {
 						frontMembaNum[rearCheck] = i + GlobalParam.maxPartyNum;
 						rearCheck++;
-						if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] > 0) {
-							if (rearHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3] || rearHp == 0) {
+						if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] > 0) {
+							if (rearHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] || rearHp == 0) {
 								rearTempMembaNum = i + GlobalParam.maxPartyNum;
-								rearHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, 3];
+								rearHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP];
 							}
 						}
 					}
@@ -327,21 +327,21 @@ public class BattleFanction : MonoBehaviour
 			bool levelAndp = false;
 			for (int i = 0; i < GlobalParam.maxPartyNum; ++i) {
 				//キャラクターが生きていたら。
-				if (GlobalParam.BattleData [i, 3] > 0 && i != 0 && GlobalParam.NowLP [i] > 0) {
+				if (GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.HP] > 0 && i != 0 && GlobalParam.NowLP [i] > 0) {
 					int levelUpFlg = 0;
-					long maxEXP = GlobalParam.BattleData [i, 5] + (long)((GlobalParam.BattleData [i, 5] + PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, 14]) * 2) * PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, 14]) * ( 0.45f + PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, 14]) * 0.005f));
+					long maxEXP = GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.LEVEL] + (long)((GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.LEVEL] + PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.DATAINDEX]) * 2) * PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.DATAINDEX]) * ( 0.45f + PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.DATAINDEX]) * 0.005f));
 					GlobalParam.HaveExp [i] += expAdd + expAdd * GlobalParam.addExpBunas [i] / 100;
 					while (maxEXP <= GlobalParam.HaveExp [i]) {
 						GlobalParam.HaveExp [i] -= maxEXP;
 						levelUpFlg++;
 					}
 					if (levelUpFlg > 0) {
-						PlayerPrefs.SetInt ("unitLevel" + GlobalParam.BattleData [i, 14], PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, 14]) + levelUpFlg);
-						battleControler.SetActiveUnitStatsu ((int)GlobalParam.BattleData [i, 14], false , i);
-						battleControler.spriteControolor [(int)GlobalParam.BattleData [i, 13]].ShowLevelUp (levelUpFlg);
+						PlayerPrefs.SetInt ("unitLevel" + GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.DATAINDEX], PlayerPrefs.GetInt ("unitLevel" + GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.DATAINDEX]) + levelUpFlg);
+						battleControler.SetActiveUnitStatsu ((int)GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.DATAINDEX], false , i);
+						battleControler.spriteControolor [(int)GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.TARGETINFO]].ShowLevelUp (levelUpFlg);
 						levelAndp = true;
 					}
-					PlayerPrefs.SetString ("unitEXP" + GlobalParam.BattleData [i, 14], GlobalParam.HaveExp [i].ToString ());
+					PlayerPrefs.SetString ("unitEXP" + GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.DATAINDEX], GlobalParam.HaveExp [i].ToString ());
 				}
 			}
 			if (levelAndp == true) {

@@ -15,8 +15,8 @@ public class SkillAIControoler : MonoBehaviour {
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
 			if (GlobalParam.BattleData [i, 10 /*SkillID*/] != -1
 			 &&	GlobalParam.nowTP [i] >= GlobalParam.MaxTP [i]
-			 &&	GlobalParam.otherState [i, 0] != 1
-			 &&	GlobalParam.otherState [i, 0] != 3) {
+			 &&	GlobalParam.otherState [i, (int)GlobalParam.STATUSOTHER.STATUSTYPE] != 1
+			 &&	GlobalParam.otherState [i, (int)GlobalParam.STATUSOTHER.STATUSTYPE] != 3) {
 
 				switch (SkillData.SkillDatas [GlobalParam.BattleData [i, 10 /*SkillID*/], 0]) {
 				case 2:

@@ -237,7 +237,7 @@ public class EnemyDataBuilder : MonoBehaviour
 
 
 
-			GlobalParam.BattleData [indexID, 5] = enemyRank;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.LEVEL] = enemyRank;
 						
 		} else {
 			if (GlobalParam.bonusEnemyFlg && indexID==GlobalParam.maxPartyNum) {//ボーナス判定でかつ、最大PTIDならボーナスモンスターを出す
@@ -251,7 +251,7 @@ public class EnemyDataBuilder : MonoBehaviour
 				enemyData = EnemyChoice ();
 				enemyID = enemyData [0];
 				enemyRank = enemyData [1];
-				GlobalParam.BattleData [indexID, 5] = enemyData [1];
+				GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.LEVEL] = enemyData [1];
 				BuildEnemyParam (indexID, enemyRank, false, enemyID);
 			}
 		}
@@ -349,44 +349,44 @@ public class EnemyDataBuilder : MonoBehaviour
 
 		if (BossFlg) {
 			guardPar *= 0.7f;
-			GlobalParam.BattleData [indexID, 0] = enemyID;
-			GlobalParam.BattleData [indexID, 1] =  (int)(guardType * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 1]*1.05f);
-			GlobalParam.BattleData [indexID, 2] =  (int)(attackType * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 2]*1.15f);
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.ENEMYID] = enemyID;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.ATK] =  (int)(guardType * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 1]*1.05f);
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.DEF] =  (int)(attackType * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 2]*1.15f);
 			if(GlobalParam.SPButtleFlg){
-				GlobalParam.BattleData [indexID, 3] =  (int)(attackType * (3.25f+bunasCal+mulchiBairitu) * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 0]);				
+				GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP] =  (int)(attackType * (3.25f+bunasCal+mulchiBairitu) * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 0]);				
 			}else{
-				GlobalParam.BattleData [indexID, 3] =  (int)(attackType * (5.5f+bunasCal+mulchiBairitu) * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 0]);
+				GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP] =  (int)(attackType * (5.5f+bunasCal+mulchiBairitu) * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 0]);
 			}
-			GlobalParam.BattleData [indexID, 6] = (int)(guardPar * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 4]);
-			GlobalParam.BattleData [indexID, 7] = MonsterData.BossMonstarDBData [enemyID, 4];
-			GlobalParam.BattleData [indexID, 8] = MonsterData.BossMonstarDBData [enemyID, 5];
-			GlobalParam.BattleData [indexID, 9] = -1;
-			GlobalParam.BattleData [indexID, 10] = -1;
-			GlobalParam.BattleData [indexID, 11] = MonsterData.BossMonstarDBData [enemyID, 1];
-			GlobalParam.BattleData [indexID, 12] = GlobalParam.BattleData [indexID, 3];
-			GlobalParam.BattleData [indexID, 13] = indexID;
-			GlobalParam.BattleData [indexID, 16] = MonsterData.BossMonstarDBData [enemyID, 8];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.WAIT] = (int)(guardPar * MonsterData.typeBairitu [MonsterData.BossMonstarDBData [enemyID, 2], 4]);
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.SKILL1] = MonsterData.BossMonstarDBData [enemyID, 4];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.SKILL1 + 1] = MonsterData.BossMonstarDBData [enemyID, 5];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.SKILL1 + 2] = -1;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.SPSKILL1] = -1;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.ELEMENT] = MonsterData.BossMonstarDBData [enemyID, 1];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP_MAX] = GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.TARGETINFO] = indexID;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.CRIRATE] = MonsterData.BossMonstarDBData [enemyID, 8];
 			
 			GlobalParam.stateDownRegist [indexID] = 60;
 			GlobalParam.otherStateRegist [indexID] = 60;
 		} else {
-			GlobalParam.BattleData [indexID, 0] = enemyID;
-			GlobalParam.BattleData [indexID, 1] =  (int)(guardType * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 1]);
-			GlobalParam.BattleData [indexID, 2] =  (int)(attackType * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 2]);
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.ENEMYID] = enemyID;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.ATK] =  (int)(guardType * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 1]);
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.DEF] =  (int)(attackType * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 2]);
 			if(GlobalParam.SPButtleFlg){
-				GlobalParam.BattleData [indexID, 3] =  (int)(attackType * (2.25f+mulchiBairitu) * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 0]);
+				GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP] =  (int)(attackType * (2.25f+mulchiBairitu) * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 0]);
 			}else{
-				GlobalParam.BattleData [indexID, 3] =  (int)(attackType * 1.5f * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 0]);
+				GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP] =  (int)(attackType * 1.5f * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 0]);
 			}
-			GlobalParam.BattleData [indexID, 6] = (int)(guardPar * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 4]);
-			GlobalParam.BattleData [indexID, 7] = MonsterData.MonstarDBData [enemyID, 4];
-			GlobalParam.BattleData [indexID, 8] = MonsterData.MonstarDBData [enemyID, 5];
-			GlobalParam.BattleData [indexID, 9] = -1;
-			GlobalParam.BattleData [indexID, 10] = -1;
-			GlobalParam.BattleData [indexID, 11] = MonsterData.MonstarDBData [enemyID, 1];
-			GlobalParam.BattleData [indexID, 12] = GlobalParam.BattleData [indexID, 3];
-			GlobalParam.BattleData [indexID, 13] = indexID;
-			GlobalParam.BattleData [indexID, 16] = MonsterData.MonstarDBData [enemyID, 8];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.WAIT] = (int)(guardPar * MonsterData.typeBairitu [MonsterData.MonstarDBData [enemyID, 2], 4]);
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.SKILL1] = MonsterData.MonstarDBData [enemyID, 4];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.SKILL1 + 1] = MonsterData.MonstarDBData [enemyID, 5];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.SKILL1 + 2] = -1;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.SPSKILL1] = -1;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.ELEMENT] = MonsterData.MonstarDBData [enemyID, 1];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP_MAX] = GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.TARGETINFO] = indexID;
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.CRIRATE] = MonsterData.MonstarDBData [enemyID, 8];
 			
 			GlobalParam.stateDownRegist [indexID] = 0;
 			GlobalParam.otherStateRegist [indexID] = 0;

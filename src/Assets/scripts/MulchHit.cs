@@ -52,14 +52,14 @@ public class MulchHit : MonoBehaviour
 
 				if (targetIndex != -1) {
 					
-					if (GlobalParam.BattleData [targetIndex, 3] > 0) {
+					if (GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.HP] > 0) {
 							//生存チェック
 						
 						long damage = BattleFanction.DamageSet (attakerIndex, targetIndex, true, SkillData.SkillDatas [attakerSkillID, 10]);
 						
 						if (damage == -2) {
 							//命中しなかった時の表示
-							battleVewer.battleControler.spriteControolor [GlobalParam.BattleData [targetIndex, 13]].AttackMissTextShow ();
+							battleVewer.battleControler.spriteControolor [GlobalParam.BattleData [targetIndex, (int)GlobalParam.STRUCT.TARGETINFO]].AttackMissTextShow ();
 						} else {
 							//modifly
 							damage = (int)(damage * SkillData.SkillDatas [attakerSkillID, 1]/100f) + (int)(damage * (SkillData.SkillDatas [attakerSkillID, 1] * GlobalParam.skillPowerBunas [attakerIndex])/10000f);
@@ -97,14 +97,14 @@ public class MulchHit : MonoBehaviour
 
 					for(int i=0;i<GlobalParam.maxPartyNum;i++){
 
-						if (GlobalParam.BattleData [i, 3] > 0) {
+						if (GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.HP] > 0) {
 							//生存チェック
 							
 							long damage = BattleFanction.DamageSet (attakerIndex, i, true, SkillData.SkillDatas [attakerSkillID, 10]);
 							
 							if (damage == -2) {
 								//命中しなかった時の表示
-								battleVewer.battleControler.spriteControolor [GlobalParam.BattleData [i, 13]].AttackMissTextShow ();
+								battleVewer.battleControler.spriteControolor [GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.TARGETINFO]].AttackMissTextShow ();
 							} else {
 								//modifly
 								damage = (int)(damage * SkillData.SkillDatas [attakerSkillID, 1]/100f) + (int)(damage * (SkillData.SkillDatas [attakerSkillID, 1] * GlobalParam.skillPowerBunas [attakerIndex])/10000f);
@@ -130,14 +130,14 @@ public class MulchHit : MonoBehaviour
 
 					for(int i=0;i<GlobalParam.enemyPartyNum;i++){
 						int enemyIndex=i+GlobalParam.maxPartyNum;
-						if (GlobalParam.BattleData [enemyIndex, 3] > 0) {
+						if (GlobalParam.BattleData [enemyIndex, (int)GlobalParam.STRUCT.HP] > 0) {
 							//生存チェック
 							
 							long damage = BattleFanction.DamageSet (attakerIndex, enemyIndex, true, SkillData.SkillDatas [attakerSkillID, 10]);
 							
 							if (damage == -2) {
 								//命中しなかった時の表示
-								battleVewer.battleControler.spriteControolor [GlobalParam.BattleData [enemyIndex, 13]].AttackMissTextShow ();
+								battleVewer.battleControler.spriteControolor [GlobalParam.BattleData [enemyIndex, (int)GlobalParam.STRUCT.TARGETINFO]].AttackMissTextShow ();
 							} else {
 								//modifly
 								damage = (int)(damage * SkillData.SkillDatas [attakerSkillID, 1]/100f) + (int)(damage * (SkillData.SkillDatas [attakerSkillID, 1] * GlobalParam.skillPowerBunas [attakerIndex])/10000f);

@@ -153,7 +153,7 @@ public class BattleViwe : MonoBehaviour {
 
 		for(var i=0;i<GlobalParam.maxPartyNum;i++){
 			if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1] != -1){
-				playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
+				playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
 				TPBarObj[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].SetActive(true);
 			}
 		}
@@ -248,7 +248,7 @@ public class BattleViwe : MonoBehaviour {
 			GlobalParam.nowTP[index] = (float)GlobalParam.MaxTP[index];
 			SkillStanbyCheck();
 		}
-		playerTpBar[(int)GlobalParam.BattleData[index,(int)GlobalParam.STRUCT.TARGETINFO]].value = (float)GlobalParam.nowTP[index]/(float)GlobalParam.MaxTP[index];
+		playerTpBar[(int)GlobalParam.BattleData[index,(int)GlobalParam.STRUCT.TARGETINFO]].value = GlobalParam.nowTP[index]/(float)GlobalParam.MaxTP[index];
 	}
 
 
@@ -736,7 +736,7 @@ public class BattleViwe : MonoBehaviour {
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){
 				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
 						HealNum = (int)(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]*0.15f);
-						HealNum = HealNum + (int)(HealNum * GlobalParam.addRecoverBunas[i]/100);
+						HealNum = HealNum + HealNum * GlobalParam.addRecoverBunas[i]/100;
 						GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] += HealNum;
 						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]){
 							GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX];
@@ -755,7 +755,7 @@ public class BattleViwe : MonoBehaviour {
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){
 				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
 						HealNum = (int)(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]*0.40f);
-						HealNum = HealNum + (int)(HealNum * GlobalParam.addRecoverBunas[i]/100);
+						HealNum = HealNum + HealNum * GlobalParam.addRecoverBunas[i]/100;
 						GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] += HealNum;
 						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]){
 							GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX];
@@ -775,7 +775,7 @@ public class BattleViwe : MonoBehaviour {
 			for(var i=0;i<GlobalParam.maxPartyNum;i++){ 
 				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > 0){
 						HealNum = (int)(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]*0.65f);
-						HealNum = HealNum + (int)(HealNum * GlobalParam.addRecoverBunas[i]/100);
+						HealNum = HealNum + HealNum * GlobalParam.addRecoverBunas[i]/100;
 						GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] += HealNum;
 						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] > GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX]){
 							GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP_MAX];
@@ -795,11 +795,11 @@ public class BattleViwe : MonoBehaviour {
 						}
 
 						ShowEffect(i,28,-1);
-						if(GlobalParam.nowTP[i] >= (int)GlobalParam.MaxTP[i]){
+						if(GlobalParam.nowTP[i] >= GlobalParam.MaxTP[i]){
 							GlobalParam.nowTP[i] = GlobalParam.MaxTP[i];
 							SkillStanbyCheck();
 						}
-						playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
+						playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
 				}
 			}
 
@@ -847,7 +847,7 @@ public class BattleViwe : MonoBehaviour {
 						}
 
 						ShowEffect(i,15,-1);
-						playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = (float)GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
+						playerTpBar[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].value = GlobalParam.nowTP[i]/(float)GlobalParam.MaxTP[i];
 				}
 			}
 			break;

@@ -422,21 +422,21 @@ public class SpriteControolor : MonoBehaviour
 		if (EnemyFlg) {//敵キャラの場合
 			if (GlobalParam.bossFlg || GlobalParam.bonusEnemyFlg) {//ボス戦フラグ
 				if (posDataIndex == GlobalParam.maxPartyNum) {//ボス戦 " ボスのデータ
-					pixelH = (int)(pixelH * (MonsterData.BossMonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE])/100);
-					pixelW = (int)(pixelW * (MonsterData.BossMonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE])/100);
+					pixelH = pixelH * MonsterData.BossMonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE]/100;
+					pixelW = pixelW * MonsterData.BossMonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE]/100;
 				} else {
-					pixelH = (int)(pixelH * (MonsterData.MonstarDBData[(int)GlobalParam.BattleData [dataIndex,(int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE])/100);
-					pixelW = (int)(pixelW * (MonsterData.MonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE])/100);
+					pixelH = pixelH * MonsterData.MonstarDBData[(int)GlobalParam.BattleData [dataIndex,(int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE]/100;
+					pixelW = pixelW * MonsterData.MonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE]/100;
 				}
 			} else {
-				pixelH = (int)(pixelH * (MonsterData.MonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE])/100);
-				pixelW = (int)(pixelW * (MonsterData.MonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE])/100);
+				pixelH = pixelH * MonsterData.MonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE]/100;
+				pixelW = pixelW * MonsterData.MonstarDBData[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],(int)GlobalParam.BASEMONSTARTABLE.DISPLAYSIZE]/100;
 			}
 			
 			AttackAddTime = Random.Range(-1.0f, 0.5f);//攻撃進行度をランダムに決める
 		}else{
-			pixelH = (int)(pixelH * UnitData.UnitDatas[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],15]/100);
-			pixelW = (int)(pixelW * UnitData.UnitDatas[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],15] / 100);
+			pixelH = pixelH * UnitData.UnitDatas[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],15]/100;
+			pixelW = pixelW * UnitData.UnitDatas[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],15] / 100;
 			AttackAddTime = Random.Range(-0.5f, 0.5f);//攻撃進行度をランダムに決める
 
 		}
@@ -487,8 +487,8 @@ public class SpriteControolor : MonoBehaviour
 		int pixelH = (int)( atlas.GetSprite (spriteName).height * scal );	
 		int pixelW = (int)( atlas.GetSprite (spriteName).width  * scal);
 		
-		charaSprite.height = (int)(pixelH * UnitData.UnitDatas[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],15]/100);		
-		charaSprite.width = (int)(pixelW * UnitData.UnitDatas[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],15] / 100);	
+		charaSprite.height = pixelH * UnitData.UnitDatas[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],15]/100;		
+		charaSprite.width = pixelW * UnitData.UnitDatas[(int)GlobalParam.BattleData [dataIndex, (int)GlobalParam.STRUCT.ENEMYID],15] / 100;	
 	}
 
 	private void DoAttack(int _tmpTarget){

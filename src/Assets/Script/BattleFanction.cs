@@ -186,85 +186,85 @@ public class BattleFanction : MonoBehaviour
 		int RearRandom = Random.Range (0 , 3);	
 		//相手が敵だった時。
 		if (EnemyFlg == true) {
+			int liveCheck = 0;
 			int frontCheck = 0;
-			int rearCheck = 0;
 			//前衛にいるキャラクターの数。
 			int[] frontMembaNum = new int[ GlobalParam.maxPartyNum ];
 			//生きているキャラクターの数。
-			int[] rearMembaNum = new int[ GlobalParam.maxPartyNum ];
+			int[] liveMembaNum = new int[ GlobalParam.maxPartyNum ];
 			for (int i = 0; i < GlobalParam.maxPartyNum ; i++) {
 				//死んでいなかったら。
 				if (GlobalParam.BattleData [i , (int)GlobalParam.STRUCT.HP] > 0) {
-					rearMembaNum[frontCheck] = i;
-					frontCheck++; //生きているキャラクターの数をインクリメント。
+					liveMembaNum[liveCheck] = i;
+					liveCheck++; //生きているキャラクターの数をインクリメント。
 					//前衛にいた場合。
 					if (GlobalParam.BattleData [i , (int)GlobalParam.STRUCT.FORMATION] == 0) {
-						frontMembaNum[rearCheck] = i;
-						rearCheck++;//前衛にいるキャラクターの数をインクリメント。
+						frontMembaNum[frontCheck] = i;
+						frontCheck++;//前衛にいるキャラクターの数をインクリメント。
 					}
 				}
 			}
 			//生きているメンバーが一人以上いたら。
 			//１／３の抽選で前衛に一人もいないときと確率で前衛にいるメンバーの中から抽選。
-			if(frontCheck != 0){
-				if (RearRandom == 0 || rearCheck == 0) {
-					int tempRandom = Random.Range (0, frontCheck);
-					TargetIndex = rearMembaNum [tempRandom];
+			if(liveCheck != 0){
+				if (RearRandom == 0 || frontCheck == 0) {
+					int tempRandom = Random.Range (0, liveCheck);
+					TargetIndex = liveMembaNum [tempRandom];
 				} else {
-					int tempRandom = Random.Range (0, rearCheck);
+					int tempRandom = Random.Range (0, frontCheck);
 					TargetIndex = frontMembaNum [tempRandom];
 				}
 			}
 		} else {
+			long liveHp = 0;
 			long frontHp = 0;
-			long rearHp = 0;
+			int liveCheck = 0;
+			int[] liveMembaNum = new int[ GlobalParam.enemyPartyNum ];
 			int frontCheck = 0;
-			int[] rearMembaNum = new int[ GlobalParam.enemyPartyNum ];
-			int rearCheck = 0;
 			int[] frontMembaNum = new int[ GlobalParam.enemyPartyNum ];
 			//tempで体力が一番低いmembaをIndexで保持数は２
+			int liveTempMembaNum = -1;
 			int frontTempMembaNum = -1;
-			int rearTempMembaNum = -1;
 			//敵が味方を狙う
 			for (int i = 0; i < GlobalParam.enemyPartyNum ; i++) {
 				//死んでいなかったら。
 				if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] > 0) {
-					rearMembaNum[frontCheck] = i + GlobalParam.maxPartyNum;
-					frontCheck++;
+					liveMembaNum[liveCheck] = i + GlobalParam.maxPartyNum;
+					liveCheck++;
 					if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] > 0) {
-						if (frontHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] || frontHp == 0) {
-							frontTempMembaNum = i + GlobalParam.maxPartyNum;
-							frontHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP];
+						if (liveHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] || liveHp == 0) {
+							liveTempMembaNum = i + GlobalParam.maxPartyNum;
+							liveHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP];
 						}
 					}
 					//前衛にいた場合。
 					if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum , (int)GlobalParam.STRUCT.FORMATION] == 0) {
-						frontMembaNum[rearCheck] = i + GlobalParam.maxPartyNum;
-						rearCheck++;
+						frontMembaNum[frontCheck] = i + GlobalParam.maxPartyNum;
+						frontCheck++;
 						if (GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] > 0) {
-							if (rearHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] || rearHp == 0) {
-								rearTempMembaNum = i + GlobalParam.maxPartyNum;
-								rearHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP];
+							if (frontHp > GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] || frontHp == 0) {
+								frontTempMembaNum = i + GlobalParam.maxPartyNum;
+								frontHp = GlobalParam.BattleData [i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP];
 							}
 						}
 					}
 				}
 			}
-			if(frontCheck != 0){
+			if(liveCheck != 0){
 				//１／３の抽選で前衛に一人もいないときと確率で前衛にいるメンバーの中から抽選。
 				if (RearRandom == 0) {
-					if (rearCheck == 0) {
-						int tempRandom = Random.Range (0, frontCheck);
-						TargetIndex = rearMembaNum [tempRandom];
+					if (frontCheck == 0) {
+						int tempRandom = Random.Range (0, liveCheck);
+						TargetIndex = liveMembaNum [tempRandom];
 					} else {
-						int tempRandom = Random.Range (0, rearCheck);
+						int tempRandom = Random.Range (0, frontCheck);
 						TargetIndex = frontMembaNum [tempRandom];
 					}
 				} else {
-					if (rearCheck == 0) {
-						TargetIndex = frontTempMembaNum;
+					if (frontCheck == 0) {
+						TargetIndex = liveTempMembaNum;
 					} else {
-						TargetIndex = rearTempMembaNum;
+						TargetIndex = frontTempMembaNum;
 					}
 				}
 			}

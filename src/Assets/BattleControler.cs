@@ -85,7 +85,7 @@ public class BattleControler : MonoBehaviour {
 		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.HP_MAX] = statsu[2];
 		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.TARGETINFO] = partyIndex;
 		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.ENEMYFLG] = 0;
-		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.CRIRATE] = statsu[12];
+		GlobalParam.BattleData[partyIndex, (int)GlobalParam.STRUCT.LONGRANGE] = statsu[12];
 		GlobalParam.MaxTP[partyIndex] = statsu[4];
 	}
 

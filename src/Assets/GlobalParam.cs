@@ -33,7 +33,7 @@ public class GlobalParam {
 		TARGETINFO = 13,	//スプライトの番号
 		DATAINDEX = 14,	//ユニットの保存番号
 		ENEMYFLG = 15,	//1:敵側
-		CRIRATE = 16	//1:遠距離
+		LONGRANGE = 16	//1:遠距離
 	}
 
 	public enum STATUSOTHER {

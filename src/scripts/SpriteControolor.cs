@@ -498,7 +498,7 @@ public class SpriteControolor : MonoBehaviour
 
 		if (!skillCheck) {
 			
-			long tmpResult = BattleFanction.DamageSet(dataIndex,_tmpTarget,false,(int)GlobalParam.BattleData[dataIndex,(int)GlobalParam.STRUCT.CRIRATE]);
+			long tmpResult = BattleFanction.DamageSet(dataIndex,_tmpTarget,false,(int)GlobalParam.BattleData[dataIndex,(int)GlobalParam.STRUCT.LONGRANGE]);
 			if (tmpResult == -2) {
 
 				battleViwe.battleControler.spriteControolor[GlobalParam.BattleData[_tmpTarget, (int)GlobalParam.STRUCT.TARGETINFO]].AttackMissTextShow ();

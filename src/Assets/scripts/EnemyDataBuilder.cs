@@ -365,7 +365,7 @@ public class EnemyDataBuilder : MonoBehaviour
 			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.ELEMENT] = MonsterData.BossMonstarDBData [enemyID, 1];
 			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP_MAX] = GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP];
 			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.TARGETINFO] = indexID;
-			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.CRIRATE] = MonsterData.BossMonstarDBData [enemyID, 8];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.LONGRANGE] = MonsterData.BossMonstarDBData [enemyID, 8];
 			
 			GlobalParam.stateDownRegist [indexID] = 60;
 			GlobalParam.otherStateRegist [indexID] = 60;
@@ -386,7 +386,7 @@ public class EnemyDataBuilder : MonoBehaviour
 			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.ELEMENT] = MonsterData.MonstarDBData [enemyID, 1];
 			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP_MAX] = GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.HP];
 			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.TARGETINFO] = indexID;
-			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.CRIRATE] = MonsterData.MonstarDBData [enemyID, 8];
+			GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.LONGRANGE] = MonsterData.MonstarDBData [enemyID, 8];
 			
 			GlobalParam.stateDownRegist [indexID] = 0;
 			GlobalParam.otherStateRegist [indexID] = 0;

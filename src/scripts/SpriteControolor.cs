@@ -747,7 +747,7 @@ public class SpriteControolor : MonoBehaviour
 						GlobalParam.upState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM1.UPNUM] = 0;//上昇数値
 						GlobalParam.upState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM1.TIME] = 0;//上昇残時間
 						if (GlobalParam.downState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM2.TIME] <= Time.time - GlobalParam.downATKStateTime[dataIndex]) {
-							stateObj[0].SetActive(false);
+							stateObj[(int)GlobalParam.STATESUBOBJ.ATKUP].SetActive(false);
 						} else {
 							StateIconCheck(0);
 						}
@@ -761,7 +761,7 @@ public class SpriteControolor : MonoBehaviour
 						GlobalParam.downState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM2.TIME] = 0;//下降残り時間
 						
 						if (GlobalParam.upState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM1.TIME] <= Time.time - GlobalParam.upATKStateTime[dataIndex]) {
-							stateObj[0].SetActive(false);
+							stateObj[(int)GlobalParam.STATESUBOBJ.ATKUP].SetActive(false);
 						} else {
 							StateIconCheck(0);
 						}
@@ -779,7 +779,7 @@ public class SpriteControolor : MonoBehaviour
 						GlobalParam.defUpState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM1.TIME] = 0;//上昇残時間
 						
 						if (GlobalParam.defDownState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM2.TIME] <= Time.time - GlobalParam.downDEFStateTime[dataIndex]) {
-							stateObj[1].SetActive(false);
+							stateObj[(int)GlobalParam.STATESUBOBJ.DEFUP].SetActive(false);
 						} else {
 							StateIconCheck(2);
 						}
@@ -793,7 +793,7 @@ public class SpriteControolor : MonoBehaviour
 						GlobalParam.defDownState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM2.TIME] = 0;//下降残り時間
 						
 						if (GlobalParam.defUpState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM1.TIME] <= Time.time - GlobalParam.upDEFStateTime[dataIndex]) {
-							stateObj[1].SetActive(false);
+							stateObj[(int)GlobalParam.STATESUBOBJ.DEFUP].SetActive(false);
 						} else {
 							StateIconCheck(2);
 						}
@@ -813,7 +813,7 @@ public class SpriteControolor : MonoBehaviour
 						
 						
 						if (GlobalParam.agiDownState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM2.TIME] <= Time.time - GlobalParam.downSPDStateTime[dataIndex]) {
-							stateObj[2].SetActive(false);
+							stateObj[(int)GlobalParam.STATESUBOBJ.SPDUP].SetActive(false);
 						} else {
 							StateIconCheck(4);
 						}
@@ -828,7 +828,7 @@ public class SpriteControolor : MonoBehaviour
 						
 						
 						if (GlobalParam.agiUpState [dataIndex, (int)GlobalParam.STATSU_SUB_PARAM1.TIME] <= Time.time - GlobalParam.upSPDStateTime[dataIndex]) {
-							stateObj[2].SetActive(false);
+							stateObj[(int)GlobalParam.STATESUBOBJ.SPDUP].SetActive(false);
 						} else {
 							StateIconCheck(4);
 						}
@@ -844,7 +844,7 @@ public class SpriteControolor : MonoBehaviour
 					if (GlobalParam.otherState [dataIndex, (int)GlobalParam.STATUSOTHER.TIME] <= Time.time - GlobalParam.otherStateTime[dataIndex] || resetFlg) {
 						skillStopFlg = false;//スキル停止パターンフラグ解除
 
-						stateObj [3].SetActive (false);//ステータステキストを非表示に
+						stateObj [(int)GlobalParam.STATESUBOBJ.EFFECTEVE].SetActive (false);//ステータステキストを非表示に
 
 						GlobalParam.otherState [dataIndex, (int)GlobalParam.STATUSOTHER.STATUSTYPE] = 0;//その他の状態異常の種類
 						GlobalParam.otherState [dataIndex, (int)GlobalParam.STATUSOTHER.NUM] = 0;//その他の状態異常の数値

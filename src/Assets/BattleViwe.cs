@@ -891,51 +891,50 @@ public class BattleViwe : MonoBehaviour {
 	public void ShowSkillEffect(int dataIndex,int effectNum,int skillType,int skillID){
 
 		int charaSpriteIndex = (int)GlobalParam.BattleData[dataIndex,(int)GlobalParam.STRUCT.TARGETINFO];
-		int showEffectNum = charaSpriteIndex;
 
 		switch (skillType){
 		case 4:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(0);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(0);
 			break;
 
 		case 5:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(1);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(1);
 			break;
 
 		case 6:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(2);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(2);
 			break;
 
 		case 7:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(3);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(3);
 			break;
 
 		case 8:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(1);
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(3);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(1);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(3);
 			break;
 		case 12:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(6);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(6);
 			break;
 
 		case 13:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(7);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(7);
 			break;
 
 		case 14:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(8);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(8);
 			break;
 		case 15:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(9);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(9);
 			break;
 		case 16:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(2);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(2);
 			break;
 		case 17:
 			break;
 		case 18:
 			battleControler.spriteControolor[charaSpriteIndex].AttackAddTime = -1.5f;
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(10);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(10);
 			break;
 		case 20:
 				effectNum = 4;
@@ -944,26 +943,26 @@ public class BattleViwe : MonoBehaviour {
 			battleControler.spriteControolor[charaSpriteIndex].stateObj[8].SetActive(true);
 			break;
 		case 23:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(4);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(4);
 			break;
 
 		case 24:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(0);
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(2);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(0);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(2);
 			break;
 
 		case 25:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(5);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(5);
 			break;
 
 		case 26:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(0);
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(4);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(0);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(4);
 			break;
 
 		case 27:
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(1);
-			battleControler.spriteControolor[showEffectNum].ShowStateIcon(5);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(1);
+			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(5);
 			break;
 		}
 
@@ -1161,12 +1160,9 @@ public class BattleViwe : MonoBehaviour {
 	
 	public void GetItemShow(int itemID,int rearty){
 		
-		GameObject item = null;
-
-		item = textWindow;
-		item.SetActive(true);
-		item.GetComponent<TweenScale>().ResetToBeginning();
-		item.GetComponent<TweenScale>().PlayForward();
+		textWindow.SetActive(true);
+		textWindow.GetComponent<TweenScale>().ResetToBeginning();
+		textWindow.GetComponent<TweenScale>().PlayForward();
 		
 		Invoke("HideTextWindow",1.5f);
 	}

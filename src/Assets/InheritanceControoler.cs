@@ -1777,19 +1777,16 @@ public class InheritanceControoler : MonoBehaviour
 
 	void ShowRuneGetText()
 	{
-		string log;
 		if (GlobalParam.langage == 0)
 		{
-			UILabel uILabel = textWindow.GetComponentInChildren<UILabel>();
-			log = uILabel.text;
-			uILabel.text = log + "[ffd62f]ルーン[-]を[ffcc00]" + getRunePower
+			UILabel label = textWindow.GetComponentInChildren<UILabel>();
+			label.text = label.text + "[ffd62f]ルーン[-]を[ffcc00]" + getRunePower
 				+ "[-]獲得！";
 		}
 		else
 		{
-			UILabel uILabel = textWindow.GetComponentInChildren<UILabel>();
-			log = uILabel.text;
-			uILabel.text = log + "Obtained [ffcc00]" +  getRunePower
+			UILabel label = textWindow.GetComponentInChildren<UILabel>();
+			label.text = label.text + "Obtained [ffcc00]" +  getRunePower
 				+ " runes[-]!";
 		}
 		OKButtonObj.SetActive(true);
@@ -1802,15 +1799,13 @@ public class InheritanceControoler : MonoBehaviour
 		textWindow.SetActive(true);
 		if (GlobalParam.langage == 0)
 		{
-			UILabel uILabel = textWindow.GetComponentInChildren<UILabel>();
-			uILabel.text = uILabel.text + textColorStr[Rearty] + ItemData.MaterialNameJp[itemID] + "[-]を獲得！";
+			UILabel label = textWindow.GetComponentInChildren<UILabel>();
+			label.text = label.text + textColorStr[Rearty] + ItemData.MaterialNameJp[itemID] + "[-]を獲得！";
 		}
 		else
 		{
-			UILabel uILabel = textWindow.GetComponentInChildren<UILabel>();
-			
-			string log = uILabel.text;
-			uILabel.text = log + "A " + textColorStr[Rearty] + ItemData.MaterialNameEn[itemID] + "[-] has appeared!";
+			UILabel label = textWindow.GetComponentInChildren<UILabel>();
+			label.text = label.text + "A " + textColorStr[Rearty] + ItemData.MaterialNameEn[itemID] + "[-] has appeared!";
 		}
 
 		textWindow.GetComponentInChildren<UILabel>().text += "\n";
@@ -1941,8 +1936,7 @@ public class InheritanceControoler : MonoBehaviour
 			else if (teamSetFlg)
 			{
 				int teamIndex = PlayerPrefs.GetInt("TeamPositon" + i);
-				int fixingCount2 = i - 1;
-				PlayerPrefs.SetInt("TeamPositon" + fixingCount2, teamIndex);
+				PlayerPrefs.SetInt("TeamPositon" + (i - 1), teamIndex);
 			}
 		}
 		

@@ -574,7 +574,6 @@ public class MainControoler : MonoBehaviour
         soundControoler.SoundPlay(3);
 	 if (sellWindowFlg)
         {
-            GameObject[] hideObj = this.hideObj;
             foreach (var t in hideObj)
             {
                 t.SetActive(true);

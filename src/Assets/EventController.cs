@@ -362,8 +362,8 @@ public class EventController : MonoBehaviour {
 			tmpSpriteName = "monster_" + EventData.SpriteParam [tmpSpriteNum, 1].ToString ();
 		}
 
-		tmpHeight = (int)(charaAtlas.GetSprite (tmpSpriteName).height * (float)tmpOffsetAndMag);
-		tmpWidth = (int)(charaAtlas.GetSprite (tmpSpriteName).width * (float)tmpOffsetAndMag);
+		tmpHeight = (int)(charaAtlas.GetSprite (tmpSpriteName).height * tmpOffsetAndMag);
+		tmpWidth = (int)(charaAtlas.GetSprite (tmpSpriteName).width * tmpOffsetAndMag);
 
 		chara [side].spriteName = tmpSpriteName;
 		chara [side].height = tmpHeight;

@@ -893,74 +893,74 @@ public class BattleViwe : MonoBehaviour {
 		int charaSpriteIndex = (int)GlobalParam.BattleData[dataIndex,(int)GlobalParam.STRUCT.TARGETINFO];
 
 		switch (skillType){
-		case 4:
+		case (int)SkillActionType.Buff_Atk:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(0);
 			break;
 
-		case 5:
+		case (int)SkillActionType.Debuff_Atk:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(1);
 			break;
 
-		case 6:
+		case (int)SkillActionType.Buff_Def:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(2);
 			break;
 
-		case 7:
+		case (int)SkillActionType.Debuff_Def:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(3);
 			break;
 
-		case 8:
+		case (int)SkillActionType.Debuff_AtkDef:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(1);
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(3);
 			break;
-		case 12:
+		case (int)SkillActionType.Paralysis:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(6);
 			break;
 
-		case 13:
+		case (int)SkillActionType.Confusion:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(7);
 			break;
 
-		case 14:
+		case (int)SkillActionType.Seal:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(8);
 			break;
-		case 15:
+		case (int)SkillActionType.Poison:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(9);
 			break;
-		case 16:
+		case (int)SkillActionType.Buff_DefRecovery:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(2);
 			break;
 		case 17:
 			break;
-		case 18:
+		case (int)SkillActionType.Stun:
 			battleControler.spriteControolor[charaSpriteIndex].AttackAddTime = -1.5f;
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(10);
 			break;
-		case 20:
+		case (int)SkillActionType.Recovery_Cure:
 				effectNum = 4;
 			break;
 		case 22:
 			battleControler.spriteControolor[charaSpriteIndex].stateObj[8].SetActive(true);
 			break;
-		case 23:
+		case (int)SkillActionType.Buff_AtkSpeed:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(4);
 			break;
 
-		case 24:
+		case (int)SkillActionType.Buff_Atk_Def:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(0);
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(2);
 			break;
 
-		case 25:
+		case (int)SkillActionType.Debuff_AtkSpeed:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(5);
 			break;
 
-		case 26:
+		case (int)SkillActionType.Buff_Atk_AtkSpeed:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(0);
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(4);
 			break;
 
-		case 27:
+		case (int)SkillActionType.Debuff_Atk_AtkSpeed:
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(1);
 			battleControler.spriteControolor[charaSpriteIndex].ShowStateIcon(5);
 			break;

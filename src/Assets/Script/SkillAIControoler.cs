@@ -13,25 +13,25 @@ public class SkillAIControoler : MonoBehaviour {
 		healFlg = false;
 
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
-			if (GlobalParam.BattleData [i, 10 /*SkillID*/] != -1
+			if (GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.SPSKILL1] != -1
 			 &&	GlobalParam.nowTP [i] >= GlobalParam.MaxTP [i]
 			 &&	GlobalParam.otherState [i, (int)GlobalParam.STATUSOTHER.STATUSTYPE] != 1
 			 &&	GlobalParam.otherState [i, (int)GlobalParam.STATUSOTHER.STATUSTYPE] != 3) {
 
-				switch (SkillData.SkillDatas [GlobalParam.BattleData [i, 10 /*SkillID*/], 0]) {
-				case 2:
+				switch (SkillData.SkillDatas [GlobalParam.BattleData [i, (int)GlobalParam.STRUCT.SPSKILL1], 0]) {
+				case (int)SkillActionType.Recovery:
 					for (int b = 0; b < GlobalParam.maxPartyNum; b++) {
-						if (GlobalParam.BattleData [b, 3 /*HP*/] > 0
-						 && GlobalParam.BattleData [b, 3 /*HP*/] <= GlobalParam.BattleData [b,12 /*MaxHP*/] * 0.7f){
+						if (GlobalParam.BattleData [b, (int)GlobalParam.STRUCT.HP] > 0
+						 && GlobalParam.BattleData [b, (int)GlobalParam.STRUCT.HP] <= GlobalParam.BattleData [b, (int)GlobalParam.STRUCT.HP_MAX] * 0.7f){
 							healFlg = true;
 							skillCharaNum = i;
 						}
 					}
 					break;
-				case 20:
+				case (int)SkillActionType.Recovery_Cure:
 					for (int b = 0; b < GlobalParam.maxPartyNum; b++) {
-						if (GlobalParam.BattleData [b, 3 /*HP*/] > 0
-						 && GlobalParam.BattleData [b, 3 /*HP*/] <= GlobalParam.BattleData [b,12 /*MaxHP*/] * 0.7f){
+						if (GlobalParam.BattleData [b, (int)GlobalParam.STRUCT.HP] > 0
+						 && GlobalParam.BattleData [b, (int)GlobalParam.STRUCT.HP] <= GlobalParam.BattleData [b, (int)GlobalParam.STRUCT.HP_MAX] * 0.7f){
 							healFlg = true;
 							skillCharaNum = i;
 						}

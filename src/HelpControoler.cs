@@ -33,7 +33,7 @@ public class HelpControoler : MonoBehaviour {
 		helpListWindow.SetActive (true);
 
 		for(int i = 0;i < titleLabel.Length;i ++){
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				titleLabel [i].text = HelpTitleJP [i];
 			}else{
 				titleLabel [i].text = HelpTitleEn [i];
@@ -58,7 +58,7 @@ public class HelpControoler : MonoBehaviour {
 		helpListWindow.SetActive (false);
 		textWindow.SetActive (true);
 
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			TitleLabel.text = HelpTitleJP[ID];
 		}else{
 			TitleLabel.text = HelpTitleEn[ID];
@@ -89,7 +89,7 @@ public class HelpControoler : MonoBehaviour {
 
 		nowTextNum = num;
 
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			TextLabel.text = HelpTextJP[num,0];
 		}else{
 			TextLabel.text = HelpTextEn[num,0];

@@ -44,7 +44,7 @@ public class UnitSprite : MonoBehaviour {
 			GetComponent<UIButton> ().enabled = true;
 		}else {
 			unitSprite.color = blackColor [0];
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				levelText.text = "未発見";
 
 			}else {

@@ -10,16 +10,16 @@ public class ArratWindow : MonoBehaviour {
 		GlobalParam.WindowOpenFlg = true;
 		switch (id) {
 		case 0:
-			text.text = GlobalParam.langage == 0 ? "パーティに空きがありません\n戦士を解放してから来てください" : "Your party is full.\nRelease a warrior first.";
+			text.text = GlobalParam.langage == (int)Langage.JP ? "パーティに空きがありません\n戦士を解放してから来てください" : "Your party is full.\nRelease a warrior first.";
 			break;
 		case 1:
-			text.text = GlobalParam.langage == 0 ? "ソウルが足りません" : "You do not have enough souls.";
+			text.text = GlobalParam.langage == (int)Langage.JP ? "ソウルが足りません" : "You do not have enough souls.";
 			break;
 		case 13:
-			text.text = GlobalParam.langage == 0 ? "アイテムか魔石が持てる数の上限です\n売るか献上してから来てください" : "You cannot carry more items or magic stones.\nSell or give some first.";
+			text.text = GlobalParam.langage == (int)Langage.JP ? "アイテムか魔石が持てる数の上限です\n売るか献上してから来てください" : "You cannot carry more items or magic stones.\nSell or give some first.";
 			break;
 		case 15:
-			text.text = GlobalParam.langage == 0 ? "今のヴァルキュリア様では\nオーディン様には挑めません" : "You are not yet ready\nto challenge Odin.";
+			text.text = GlobalParam.langage == (int)Langage.JP ? "今のヴァルキュリア様では\nオーディン様には挑めません" : "You are not yet ready\nto challenge Odin.";
 			break;
 		}
 	}

@@ -134,7 +134,7 @@ public class BattleViwe : MonoBehaviour {
 		if(GlobalParam.expBunas !=0){
 			expBunasLabel.gameObject.SetActive(true);
 			float bunasNum = 1+(float)GlobalParam.expBunas/10;
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				expBunasLabel.text = "経験値ボーナス x"+bunasNum;
 			}else{
 				expBunasLabel.text = "Exp bonus "+bunasNum+"x";
@@ -165,7 +165,7 @@ public class BattleViwe : MonoBehaviour {
 		if(MissionData.MissionDatas[GlobalParam.MissionID,3] != -1 || GlobalParam.HevenPartyFlg){
 			distanceIcon.spriteName = "boss";
 		}
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			distanceLabel.text = "残り:"+(GlobalParam.Distance*10).ToString()+"m";
 		}else{
 			distanceLabel.text = (GlobalParam.Distance*10).ToString()+"m";
@@ -209,7 +209,7 @@ public class BattleViwe : MonoBehaviour {
 			int showDistance = (int)tmpDistance;
 			distanceBar.value = 1-tmpDistance/maxDistance;
 			positionIcon.gameObject.transform.position = new Vector3(defaltDistanceIsonPos.x+tmpDistance/maxDistance*0.67f,defaltDistanceIsonPos.y,defaltDistanceIsonPos.z);
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				distanceLabel.text = "残り:"+(showDistance*10).ToString()+"m";
 			}else{
 				distanceLabel.text = (showDistance*10).ToString()+"m";
@@ -284,7 +284,7 @@ public class BattleViwe : MonoBehaviour {
 			GameStartText.SetActive(true);
 
 			if(GlobalParam.HevenPartyFlg){
-				if(GlobalParam.langage == 0){
+				if(GlobalParam.langage == (int)Langage.JP){
 					GameStartText.GetComponentInChildren<UILabel>().text = "ラグナロク\n第"+(GlobalParam.StartMissionID+1)+"戦";
 				}else{
 					GameStartText.GetComponentInChildren<UILabel>().text = "Battle "+(GlobalParam.StartMissionID+1)+" of Ragnarok";
@@ -297,7 +297,7 @@ public class BattleViwe : MonoBehaviour {
 					areaNum = MissionData.MissionDatas[GlobalParam.MissionID,7]+(GlobalParam.StartMissionID/MissionData.MissionDatas.GetLength(0)-1)*MissionData.MissionDatas[MissionData.MissionDatas.GetLength(0)-1,7]+1;
 					dansionID = 12;
 				}
-				if(GlobalParam.langage == 0){
+				if(GlobalParam.langage == (int)Langage.JP){
 					GameStartText.GetComponentInChildren<UILabel>().text = MissionData.DansionNameJp[dansionID]+"\n"+areaNum.ToString()+" - "+missionNum.ToString();
 				}else{
 					GameStartText.GetComponentInChildren<UILabel>().text = MissionData.DansionNameEn[dansionID]+"\n"+areaNum.ToString()+" - "+missionNum.ToString();
@@ -322,7 +322,7 @@ public class BattleViwe : MonoBehaviour {
 			GameText.GetComponent<UILabel>().gradientTop = gameTextColor[0];
 			GameText.GetComponent<UILabel>().gradientBottom = gameTextColor[1];
 
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				GameText.GetComponentInChildren<UILabel>().text = "強敵出現";
 			}else{
 				GameText.GetComponentInChildren<UILabel>().text = "BOSS APPEARED";
@@ -385,7 +385,7 @@ public class BattleViwe : MonoBehaviour {
 			
 			GameText.GetComponent<UILabel>().gradientTop = gameTextColor[0];
 			GameText.GetComponent<UILabel>().gradientBottom = gameTextColor[1];
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				GameText.GetComponentInChildren<UILabel>().text = "カイン\n乱入";
 			}else{
 				GameText.GetComponentInChildren<UILabel>().text = "CAIN APPEARED";
@@ -421,7 +421,7 @@ public class BattleViwe : MonoBehaviour {
 				areaNumber = MissionData.MissionDatas[GlobalParam.MissionID,7]+(GlobalParam.StartMissionID/MissionData.MissionDatas.GetLength(0)-1)*MissionData.MissionDatas[MissionData.MissionDatas.GetLength(0)-1,7]+1;
 				dungeonID = 12;
 			}
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				AreaLabel.text = MissionData.DansionNameJp[dungeonID]+"\n"+areaNumber.ToString()+" - "+missionNumber.ToString();
 			}else{
 				AreaLabel.text = MissionData.DansionNameEn[dungeonID]+"\n"+areaNumber.ToString()+" - "+missionNumber.ToString();
@@ -459,7 +459,7 @@ public class BattleViwe : MonoBehaviour {
 		messageWindow.SetActive(true);
 		adControoler.CheckGameOverAdButton();
 
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			if(GlobalParam.HevenPartyFlg){
 				gameEndObj.GetComponentInChildren<UILabel>().text = "ヴァルハラへ\n戻る";
 				gameEndObj.GetComponentInChildren<UILabel>().fontSize = 40;
@@ -539,7 +539,7 @@ public class BattleViwe : MonoBehaviour {
 		Vector3 Txtpos = new Vector3(GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].x,GlobalParam.targetObjPos[(int)GlobalParam.BattleData[targetDataIndex,(int)GlobalParam.STRUCT.TARGETINFO]].y,-1);
 
 		GameObject TxtObj = Instantiate(skillText,Txtpos,this.skillText.transform.rotation) as GameObject;
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			TxtObj.GetComponent<TextMesh>().text = "リザレクト";
 		}else{
 			TxtObj.GetComponent<TextMesh>().text = "Revival";
@@ -727,7 +727,7 @@ public class BattleViwe : MonoBehaviour {
 
 		switch(itemID){
 		case 0:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				textWindow.GetComponentInChildren<UILabel>().text = "HPが少し回復した！";
 			}else{
 				textWindow.GetComponentInChildren<UILabel>().text = "Your HP recovered slightly!";
@@ -747,7 +747,7 @@ public class BattleViwe : MonoBehaviour {
 			}
 			break;
 		case 1:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				textWindow.GetComponentInChildren<UILabel>().text = "HPが回復した！";
 			}else{
 				textWindow.GetComponentInChildren<UILabel>().text = "Your HP recovered!";
@@ -766,7 +766,7 @@ public class BattleViwe : MonoBehaviour {
 			}
 			break;
 		case 2:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				textWindow.GetComponentInChildren<UILabel>().text = "HPが大きく回復した！";
 			}else{
 				textWindow.GetComponentInChildren<UILabel>().text = "Your HP recovered greatly!";
@@ -804,7 +804,7 @@ public class BattleViwe : MonoBehaviour {
 			}
 
 
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				textWindow.GetComponentInChildren<UILabel>().text = "アルティメットゲージが増加した！";
 			}else{
 				textWindow.GetComponentInChildren<UILabel>().text = "Ultimate Gauge increased!";
@@ -812,7 +812,7 @@ public class BattleViwe : MonoBehaviour {
 
 			break;
 		case 4:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				textWindow.GetComponentInChildren<UILabel>().text = "[ff0011]毒薬だった・・・[-]";
 			}else{
 				textWindow.GetComponentInChildren<UILabel>().text = "[ff0011]It was poison...[-]";
@@ -832,7 +832,7 @@ public class BattleViwe : MonoBehaviour {
 			break;
 		case 5:
 
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				textWindow.GetComponentInChildren<UILabel>().text = "[ff0011]アルティメットゲージが減少した・・・[-]";
 			}else{
 				textWindow.GetComponentInChildren<UILabel>().text = "[ff0011]Ultimate Gauge decreased...[-]";
@@ -873,7 +873,7 @@ public class BattleViwe : MonoBehaviour {
 		}else{
 			skillUseText = Instantiate(skillText,skillTextPos,this.skillText.transform.rotation) as GameObject;
 		}
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			skillUseText.GetComponent<TextMesh>().text = SkillData.SkillNameJp[skillID];
 		}else{
 			skillUseText.GetComponent<TextMesh>().text = SkillData.SkillNameEn[skillID];
@@ -1000,7 +1000,7 @@ public class BattleViwe : MonoBehaviour {
 
 		battleControler.spriteControolor[GlobalParam.BattleData[skillUseIndex,(int)GlobalParam.STRUCT.TARGETINFO]].UltimateCharaSpriteShow();
 
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			uitimateWindow[1].GetComponentInChildren<UILabel>().text = SkillData.SkillNameJp[skillId];
 		}else{
 			uitimateWindow[1].GetComponentInChildren<UILabel>().text = SkillData.SkillNameEn[skillId];
@@ -1020,7 +1020,7 @@ public class BattleViwe : MonoBehaviour {
 			ultimateRinkLabel.SetActive(true);
 			ultimateRinkLabel.GetComponent<TweenPosition>().ResetToBeginning();
 			ultimateRinkLabel.GetComponent<TweenPosition>().Play();
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				ultimateRinkLabel.GetComponent<UILabel>().text = "アルティメットリンク x";
 			}else{
 				ultimateRinkLabel.GetComponent<UILabel>().text = "Ultimate Link x";
@@ -1092,7 +1092,7 @@ public class BattleViwe : MonoBehaviour {
 		textWindow.SetActive(true);
 		textWindow.GetComponent<TweenScale>().ResetToBeginning();
 		textWindow.GetComponent<TweenScale>().PlayForward();
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			textWindow.GetComponentInChildren<UILabel>().text = "宝箱を見つけた！";
 		}else{
 			textWindow.GetComponentInChildren<UILabel>().text = "Found a treasure chest!";
@@ -1132,7 +1132,7 @@ public class BattleViwe : MonoBehaviour {
 		textWindow.SetActive(true);
 		textWindow.GetComponent<TweenScale>().ResetToBeginning();
 		textWindow.GetComponent<TweenScale>().PlayForward();
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			textWindow.GetComponentInChildren<UILabel>().text = "[54ffa4]進化の秘薬[-]を見つけた！"; 
 		}else{
 			textWindow.GetComponentInChildren<UILabel>().text = "Found a [54ffa4]Potion of Evolution[-]!"; 
@@ -1150,7 +1150,7 @@ public class BattleViwe : MonoBehaviour {
 	void NoGetTextWindow(){
 		
 
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			textWindow.GetComponentInChildren<UILabel>().text = "しかしこれ以上宝箱を持てなかった！"; 
 		}else{
 			textWindow.GetComponentInChildren<UILabel>().text = "But you have too many chests already!"; 
@@ -1338,7 +1338,7 @@ public class BattleViwe : MonoBehaviour {
 			
 			if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1] != -1){
 				if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.HP] >0){
-					if(GlobalParam.langage == 0){
+					if(GlobalParam.langage == (int)Langage.JP){
 						if(GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.SPSKILL1] == 403){
 							skillLabel[(int)GlobalParam.BattleData[i,(int)GlobalParam.STRUCT.TARGETINFO]].text = "セレスティアル\nストーム";
 						}else{

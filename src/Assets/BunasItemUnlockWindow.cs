@@ -7,7 +7,7 @@ public class BunasItemUnlockWindow : MonoBehaviour {
 
 	public void InstancePlate(int abirtyID){
 		int level = PlayerPrefs.GetInt("RunePowerLevel" + abirtyID);
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			text.text = FamilyItemData.FamilyItemNameJp[abirtyID] + " Lv." + level + "\n" + FamilyItemData.FamilyItemTextJp[abirtyID];
 		} else {
 			text.text = FamilyItemData.FamilyItemNameEn[abirtyID] + " Lv." + level + "\n" + FamilyItemData.FamilyItemTextEn[abirtyID];

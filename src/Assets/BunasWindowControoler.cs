@@ -12,11 +12,11 @@ public class BunasWindowControoler : MonoBehaviour {
 		runeLabel.text = GlobalParam.haveRunePowerPoint.ToString();
 		for (int i = 0; i < abirtyLabel.Length; i++) {
 			int level = PlayerPrefs.GetInt("RunePowerLevel" + i);
-			string name = GlobalParam.langage == 0 ? FamilyItemData.FamilyItemNameJp[i] : FamilyItemData.FamilyItemNameEn[i];
+			string name = GlobalParam.langage == (int)Langage.JP ? FamilyItemData.FamilyItemNameJp[i] : FamilyItemData.FamilyItemNameEn[i];
 			if (level >= FamilyItemData.FamilyItemDatas[i, 3]) {
 				abirtyLabel[i].text = name + " Lv." + level + " MAX";
 			} else {
-				abirtyLabel[i].text = name + " Lv." + level + (GlobalParam.langage == 0 ? " ルーン:" : " Rune:") + NeedRune(i);
+				abirtyLabel[i].text = name + " Lv." + level + (GlobalParam.langage == (int)Langage.JP ? " ルーン:" : " Rune:") + NeedRune(i);
 			}
 		}
 	}
@@ -35,10 +35,10 @@ public class BunasWindowControoler : MonoBehaviour {
 			PlayerPrefs.SetInt("HaveRunepower", GlobalParam.haveRunePowerPoint);
 			PlayerPrefs.SetInt("RunePowerLevel" + abirtyID, level + 1);
 			GetState.GetPlayerStatsu();
-			text.text = GlobalParam.langage == 0 ? "セフィ:\n能力が上がりました！" : "Sefi:\nYour ability has grown!";
+			text.text = GlobalParam.langage == (int)Langage.JP ? "セフィ:\n能力が上がりました！" : "Sefi:\nYour ability has grown!";
 		} else {
 			soundControoler.SoundPlay(3);
-			text.text = GlobalParam.langage == 0 ? "セフィ:\nルーンが足りません" : "Sefi:\nYou do not have enough runes.";
+			text.text = GlobalParam.langage == (int)Langage.JP ? "セフィ:\nルーンが足りません" : "Sefi:\nYou do not have enough runes.";
 		}
 		ShowWindow();
 	}

@@ -18,7 +18,7 @@ public class DansionSelectController : MonoBehaviour {
 	//ダンジョンの内容と出撃するパーティ
 	public void generateUnitPlate(int dansion){
 		dansionNum = dansion;
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			dansionNameText.text = MissionData.DansionNameJp[dansion];
 			dansionText.text = "地下" + MissionData.DansionDatas[dansion, 1] + "階";
 		} else {
@@ -66,7 +66,7 @@ public class DansionSelectController : MonoBehaviour {
 		GlobalParam.WindowOpenFlg = true;
 		highSummonWindow.SetActive(true);
 		int cost = (int)(MissionData.SummonAreaData[areaNum, 0] * 1.3f);
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			highSummonText.text = UnitData.JobNameJp[unitID] + "を" + cost + "ソウルで召喚しますか？";
 		} else {
 			highSummonText.text = "Summon a " + UnitData.JobNameEn[unitID] + " for " + cost + " souls?";

@@ -65,7 +65,7 @@ public class DropItemMove : MonoBehaviour {
 		}
 
 		if(sellPrice > 0){
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				sellPriseLabel.text = sellPrice + "\nソウル変換済";
 			}else{
 				sellPriseLabel.text = sellPrice + "\nSoul";

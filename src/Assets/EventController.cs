@@ -75,7 +75,7 @@ public class EventController : MonoBehaviour {
 		int tmpFlg = 1;
 		string tmpSpriteName = string.Empty;
 // データのロード
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			tmpExEventNum = EventData.exEventNum;
 			tmpEventCntorrolData = EventData.eventCntorrolData;
 		} else {
@@ -91,7 +91,7 @@ public class EventController : MonoBehaviour {
 		NowNum = nextNum;
 		contenueCount = nextNum;
 		if (GlobalParam.storyMissonID >= tmpEventCntorrolData.GetLength (0) - 1) { //エンディング
-			if (GlobalParam.langage == 0) {
+			if (GlobalParam.langage == (int)Langage.JP) {
 				eventEndTextNum = EventData.eventTextJp.GetLength (0);
 			} else {
 				eventEndTextNum = EventData.eventTextEn.GetLength (0);
@@ -128,7 +128,7 @@ public class EventController : MonoBehaviour {
 						bool tmpShowFlg = CheckEvent ();
 
 						if (tmpShowFlg) {
-							if (GlobalParam.langage == 0) {
+							if (GlobalParam.langage == (int)Langage.JP) {
 								text.text = EventData.eventTextJp [nextNum, 0];
 								text.gameObject.GetComponent<TypewriterEffect> ().ResetToBeginning ();
 								TalkEffect (System.Convert.ToInt32 (EventData.eventTextJp [nextNum, 1]));
@@ -150,7 +150,7 @@ public class EventController : MonoBehaviour {
 					bool tmpShowFlg = CheckEvent ();
 					text.gameObject.GetComponent<TypewriterEffect> ().enabled = true;
 					if (tmpShowFlg) {
-						if (GlobalParam.langage == 0) {
+						if (GlobalParam.langage == (int)Langage.JP) {
 							text.text = EventData.eventTextJp [nextNum, 0];
 							text.gameObject.GetComponent<TypewriterEffect> ().ResetToBeginning ();
 							TalkEffect (System.Convert.ToInt32 (EventData.eventTextJp [nextNum, 1]));

@@ -93,7 +93,7 @@ public class GameOverControoler : MonoBehaviour {
 
 	void ShowText(int textNum){
 		text.gameObject.GetComponent<TypewriterEffect> ().enabled = true;
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			switch (textNum){
 			case 1:
 				text.text = "ヴァルキリー:\nクッ、ラグナロクが始まってしまったか";

@@ -28,7 +28,7 @@ public class GetState : MonoBehaviour {
 		SetUnitData(varkyData, 0);
 		PlayerPrefs.SetString("HevenUnitData0", PlayerPrefs.GetString("UnitData0"));
 
-		string varkyName = GlobalParam.langage == 0 ? "ヴァルキュリア" : "Valkyrie";
+		string varkyName = GlobalParam.langage == (int)Langage.JP ? "ヴァルキュリア" : "Valkyrie";
 		PlayerPrefs.SetString("unitName0", varkyName);
 		PlayerPrefs.SetString("HevenUnitName0", varkyName);
 		PlayerPrefs.SetInt("unitLevel0", 0);

@@ -456,7 +456,7 @@ public class InheritanceControoler : MonoBehaviour
 
 			nowStep = 100;
 			spriteScale = 4;
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 			{
 				gameStartText.GetComponent<UILabel>().text = MissionData.SummonDansionNameJp[GlobalParam.CallEinferiaArea];
 			}
@@ -782,7 +782,7 @@ public class InheritanceControoler : MonoBehaviour
 
 		case 54:
 			textWindow.SetActive(true);
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 				textWindow.GetComponentInChildren<UILabel>().text = "\nヴァルキュリアの能力値が\n上昇した！";
 			else
 				textWindow.GetComponentInChildren<UILabel>().text = "\nValkyrie's abilities increased!";
@@ -819,7 +819,7 @@ public class InheritanceControoler : MonoBehaviour
 
 		case 83:
 			textWindow.SetActive(true);
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 				textWindow.GetComponentInChildren<UILabel>().text = "\nオーディンの信頼度が\n2下がった・・・";
 			else
 				textWindow.GetComponentInChildren<UILabel>().text = "\nOdin's trust decreased by 2...";
@@ -883,7 +883,7 @@ public class InheritanceControoler : MonoBehaviour
 	{
 		text.gameObject.GetComponent<TypewriterEffect>().Finish();
 		text.gameObject.GetComponent<TypewriterEffect>().enabled = true;
-		if (GlobalParam.langage == 0)
+		if (GlobalParam.langage == (int)Langage.JP)
 		{
 			switch (textNum)
 			{
@@ -1404,7 +1404,7 @@ public class InheritanceControoler : MonoBehaviour
 
 		if (reloadCount < 10)
 		{
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 				reroadButton.GetComponentInChildren<UILabel>().text = "あと[ffcc00]" + (10 - reloadCount) + "[-]回";
 			else
 				reroadButton.GetComponentInChildren<UILabel>().text = "[ffcc00]" + (10 - reloadCount) + "[-] times remaining";
@@ -1414,7 +1414,7 @@ public class InheritanceControoler : MonoBehaviour
 			needGold = SummonNeedSoul();
 			if (needGold <= GlobalParam.haveGold)
 			{
-				if (GlobalParam.langage == 0)
+				if (GlobalParam.langage == (int)Langage.JP)
 					reroadButton.GetComponentInChildren<UILabel>().text = "消費ソウル:[ffcc00]" + needGold + "[-]";
 				else
 					reroadButton.GetComponentInChildren<UILabel>().text = "Consumed souls:[ffcc00]" + needGold + "[-]";
@@ -1426,14 +1426,14 @@ public class InheritanceControoler : MonoBehaviour
 				UILabel[] statuslabels = reroadButton.GetComponentsInChildren<UILabel>();
 				statuslabels[0].color = noMoneyColor;
 				statuslabels[1].color = noMoneyColor;
-				if (GlobalParam.langage == 0)
+				if (GlobalParam.langage == (int)Langage.JP)
 					reroadButton.GetComponentInChildren<UILabel>().text = "消費ソウル:[ff0000]" + needGold + "[-]";
 				else
 					reroadButton.GetComponentInChildren<UILabel>().text = "Consumed souls:[ff0000]" + needGold + "[-]";
 			}
 		}
 		text.gameObject.GetComponent<TypewriterEffect>().enabled = true;
-		if (GlobalParam.langage == 0)
+		if (GlobalParam.langage == (int)Langage.JP)
 		{
 			if (reloadCount == 0)
 			{
@@ -1484,7 +1484,7 @@ public class InheritanceControoler : MonoBehaviour
 		PlayerPrefs.SetInt("HaveEXP" + index, 0);
 		if (UnitData.UnitDatas[newUnitId,16] == 0)
 		{
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 			{
 				randomNum = UnityEngine.Random.Range(0, UnitNameData.MensNameJp.Length );
 				PlayerPrefs.SetString("unitName" + index,UnitNameData.MensNameJp[randomNum]);
@@ -1497,7 +1497,7 @@ public class InheritanceControoler : MonoBehaviour
 		}
 		else
 		{
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 			{
 				randomNum = UnityEngine.Random.Range(0, UnitNameData.WomansNameJp.Length );
 				PlayerPrefs.SetString("unitName" + index,UnitNameData.WomansNameJp[randomNum]);
@@ -1602,7 +1602,7 @@ public class InheritanceControoler : MonoBehaviour
 			if (reloadCount < 10)
 			{
 				ShowNextUnitWindow();
-				if (GlobalParam.langage == 0)
+				if (GlobalParam.langage == (int)Langage.JP)
 					reroadButton.GetComponentInChildren<UILabel>().text = "あと[ffcc00]" + (10 - reloadCount) + "[-]回";
 				else
 					reroadButton.GetComponentInChildren<UILabel>().text = "[ffcc00]" + (10 - reloadCount) + "[-] times remaining";
@@ -1624,7 +1624,7 @@ public class InheritanceControoler : MonoBehaviour
 					UILabel[] statuslabels = reroadButton.GetComponentsInChildren<UILabel>();
 					statuslabels[0].color = noMoneyColor;
 					statuslabels[1].color = noMoneyColor;
-					if (GlobalParam.langage == 0)
+					if (GlobalParam.langage == (int)Langage.JP)
 						reroadButton.GetComponentInChildren<UILabel>().text = "消費ソウル:[ff0000]" + needGold + "[-]";
 					else
 						reroadButton.GetComponentInChildren<UILabel>().text = "Consumed souls:[ff0000]" + needGold + "[-]";
@@ -1777,7 +1777,7 @@ public class InheritanceControoler : MonoBehaviour
 
 	void ShowRuneGetText()
 	{
-		if (GlobalParam.langage == 0)
+		if (GlobalParam.langage == (int)Langage.JP)
 		{
 			UILabel label = textWindow.GetComponentInChildren<UILabel>();
 			label.text = label.text + "[ffd62f]ルーン[-]を[ffcc00]" + getRunePower
@@ -1797,7 +1797,7 @@ public class InheritanceControoler : MonoBehaviour
 	public void ShowGetItemText(int itemID, int Rearty)
 	{
 		textWindow.SetActive(true);
-		if (GlobalParam.langage == 0)
+		if (GlobalParam.langage == (int)Langage.JP)
 		{
 			UILabel label = textWindow.GetComponentInChildren<UILabel>();
 			label.text = label.text + textColorStr[Rearty] + ItemData.MaterialNameJp[itemID] + "[-]を獲得！";
@@ -1873,7 +1873,7 @@ public class InheritanceControoler : MonoBehaviour
 	/// </summary>
 	void ValietionText()
 	{
-		if (GlobalParam.langage == 0)
+		if (GlobalParam.langage == (int)Langage.JP)
 		{
 			switch (rank)
 			{

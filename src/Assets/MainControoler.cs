@@ -297,7 +297,7 @@ public class MainControoler : MonoBehaviour
 		
 		
 		int textNum = CharaTextJp.Length;
-		if(GlobalParam.langage != 0)
+		if(GlobalParam.langage != (int)Langage.JP)
 		textNum = CharaTextEn.Length;
 		
 		int charaRandomNum = Random.Range(0, textNum);
@@ -308,7 +308,7 @@ public class MainControoler : MonoBehaviour
         switch(type)
         {
            default:
-           if(GlobalParam.langage == 0)
+           if(GlobalParam.langage == (int)Langage.JP)
            {
            str = "セフィ:\n";
            str +=CharaTextJp[charaRandomNum];
@@ -321,14 +321,14 @@ public class MainControoler : MonoBehaviour
 				break;
 				
 			case 1:
-			   if(GlobalParam.langage == 0)
+			   if(GlobalParam.langage == (int)Langage.JP)
 		       str = "セフィ:\n魔法石の合成完了です！";
 			   else
 		       str = "Sefi:\nMagic stone crafting compete!";
 				break;
 				
 			case 2:
-			   if(GlobalParam.langage == 0)
+			   if(GlobalParam.langage == (int)Langage.JP)
 		       str = "セフィ:\n魔法石の効果を全てリセットしました！";
 			   else
 		       str = "Sefi:\nMagic stone attributes have been reset.";
@@ -336,7 +336,7 @@ public class MainControoler : MonoBehaviour
 				
 				
 			case 3:
-			   if(GlobalParam.langage == 0)
+			   if(GlobalParam.langage == (int)Langage.JP)
 				 str = "セフィ:\n魔法石の合成をしますか?";
 			   else
 				 str = "Sefi:\nCraft magic stone?";
@@ -345,7 +345,7 @@ public class MainControoler : MonoBehaviour
 
 
 			case 4:
-			   if(GlobalParam.langage == 0)
+			   if(GlobalParam.langage == (int)Langage.JP)
 				 str = "セフィ:\nオーディン様に\n[ffcc00]" + GlobalParam.giftCount + "個[-]のアイテムを献上し\n[ffcc00]" +  GlobalParam.giftPoints + "[-]の信頼を得ることができました！\n[ffcc00](オーディンの信頼度:" + PlayerPrefs.GetInt("HaveLikePoint") + ")[-]";
 			   else
 				 str = "Sefi:\nGave Odin \n[ffcc00]" + GlobalParam.giftCount + "[-] item(s) and gained [ffcc00]" +  GlobalParam.giftPoints + "[-] trust!\n[ffcc00](Odin's trust: " + PlayerPrefs.GetInt("HaveLikePoint") + ")[-]";
@@ -783,7 +783,7 @@ public class MainControoler : MonoBehaviour
 		GetState.SetItemData(itemIDNum);
 		textWindow.SetActive(true);
 		
-       if(GlobalParam.langage == 0)
+       if(GlobalParam.langage == (int)Langage.JP)
 	   {
 	     textWindow.GetComponentInChildren<UILabel>().text = "[fff900]" + ItemData.ItemNameJp[itemIDNum] + "[-]を獲得！";
 	   }
@@ -818,7 +818,7 @@ public class MainControoler : MonoBehaviour
 		worldTexture = Resources.Load("BG/BG-1") as Texture;
 		homeButton[1].SetActive(true);
 		homeButton[0].SetActive(false);
-       if(GlobalParam.langage == 0)
+       if(GlobalParam.langage == (int)Langage.JP)
 	    {
 	        gameStartText.GetComponent<UILabel>().text = "ヴァルハラ";
 	    }
@@ -838,7 +838,7 @@ public class MainControoler : MonoBehaviour
 		homeButton[0].SetActive(true);
 		homeButton[1].SetActive(false);
        
-       if(GlobalParam.langage == 0)
+       if(GlobalParam.langage == (int)Langage.JP)
 	    {
 	        gameStartText.GetComponent<UILabel>().text = "忘れ去られた村";
 	    }

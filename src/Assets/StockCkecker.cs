@@ -38,10 +38,10 @@ public class StockCkecker : MonoBehaviour {
 		int boxNum = (int)hour;
 		soulLabel.text = soul.ToString();
 		if (soul == 0 && boxNum == 0) {
-			text.text = GlobalParam.langage == 0 ? "セフィ:\nまだ何も集まっていません" : "Sefi:\nNothing has been collected yet.";
+			text.text = GlobalParam.langage == (int)Langage.JP ? "セフィ:\nまだ何も集まっていません" : "Sefi:\nNothing has been collected yet.";
 			return;
 		}
-		text.text = GlobalParam.langage == 0 ? "セフィ:\nソウルと宝箱を集めておきました！" : "Sefi:\nHere are the souls and chests I collected!";
+		text.text = GlobalParam.langage == (int)Langage.JP ? "セフィ:\nソウルと宝箱を集めておきました！" : "Sefi:\nHere are the souls and chests I collected!";
 		GlobalParam.haveGold += soul;
 		PlayerPrefs.SetString("HaveGold", GlobalParam.haveGold.ToString());
 		PlayerPrefs.SetString("ExpAddTime", DateTime.Now.Ticks.ToString());

@@ -13,7 +13,7 @@ public class TyutorealControoler : MonoBehaviour {
 
 	public void CallShowText(int _step){
 		step = _step;
-		string[,] textData = GlobalParam.langage == 0 ? EventData.TyutorealTextJP : EventData.TyutorealTextEn;
+		string[,] textData = GlobalParam.langage == (int)Langage.JP ? EventData.TyutorealTextJP : EventData.TyutorealTextEn;
 		lines = new List<string>();
 		for (int i = 0; i < textData.GetLength(0); i++) {
 			if (textData[i, 1] == step.ToString()) {
@@ -28,7 +28,7 @@ public class TyutorealControoler : MonoBehaviour {
 	void ShowLine(){
 		GlobalParam.clickFlg = false;
 		text.text = "セフィ:\n" + lines[lineNum];
-		if (GlobalParam.langage != 0) {
+		if (GlobalParam.langage != (int)Langage.JP) {
 			text.text = "Sefi:\n" + lines[lineNum];
 		}
 		text.GetComponent<TypewriterEffect>().ResetToBeginning();

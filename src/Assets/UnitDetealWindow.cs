@@ -30,20 +30,20 @@ public class UnitDetealWindow : MonoBehaviour {
 		int[] statsu = GetState.GetUnitStatsu(level, unitIndex, unitIndex, heven);
 
 		nameText.text = PlayerPrefs.GetString(heven ? "HevenUnitName" + unitIndex : "unitName" + unitIndex);
-		jobText.text = GlobalParam.langage == 0 ? UnitData.JobNameJp[statsu[8]] : UnitData.JobNameEn[statsu[8]];
+		jobText.text = GlobalParam.langage == (int)Langage.JP ? UnitData.JobNameJp[statsu[8]] : UnitData.JobNameEn[statsu[8]];
 		levelText.text = "Lv." + (level + 1);
 		cpText.text = (unitIndex == 0 || heven) ? "CP:-" : "CP:" + PlayerPrefs.GetInt("unitLP" + unitIndex) + "/" + statsu[5];
 		statsuText[0].text = statsu[0].ToString();
 		statsuText[1].text = statsu[1].ToString();
 		statsuText[2].text = statsu[2].ToString();
-		statsuText[3].text = (statsu[3] * 0.01f).ToString("f2") + (GlobalParam.langage == 0 ? "秒" : " sec.");
+		statsuText[3].text = (statsu[3] * 0.01f).ToString("f2") + (GlobalParam.langage == (int)Langage.JP ? "秒" : " sec.");
 
 		for (int pos = 0; pos < 3; pos++) {
 			int itemIndex = PlayerPrefs.GetInt((heven ? "HevenUnitItem" : "UnitItem") + unitIndex + "_" + pos, -1);
 			itemText[pos].text = "-";
 			if (itemIndex != -1) {
 				int[] itemData = heven ? GetState.HevenItemIndexData(unitIndex, pos) : GetState.ItemIndexData(itemIndex);
-				itemText[pos].text = GlobalParam.langage == 0 ? ItemData.ItemNameJp[itemData[0]] : ItemData.ItemNameEn[itemData[0]];
+				itemText[pos].text = GlobalParam.langage == (int)Langage.JP ? ItemData.ItemNameJp[itemData[0]] : ItemData.ItemNameEn[itemData[0]];
 			}
 		}
 
@@ -51,8 +51,8 @@ public class UnitDetealWindow : MonoBehaviour {
 		for (int i = 0; i < skillText.Length; i++) {
 			skillText[i].text = "-";
 			if (skills[i] != -1) {
-				string skillName = GlobalParam.langage == 0 ? SkillData.SkillNameJp[skills[i]] : SkillData.SkillNameEn[skills[i]];
-				string skillTextStr = GlobalParam.langage == 0 ? SkillDetealWindow.SkillTextShowJP(skills[i], unitIndex) : SkillDetealWindow.SkillTextShowEn(skills[i], unitIndex);
+				string skillName = GlobalParam.langage == (int)Langage.JP ? SkillData.SkillNameJp[skills[i]] : SkillData.SkillNameEn[skills[i]];
+				string skillTextStr = GlobalParam.langage == (int)Langage.JP ? SkillDetealWindow.SkillTextShowJP(skills[i], unitIndex) : SkillDetealWindow.SkillTextShowEn(skills[i], unitIndex);
 				skillText[i].text = skillName + "\n" + skillTextStr;
 			}
 		}

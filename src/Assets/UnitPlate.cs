@@ -104,7 +104,7 @@ public class UnitPlate : MonoBehaviour
 			}
 			unitStatsu = GetState.GetUnitStatsu(level, index, index, GlobalParam.HevenPartyFlg);
 		}
-		if (GlobalParam.langage == 0)
+		if (GlobalParam.langage == (int)Langage.JP)
 		{
 			likeWeaponLabel.text = ItemData.ItemKindNameJp[unitStatsu[7]];
 		}
@@ -114,7 +114,7 @@ public class UnitPlate : MonoBehaviour
 		}
 		ATKText.text = unitStatsu[0].ToString();
 		DEFText.text = unitStatsu[1].ToString();
-		if (GlobalParam.langage == 0)
+		if (GlobalParam.langage == (int)Langage.JP)
 		{
 			AGIText.text = ((float)unitStatsu[3] * 0.01f).ToString("f2") + "秒";
 		}
@@ -146,7 +146,7 @@ public class UnitPlate : MonoBehaviour
 		{
 			if (GlobalParam.HevenPartyFlg)
 			{
-				if (GlobalParam.langage == 0)
+				if (GlobalParam.langage == (int)Langage.JP)
 				{
 					buttonText[1].text = "外す";
 				}
@@ -158,7 +158,7 @@ public class UnitPlate : MonoBehaviour
 			else if (PlayerPrefs.GetInt("unitLP" + index) == 0)
 			{
 				button[1].GetComponent<TweenColor>().enabled = true;
-				if (GlobalParam.langage == 0)
+				if (GlobalParam.langage == (int)Langage.JP)
 				{
 					buttonText[1].text = "神界転送";
 				}
@@ -171,7 +171,7 @@ public class UnitPlate : MonoBehaviour
 					tyutorealHand.SetActive(true);
 				}
 			}
-			else if (GlobalParam.langage == 0)
+			else if (GlobalParam.langage == (int)Langage.JP)
 			{
 				buttonText[1].text = "解放する";
 			}
@@ -182,7 +182,7 @@ public class UnitPlate : MonoBehaviour
 		}
 		else if (unitDetealType == 1)
 		{
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 			{
 				buttonText[1].text = "入れる";
 			}
@@ -193,7 +193,7 @@ public class UnitPlate : MonoBehaviour
 		}
 		else if (unitDetealType == 2)
 		{
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 			{
 				buttonText[1].text = "除隊";
 			}
@@ -249,7 +249,7 @@ public class UnitPlate : MonoBehaviour
 		switch (type)
 		{
 		case 0:
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 			{
 				getNewAbilityLabel.GetComponent<UILabel>().text = "新しいアビリティが解放された！";
 			}
@@ -260,7 +260,7 @@ public class UnitPlate : MonoBehaviour
 			unitDetealWindow.soundControoler.SoundPlay(5);
 			break;
 		case 1:
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 			{
 				getNewAbilityLabel.GetComponent<UILabel>().text = "ユニットがアップグレードされた！";
 			}
@@ -270,7 +270,7 @@ public class UnitPlate : MonoBehaviour
 			}
 			break;
 		case 2:
-			if (GlobalParam.langage == 0)
+			if (GlobalParam.langage == (int)Langage.JP)
 			{
 				getNewAbilityLabel.GetComponent<UILabel>().text = "アップグレードしました！";
 			}
@@ -285,7 +285,7 @@ public class UnitPlate : MonoBehaviour
 	private void GetNewSkill(int skillID)
 	{
 		unitDetealWindow.soundControoler.SoundPlay(5);
-		if (GlobalParam.langage == 0)
+		if (GlobalParam.langage == (int)Langage.JP)
 		{
 			getSkillLabel.GetComponent<UILabel>().text = "[ffcc00]" + SkillData.SkillNameJp[skillID] + "[-]を習得した！";
 		}

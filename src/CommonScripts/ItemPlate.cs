@@ -266,7 +266,7 @@ public class ItemPlate : MonoBehaviour {
 		shaine.height = (int)(defoltSize*magnification);
 		shaine.width = (int)(defoltSize*magnification);
 		//英語と日本語
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			itemNameLabel.text = ItemData.ItemNameJp[itemDatas[0]];
 		}else{
 			itemNameLabel.text = ItemData.ItemNameEn[itemDatas[0]];
@@ -307,7 +307,7 @@ public class ItemPlate : MonoBehaviour {
 		//アイテム
 		switch(type){
 		case 0:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				buttonLabel.text ="装備";
 			}else{
 				buttonLabel.text = "Equip";
@@ -319,7 +319,7 @@ public class ItemPlate : MonoBehaviour {
 		case 2:
 			//アイテム売却時に値段情報を取得
 			int salePrice = itemDatas[14];
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				buttonLabel.text = "[ffcc00]"+salePrice+"[-]\nソウル";
 			}else{
 				buttonLabel.text = "[ffcc00]"+salePrice+"[-]\nSoul";
@@ -328,7 +328,7 @@ public class ItemPlate : MonoBehaviour {
 			if(PlayerPrefs.GetInt("ProtectionItem"+ itemDataIndex) == 1){
 				buttonObj.GetComponent<UIButton>().enabled = false;
 				buttonObj.GetComponent<UIButton>().defaultColor = noSaleColor;
-				if(GlobalParam.langage == 0){
+				if(GlobalParam.langage == (int)Langage.JP){
 					buttonObj.GetComponentInChildren<UILabel>().text = "変換不可";
 				}else{
 					buttonObj.GetComponentInChildren<UILabel>().text = "No convert";
@@ -340,14 +340,14 @@ public class ItemPlate : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				buttonLabel.text ="外す";
 			}else{
 				buttonLabel.text = "Remove";
 			}
 			break;
 		case 5:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				buttonLabel.text ="選択";
 			}else{
 				buttonLabel.text = "Choose";
@@ -361,7 +361,7 @@ public class ItemPlate : MonoBehaviour {
 			}
 			break;
 		case 6:
-				if(GlobalParam.langage == 0){
+				if(GlobalParam.langage == (int)Langage.JP){
 					buttonLabel.text ="選択";
 				}else{
 					buttonLabel.text = "Choose";
@@ -376,7 +376,7 @@ public class ItemPlate : MonoBehaviour {
 			buttonLabel.text = "Close";
 			break;
 		case 9:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				buttonLabel.text ="献上する";
 			}else{
 				buttonLabel.text = "Make tribute";
@@ -385,7 +385,7 @@ public class ItemPlate : MonoBehaviour {
 			if(PlayerPrefs.GetInt("ProtectionItem"+ itemDataIndex) == 1 || itemDatas[12] < 3){
 				buttonObj.GetComponent<UIButton>().enabled = false;
 				buttonObj.GetComponent<UIButton>().defaultColor = noSaleColor;
-				if(GlobalParam.langage == 0){
+				if(GlobalParam.langage == (int)Langage.JP){
 					buttonObj.GetComponentInChildren<UILabel>().text = "献上不可";
 				}else{
 					buttonObj.GetComponentInChildren<UILabel>().text = "No tribute";
@@ -473,7 +473,7 @@ public class ItemPlate : MonoBehaviour {
 
 		if(!notAbilityTextFlg){
 			//未取得の場合	
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				BigText.GetComponentInChildren<UILabel>().text ="特殊効果:なし";
 			}else{
 				BigText.GetComponentInChildren<UILabel>().text ="Special effects: None";
@@ -515,7 +515,7 @@ public class ItemPlate : MonoBehaviour {
 	}
 	void ShowItemType(){
 		typeLabel.color = ProtectColor;
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			typeLabel.text =ItemData.ItemKindNameJp[ItemData.ItemDatas[itemDatas[0],16]];
 		}else{
 			typeLabel.text = ItemData.ItemKindNameEn[ItemData.ItemDatas[itemDatas[0],16]];
@@ -564,7 +564,7 @@ public class ItemPlate : MonoBehaviour {
 		if(type == 2){
 			if(itemPos == -1){
 				if(PlayerPrefs.GetInt("ProtectionItem"+ itemDataIndex) == 0){
-					if(GlobalParam.langage == 0){
+					if(GlobalParam.langage == (int)Langage.JP){
 						buttonLabel.text = "[ffcc00]"+itemDatas[14]+"[-]\nソウル";
 					}else{
 						buttonLabel.text = "[ffcc00]"+itemDatas[14]+"[-]\nSoul";
@@ -573,7 +573,7 @@ public class ItemPlate : MonoBehaviour {
 					buttonObj.GetComponent<UIButton>().defaultColor = defaltButtonColor;
 				}else{
 					buttonObj.GetComponent<UIButton>().enabled = false;
-					if(GlobalParam.langage == 0){
+					if(GlobalParam.langage == (int)Langage.JP){
 						buttonObj.GetComponentInChildren<UILabel>().text = "変換不可";
 					}else{
 						buttonObj.GetComponentInChildren<UILabel>().text = "No convert";
@@ -586,7 +586,7 @@ public class ItemPlate : MonoBehaviour {
 			if(itemPos == -1){
 				if(PlayerPrefs.GetInt("ProtectionItem"+ itemDataIndex) == 0){
 					if(itemDatas[12] > 2){
-						if(GlobalParam.langage == 0){
+						if(GlobalParam.langage == (int)Langage.JP){
 							buttonLabel.text = "献上する";
 						}else{
 							buttonLabel.text = "Make tribute";
@@ -597,7 +597,7 @@ public class ItemPlate : MonoBehaviour {
 				}else{
 
 					buttonObj.GetComponent<UIButton>().enabled = false;
-					if(GlobalParam.langage == 0){
+					if(GlobalParam.langage == (int)Langage.JP){
 						buttonObj.GetComponentInChildren<UILabel>().text = "献上不可";
 					}else{
 						buttonObj.GetComponentInChildren<UILabel>().text = "No tribute";

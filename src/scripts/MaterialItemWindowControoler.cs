@@ -153,7 +153,7 @@ public class MaterialItemWindowControoler : MonoBehaviour {
 		}
 		switch(sortNum){
 		case 0:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				sortText.text = "レアリティ:\n高い";
 			}else{
 				sortText.text = "Rarity:\nHigh";
@@ -161,7 +161,7 @@ public class MaterialItemWindowControoler : MonoBehaviour {
 			GetState.haveItemDataList.Sort(ItemDataList.CompareReartyDesc);
 			break;
 		case 1:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				sortText.text = "レアリティ:\n低い";
 			}else{
 				sortText.text = "Rarity:\nLow";
@@ -169,7 +169,7 @@ public class MaterialItemWindowControoler : MonoBehaviour {
 			GetState.haveItemDataList.Sort(ItemDataList.CompareReartyAsc);
 			break;
 		case 2:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				sortText.text = "ランク:\n高い";
 			}else{
 				sortText.text = "Rank:\nHigh";
@@ -177,7 +177,7 @@ public class MaterialItemWindowControoler : MonoBehaviour {
 			GetState.haveItemDataList.Sort(ItemDataList.CompareRankDesc);
 			break;
 		case 3:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				sortText.text = "ランク:\n低い";
 			}else{
 				sortText.text = "Rank:\nLow";
@@ -185,7 +185,7 @@ public class MaterialItemWindowControoler : MonoBehaviour {
 			GetState.haveItemDataList.Sort(ItemDataList.CompareRankAsc);
 			break;
 		case 4:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				sortText.text = "入手順";
 			}else{
 				sortText.text = "Order obtained";
@@ -193,7 +193,7 @@ public class MaterialItemWindowControoler : MonoBehaviour {
 			GetState.haveItemDataList.Sort(ItemDataList.CompareGetTimeDesc);
 			break;
 		case 5:
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				sortText.text = "種類別";
 			}else{
 				sortText.text = "Type";

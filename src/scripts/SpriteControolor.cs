@@ -545,7 +545,7 @@ public class SpriteControolor : MonoBehaviour
 		_missText.transform.position = new Vector3 (GlobalParam.targetObjPos [posDataIndex].x, GlobalParam.targetObjPos [posDataIndex].y + -0.2f, GlobalParam.targetObjPos [posDataIndex].z);//キャラの場所+位置調整で生成
 		
 		Destroy (_missText, 1.5f);//1.5秒で削除
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			_missText.GetComponent<TextMesh> ().text = "レジスト";//テキストの内容を決定
 		} else {
 			_missText.GetComponent<TextMesh> ().text = "Resist";//テキストの内容を決定
@@ -561,7 +561,7 @@ public class SpriteControolor : MonoBehaviour
 		_missText.transform.position = new Vector3 (GlobalParam.targetObjPos [posDataIndex].x, GlobalParam.targetObjPos [posDataIndex].y - 0.2f, GlobalParam.targetObjPos [posDataIndex].z);//キャラの場所+位置調整で生成
 		Destroy (_missText, 1.5f);//1.5秒で削除
 		
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			_missText.GetComponent<TextMesh> ().text = "回避";//テキストの内容を決定
 		} else {
 			_missText.GetComponent<TextMesh> ().text = "Avoid";//テキストの内容を決定
@@ -871,7 +871,7 @@ public class SpriteControolor : MonoBehaviour
 		
 		Destroy (_stateText, 1.5f);//1.5秒で削除
 		
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			switch (stateNum) {//攻撃アップなどテキストを表示（状況把握のため）
 			case 0:
 				_stateText.GetComponent<TextMesh> ().text = "攻撃力UP";//テキストの内容を決定
@@ -1019,7 +1019,7 @@ public class SpriteControolor : MonoBehaviour
 
 
 	void StateIconCheck(int stateNum){
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			switch (stateNum) {
 			case 0: 
 				stateObj [(int)GlobalParam.STATESUBOBJ.ATKUP].SetActive (true);

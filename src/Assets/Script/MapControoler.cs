@@ -45,7 +45,7 @@ public class MapControoler : MonoBehaviour {
 
 				mapObj[i].SetActive(true);
 
-				if(GlobalParam.langage == 0){
+				if(GlobalParam.langage == (int)Langage.JP){
 					mapObj[i].GetComponent<TextMesh>().text = MissionData.DansionNameJp[i];
 				}else{
 					mapObj[i].GetComponent<TextMesh>().text = MissionData.DansionNameEn[i];
@@ -78,7 +78,7 @@ public class MapControoler : MonoBehaviour {
 
 		for(int i = 0;i < PlayerPrefs.GetInt("SummonDungeon");i++ ){
 
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				summonObj[i].GetComponent<TextMesh>().text = MissionData.SummonDansionNameJp[i];
 			}else{
 				summonObj[i].GetComponent<TextMesh>().text = MissionData.SummonDansionNameEn[i];
@@ -109,7 +109,7 @@ public class MapControoler : MonoBehaviour {
 		BunasText[DansionNum].GetComponent<TextMesh>().color = bunasTextColor[bunasNum]; 
 
 			
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			BunasText[DansionNum].GetComponent<TextMesh>().text = bunasTextJp[bunasNum];
 		}else{
 			BunasText[DansionNum].GetComponent<TextMesh>().text = bunasTextEn[bunasNum];
@@ -139,7 +139,7 @@ public class MapControoler : MonoBehaviour {
 			hevenButton.SetActive (false);
 			summonWndow.SetActive(true);
 			
-			if(GlobalParam.langage == 0){
+			if(GlobalParam.langage == (int)Langage.JP){
 				summonWindowLabel.text = MissionData.SummonDansionTextJp[summonDungeonNum];
 				summonDungeonNameText.text = MissionData.SummonDansionNameJp[summonDungeonNum];
 			}else{
@@ -315,7 +315,7 @@ public class MapControoler : MonoBehaviour {
 
 	void ShowMapIcon(){
 		mapObj[PlayerPrefs.GetInt("NewDungeonNum")].SetActive(true);
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			mapObj[PlayerPrefs.GetInt("NewDungeonNum")].GetComponent<TextMesh>().text = MissionData.DansionNameJp[PlayerPrefs.GetInt("NewDungeonNum")];
 		}else{
 			mapObj[PlayerPrefs.GetInt("NewDungeonNum")].GetComponent<TextMesh>().text = MissionData.DansionNameEn[PlayerPrefs.GetInt("NewDungeonNum")];
@@ -352,7 +352,7 @@ public class MapControoler : MonoBehaviour {
 
 	void ShowSmmonMapIcon(){
 		summonObj[PlayerPrefs.GetInt("NewSummonDungeonNum")].SetActive(true);
-		if(GlobalParam.langage == 0){
+		if(GlobalParam.langage == (int)Langage.JP){
 			summonObj[PlayerPrefs.GetInt("NewSummonDungeonNum")].GetComponent<TextMesh>().text = MissionData.SummonDansionNameJp[PlayerPrefs.GetInt("NewSummonDungeonNum")];
 		}else{
 			summonObj[PlayerPrefs.GetInt("NewSummonDungeonNum")].GetComponent<TextMesh>().text = MissionData.SummonDansionNameEn[PlayerPrefs.GetInt("NewSummonDungeonNum")];

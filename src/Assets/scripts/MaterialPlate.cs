@@ -82,7 +82,7 @@ public class MaterialPlate : MonoBehaviour {
 
 		materialRearty = materialData [2];
 
-		if(GlobalParam.langage==0){
+		if(GlobalParam.langage==(int)Langage.JP){
 			itemNameLabel.text = ItemData.MaterialNameJp [materialID];
 		}else {
 			itemNameLabel.text = ItemData.MaterialNameEn [materialID];
@@ -132,7 +132,7 @@ public class MaterialPlate : MonoBehaviour {
 		shaine.width=(int)(defoltSize*reartyScale);
 
 		if (sellFlg) {
-			if (GlobalParam.langage == 0) {
+			if (GlobalParam.langage == (int)Langage.JP) {
 				buttonText.text = "[ffcc00]" + sellGold + "[-]ソウル";
 			} else {
 				buttonText.text = "[ffcc00]" + sellGold + "[-] Soul";
@@ -140,7 +140,7 @@ public class MaterialPlate : MonoBehaviour {
 			if (PlayerPrefs.GetInt("ProtectionMaterial" + dataIndex) == 1) {
 				buttonObj.GetComponent<UIButton> ().enabled = false;
                 buttonObj.GetComponent<UIButton>().defaultColor = noSaleColor;
-				if(GlobalParam.langage==0){
+				if(GlobalParam.langage==(int)Langage.JP){
 					buttonText.text = "変換不可";	
 				}
 				else {
@@ -153,7 +153,7 @@ public class MaterialPlate : MonoBehaviour {
 			}
 		} else {
 			if (skillPos != -1) {
-				if(GlobalParam.langage==0){
+				if(GlobalParam.langage==(int)Langage.JP){
 					buttonText.text = "装着する";
 				}else{
 					buttonText.text = "Equip";
@@ -222,7 +222,7 @@ public class MaterialPlate : MonoBehaviour {
 			PlayerPrefs.DeleteKey("ProtectionMaterial" + dataIndex);
 			 itemRockMark.GetComponent<UIButton>().defaultColor = noProtectColor;
 			 if (sellFlg) {
-				 if(GlobalParam.langage==0){
+				 if(GlobalParam.langage==(int)Langage.JP){
 				 	buttonText.text = "[ffcc00]" + sellGold +"[-] ソウル";
 				 } else {
 					 buttonText.text = "[ffcc00]" + sellGold + "[-] Soul";
@@ -238,7 +238,7 @@ public class MaterialPlate : MonoBehaviour {
 					 buttonObj.GetComponent<UIButton> ().enabled = false;
 					 buttonObj.GetComponent<UIButton>().defaultColor = noSaleColor;
 					
-						 if(GlobalParam.langage==0){
+						 if(GlobalParam.langage==(int)Langage.JP){
 							buttonText.text = "変換不可";	
 						 }
 						 else {

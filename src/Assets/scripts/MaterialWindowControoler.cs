@@ -167,13 +167,13 @@ public class MaterialWindowControoler : MonoBehaviour {
 			case 0:
 
 				if(shopFlg==false){
-					if (GlobalParam.langage == 0) {
+					if (GlobalParam.langage == (int)Langage.JP) {
 						sortText.text = "レアリティ:\n高い";
 					} else {
 						sortText.text = "Rarity:\nHigh";
 					}
 				} else {
-					if (GlobalParam.langage == 0) {
+					if (GlobalParam.langage == (int)Langage.JP) {
 						shopSortText.text = "レアリティ:\n高い";
 					} else {
 						shopSortText.text = "Rarity:\nHigh";
@@ -188,13 +188,13 @@ public class MaterialWindowControoler : MonoBehaviour {
 			case 1:
 
 				if (shopFlg == false) {
-					if (GlobalParam.langage == 0) {
+					if (GlobalParam.langage == (int)Langage.JP) {
 						sortText.text = "レアリティ:\n低い";
 					} else {
 						sortText.text = "Rarity:\nLow";
 					}
 				} else {
-					if (GlobalParam.langage == 0) {
+					if (GlobalParam.langage == (int)Langage.JP) {
 						shopSortText.text = "レアリティ:\n低い";
 					} else {
 						shopSortText.text = "Rarity:\nLow";
@@ -210,13 +210,13 @@ public class MaterialWindowControoler : MonoBehaviour {
 			case 2:
 				
 				if (shopFlg == false) {
-					if (GlobalParam.langage == 0) {
+					if (GlobalParam.langage == (int)Langage.JP) {
 						sortText.text = "入手順";
 					} else {
 						sortText.text = "Order obtained";
 					}
 				} else {
-					if (GlobalParam.langage == 0) {
+					if (GlobalParam.langage == (int)Langage.JP) {
 						shopSortText.text = "入手順";
 					} else {
 						shopSortText.text = "Order obtained";
@@ -232,13 +232,13 @@ public class MaterialWindowControoler : MonoBehaviour {
 			case 3:
 				
 				if (shopFlg == false) {
-					if (GlobalParam.langage == 0) {
+					if (GlobalParam.langage == (int)Langage.JP) {
 						sortText.text = "種類別";
 					} else {
 						sortText.text = "Type";
 					}
 				} else {
-					if (GlobalParam.langage == 0) {
+					if (GlobalParam.langage == (int)Langage.JP) {
 						shopSortText.text = "種類別";
 					} else {
 						shopSortText.text = "Type";

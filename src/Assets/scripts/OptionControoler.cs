@@ -27,7 +27,7 @@ public class OptionControoler : MonoBehaviour {
 		
 		
 		int autoFlg = PlayerPrefs.GetInt ("AutoSellFlg");	
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			switch (autoFlg) {
 			case 0:
 				autoItemSellButton.text = "自動ソウル変換しない";
@@ -70,13 +70,13 @@ public class OptionControoler : MonoBehaviour {
 			lightSpecButton.text="OFF";
 			
 		}else if(PlayerPrefs.GetInt("LowSpecFlg")==1){
-			if (GlobalParam.langage == 0) {
+			if (GlobalParam.langage == (int)Langage.JP) {
 				lightSpecButton.text = "負荷軽減:中";
 			} else {
 				lightSpecButton.text = "Middle";
 			}
 		}else{
-			if (GlobalParam.langage == 0) {
+			if (GlobalParam.langage == (int)Langage.JP) {
 				lightSpecButton.text = "負荷軽減:最大";
 			} else {
 				lightSpecButton.text = "Low";
@@ -92,14 +92,14 @@ public class OptionControoler : MonoBehaviour {
 		soundController.SoundPlay (0);
 		if(PlayerPrefs.GetInt("LowSpecFlg")==0){
 			PlayerPrefs.SetInt("LowSpecFlg",1);
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				lightSpecButton.text = "負荷軽減:中";
 			}else{
 				lightSpecButton.text = "Middle";
 			}
 		}else if(PlayerPrefs.GetInt("LowSpecFlg")==1){
 			PlayerPrefs.SetInt("LowSpecFlg",2);
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				lightSpecButton.text = "負荷軽減:最大";
 			}else{
 				lightSpecButton.text = "Low";
@@ -147,7 +147,7 @@ public class OptionControoler : MonoBehaviour {
 			PlayerPrefs.SetInt ("AutoSellFlg", autoFlg);		
 		}
 		
-		if (GlobalParam.langage == 0) {
+		if (GlobalParam.langage == (int)Langage.JP) {
 			switch (autoFlg) {
 			case 0:
 				autoItemSellButton.text = "自動ソウル変換しない";

@@ -81,7 +81,7 @@ public class JugeButtonController : MonoBehaviour {
 		switch(nowEvent) {
 		case 0:
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				yesButtonLabel.text = "村へ戻る";
 				if(GlobalParam.MissionID+1>=MissionData.MissionDatas.GetLength(0)){
 					noButtonLabel.text = "先へ進む";
@@ -130,7 +130,7 @@ public class JugeButtonController : MonoBehaviour {
 
 			string unitName=PlayerPrefs.GetString("unitName"+param1);
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				messeage="セフィ:"+"\n"
 					+unitName+"様をヴァルハラに送りますか？";
 			}else{
@@ -141,7 +141,7 @@ public class JugeButtonController : MonoBehaviour {
 			ShowText(messeage);
 			break;
 		case 2:
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				messeage = "今広告を見ると10分間、"+"\n"+"敵からの[ffcc00]宝箱ドロップ率と獲得ソウルが3倍[-]になります"+"\n"+"\n広告を見てみますか？";
 			}else{
 				messeage="Watch an ad to increase chest drop rate from enemies and souls obtained by [ffcc00]3x[-] for 10 minutes"+"\n"+"\n"+"Watch ad?";
@@ -152,7 +152,7 @@ public class JugeButtonController : MonoBehaviour {
 		case 3:
 			yesButtonLabel.text = "Yes";
 			noButtonLabel.text = "No";
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				messeage="セフィ:"+"\n"
 					+PlayerPrefs.GetString("HevenUnitName"+param1)+"様"+"を除隊させ、"+inheritanceControoler.lastName+"様"+"を入隊させますか？";
 			}else{
@@ -163,7 +163,7 @@ public class JugeButtonController : MonoBehaviour {
 			break;
 		case 4:
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				yesButtonLabel.text = "先へ進む";
 				noButtonLabel.text = "村へ戻る";
 			}else{
@@ -194,7 +194,7 @@ public class JugeButtonController : MonoBehaviour {
 
 			changeWorldButton.SetActive(false);
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				messeage="セフィ:"+"\n"
 					+"人間界へ戻りますか？";
 			}else{
@@ -212,7 +212,7 @@ public class JugeButtonController : MonoBehaviour {
 
 			changeWorldButton.SetActive(false);
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				messeage="セフィ:"+"\n"
 					+"ラグナロク"+" 第"+(PlayerPrefs.GetInt("ClearHevenDansion")+1)+"戦"+"に挑みますか？";
 			}else{
@@ -230,7 +230,7 @@ public class JugeButtonController : MonoBehaviour {
 
 			string releasedName=PlayerPrefs.GetString("unitName"+param1);
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				messeage="セフィ:"+"\n"
 					+"ヴァルキュリア様！"+"\n"
 						+releasedName+"様を解放してしまうのですか？"+"\n"
@@ -253,7 +253,7 @@ public class JugeButtonController : MonoBehaviour {
 			break;
 		case 9:
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				textWindow.text="セフィ:"+"\n"+ "[55ff66]"+ItemData.ItemNameJp[param1]+"[-]に[55ff66]"
 					+ItemData.MaterialNameJp[materialID]+"[-]を合成しますか？";
 
@@ -268,7 +268,7 @@ public class JugeButtonController : MonoBehaviour {
 
 			soundControoler.SoundPlay(0);
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				messeage="セフィ:"+"\n"
 					+"この指輪に付与している効果を全てリセットしますか？"+"\n"
 						+"[ff0000]※使用した魔法石は戻りません[-]";
@@ -286,7 +286,7 @@ public class JugeButtonController : MonoBehaviour {
 			
 			string unitName1=PlayerPrefs.GetString("unitName"+param1);
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				messeage="セフィ:"+"\n"
 					+unitName1+"に進化の秘薬を使用しますか？"+"\n"+"[ffcc00]※進化の秘薬を使用するとCPが1増加します[-]";
 			}else{
@@ -354,7 +354,7 @@ public class JugeButtonController : MonoBehaviour {
 			
 			string unitName=PlayerPrefs.GetString("unitName"+param1);
 
-			if(GlobalParam.langage==0){
+			if(GlobalParam.langage==(int)Langage.JP){
 				textWindow.text="セフィ:"+"\n"
 					+unitName+"様を解放しました";
 			}else{

@@ -407,33 +407,33 @@ public class ItemWindowControoler : MonoBehaviour
 
 				switch (sortNum) {
 				case 0:
-						if(GlobalParam.langage == 0)sortText.text = "レアリティ:\n高い";		
+						if(GlobalParam.langage == (int)Langage.JP)sortText.text = "レアリティ:\n高い";		
 						else sortText.text = "Rarity:\nHigh";		
 						GetState.haveItemDataList.Sort (ItemDataList.CompareReartyDesc);
 						break;
 				case 1:
-						if(GlobalParam.langage == 0)sortText.text = "レアリティ:\n低い";		
+						if(GlobalParam.langage == (int)Langage.JP)sortText.text = "レアリティ:\n低い";		
 						else sortText.text = "Rarity:\nLow";		
 						GetState.haveItemDataList.Sort (ItemDataList.CompareReartyAsc);
 						break;
 				case 2:
-						if(GlobalParam.langage == 0)sortText.text = "ランク:\n高い";		
+						if(GlobalParam.langage == (int)Langage.JP)sortText.text = "ランク:\n高い";		
 						else sortText.text = "Rank:\nHigh";		
 						GetState.haveItemDataList.Sort (ItemDataList.CompareRankDesc);
 						break;
 				case 3:
-						if(GlobalParam.langage == 0)sortText.text = "ランク:\n低い";		
+						if(GlobalParam.langage == (int)Langage.JP)sortText.text = "ランク:\n低い";		
 						else sortText.text = "Rank:\nLow";				
 						GetState.haveItemDataList.Sort (ItemDataList.CompareRankAsc);
 						break;
 				case 4:
-						if(GlobalParam.langage == 0)sortText.text = "入手順";		
+						if(GlobalParam.langage == (int)Langage.JP)sortText.text = "入手順";		
 						else sortText.text = "Order obtained";		
 
 						GetState.haveItemDataList.Sort (ItemDataList.CompareGetTimeDesc);
 						break;
 				case 5:
-						if(GlobalParam.langage == 0)sortText.text = "種類別";		
+						if(GlobalParam.langage == (int)Langage.JP)sortText.text = "種類別";		
 						else sortText.text = "Type";		
 						GetState.haveItemDataList.Sort (ItemDataList.CompareKindAsc);
 						break;

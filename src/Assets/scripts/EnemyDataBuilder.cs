@@ -28,21 +28,18 @@ public class EnemyDataBuilder : MonoBehaviour
 				switch (j) {
 
 				case 0:
-					monstarEncountData = new int[MonsterData.AltimateMonstarEncountData1.GetLength (0), MonsterData.AltimateMonstarEncountData1.GetLength (1)];
 					monstarEncountData = MonsterData.AltimateMonstarEncountData1;
 					enemyKaizou = MissionData.HevenMissionDatas [GlobalParam.MissionID, 7];
 
 					break;
 
 				case 1:
-					monstarEncountData = new int[MonsterData.AltimateMonstarEncountData2.GetLength (0), MonsterData.AltimateMonstarEncountData2.GetLength (1)];
 					monstarEncountData = MonsterData.AltimateMonstarEncountData2;
 					enemyKaizou = MissionData.HevenMissionDatas [GlobalParam.MissionID, 8];
 
 					break;
 
 				case 2:
-					monstarEncountData = new int[MonsterData.AltimateMonstarEncountData3.GetLength (0), MonsterData.AltimateMonstarEncountData3.GetLength (1)];
 					monstarEncountData = MonsterData.AltimateMonstarEncountData3;
 					enemyKaizou = MissionData.HevenMissionDatas [GlobalParam.MissionID, 9];
 			
@@ -54,8 +51,6 @@ public class EnemyDataBuilder : MonoBehaviour
 
 				for (int i=enemyKaizou; i>=0; i--) {
 					int id = monstarEncountData [i, 0];
-					int partyEncorest = monstarEncountData [i, 1];
-
 					int enemyPar = monstarEncountData [i, 1];
 					if (enemyPar <= 0) {
 						enemyPar = 1;
@@ -74,21 +69,18 @@ public class EnemyDataBuilder : MonoBehaviour
 
 					switch (j) {
 					case 0:
-						monstarEncountData = new int[MonsterData.MadTowerMonstarEncountData1.GetLength (0), MonsterData.MadTowerMonstarEncountData1.GetLength (1)];
 						monstarEncountData = MonsterData.MadTowerMonstarEncountData1;
 						enemyKaizou = MissionData.AreaDatas [MissionData.MissionDatas [GlobalParam.MissionID, 7], 5];
 
 						break;
 
 					case 1:
-						monstarEncountData = new int[MonsterData.MadTowerMonstarEncountData2.GetLength (0), MonsterData.MadTowerMonstarEncountData2.GetLength (1)];
 						monstarEncountData = MonsterData.MadTowerMonstarEncountData2;
 						enemyKaizou = MissionData.AreaDatas [MissionData.MissionDatas [GlobalParam.MissionID, 7], 6];
 
 						break;
 
 					case 2:
-						monstarEncountData = new int[MonsterData.MadTowerMonstarEncountData3.GetLength (0), MonsterData.MadTowerMonstarEncountData3.GetLength (1)];
 						monstarEncountData = MonsterData.MadTowerMonstarEncountData3;
 						enemyKaizou = MissionData.AreaDatas [MissionData.MissionDatas [GlobalParam.MissionID, 7], 7];
 			
@@ -99,21 +91,18 @@ public class EnemyDataBuilder : MonoBehaviour
 
 					switch (j) {
 					case 0:
-						monstarEncountData = new int[MonsterData.MonstarEncountData1.GetLength (0), MonsterData.MonstarEncountData1.GetLength (1)];
 						monstarEncountData = MonsterData.MonstarEncountData1;
 						enemyKaizou = MissionData.AreaDatas [MissionData.MissionDatas [GlobalParam.MissionID, 7], 5];
 
 						break;
 
 					case 1:
-						monstarEncountData = new int[MonsterData.MonstarEncountData2.GetLength (0), MonsterData.MonstarEncountData2.GetLength (1)];
 						monstarEncountData = MonsterData.MonstarEncountData2;
 						enemyKaizou = MissionData.AreaDatas [MissionData.MissionDatas [GlobalParam.MissionID, 7], 6];
 
 						break;
 
 					case 2:
-						monstarEncountData = new int[MonsterData.MonstarEncountData3.GetLength (0), MonsterData.MonstarEncountData3.GetLength (1)];
 						monstarEncountData = MonsterData.MonstarEncountData3;
 						enemyKaizou = MissionData.AreaDatas [MissionData.MissionDatas [GlobalParam.MissionID, 7], 7];
 			
@@ -247,8 +236,7 @@ public class EnemyDataBuilder : MonoBehaviour
 			}else{
 				int partyChoice = Random.Range (0, 100);
 				
-				int[] enemyData = new int[2];
-				enemyData = EnemyChoice ();
+				int[] enemyData = EnemyChoice ();
 				enemyID = enemyData [0];
 				enemyRank = enemyData [1];
 				GlobalParam.BattleData [indexID, (int)GlobalParam.STRUCT.LEVEL] = enemyData [1];

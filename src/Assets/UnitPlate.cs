@@ -70,7 +70,7 @@ public class UnitPlate : MonoBehaviour
 
 	public void InstancePlate(int _index, int type)
 	{
-		defaltPos = base.gameObject.transform.position;
+		defaltPos = gameObject.transform.position;
 		unitDetealType = type;
 		index = _index;
 		unitID = _index;
@@ -395,7 +395,7 @@ public class UnitPlate : MonoBehaviour
 				PositionButton[1].SetActive(false);
 				position = new Vector3(defaltPos.x * -1f, defaltPos.y, defaltPos.z);
 			}
-			base.gameObject.transform.position = position;
+			gameObject.transform.position = position;
 		}
 		else
 		{

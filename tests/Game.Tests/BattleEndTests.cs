@@ -112,12 +112,12 @@ public class BattleEndTests {
 		GlobalParam.getTorejyarBox1 = 2;
 		GlobalParam.bloodNum = 0;
 		for (int i = 0; i < GlobalParam.maxPartyNum; i++) {
-			GlobalParam.BattleData[i, 2] = 0;
-			GlobalParam.BattleData[i, 3] = 1;
+			GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.DEF] = 0;
+			GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] = 1;
 			for (int skill = 7; skill <= 10; skill++) {
 				GlobalParam.BattleData[i, skill] = -1;	//回復しないように
 			}
-			GlobalParam.BattleData[i + GlobalParam.maxPartyNum, 3] *= 1000;
+			GlobalParam.BattleData[i + GlobalParam.maxPartyNum, (int)GlobalParam.STRUCT.HP] *= 1000;
 		}
 		play.Until(GlobalParam.STEP.GAMEOVER, 90).Do("wait 1");
 		Assert.Contains("GameText: YOU / DEFEATED", play.Screen());

@@ -28,8 +28,8 @@ public class BattleTests {
 		int enemy = GlobalParam.maxPartyNum;
 		long hp = 0;
 		for (int i = enemy; i < enemy + GlobalParam.enemyPartyNum; i++) {
-			GlobalParam.BattleData[i, 3] *= 1000;	//戦闘が終わらないように
-			hp += GlobalParam.BattleData[i, 3];
+			GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] *= 1000;	//戦闘が終わらないように
+			hp += GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP];
 		}
 		// 攻撃 (強打): 外れなければ敵のHPが減る
 		long left = hp;
@@ -37,19 +37,19 @@ public class BattleTests {
 			Assert.True(SkillMaster.CheckSkills(0, 0, false));
 			left = 0;
 			for (int j = enemy; j < enemy + GlobalParam.enemyPartyNum; j++) {
-				left += GlobalParam.BattleData[j, 3];
+				left += GlobalParam.BattleData[j, (int)GlobalParam.STRUCT.HP];
 			}
 		}
 		Assert.True(left < hp);
 		// 回復 (ヒール): 味方全員
-		GlobalParam.BattleData[1, 3] = 1;
+		GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.HP] = 1;
 		SkillMaster.CheckSkills(2, 0, false);
-		Assert.True(GlobalParam.BattleData[1, 3] > 1);
+		Assert.True(GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.HP] > 1);
 		// 強化 (ウォークライ): 味方の攻撃力アップ
 		SkillMaster.CheckSkills(3, 0, false);
 		Assert.Equal(20, GlobalParam.upState[2, (int)GlobalParam.STATSU_SUB_PARAM1.UPRATE]);
 		// 弱体 (威嚇) と状態異常 (雷撃は麻痺): 確率でかかる
-		for (int i = 0; i < 40 && GlobalParam.downState[enemy, 0] == 0; i++) {
+		for (int i = 0; i < 40 && GlobalParam.downState[enemy, (int)GlobalParam.STATSU_SUB_PARAM2.DOWNRATE] == 0; i++) {
 			SkillMaster.CheckSkills(4, 0, false);
 		}
 		Assert.Equal(20, GlobalParam.downState[enemy, (int)GlobalParam.STATSU_SUB_PARAM2.DOWNRATE]);
@@ -66,9 +66,9 @@ public class BattleTests {
 		Assert.True(Play.Find<BattleControler>().spriteControolor[paralysed].skillStopFlg);
 		// 気絶 (スタン): 効かない敵には、ダメージが外れても気絶はかからない
 		SpriteControolor[] sprites = Play.Find<BattleControler>().spriteControolor;
-		GlobalParam.BattleData[0, 6] = 100000;	//遅い攻撃ほど外れる (最大30%)
+		GlobalParam.BattleData[0, (int)GlobalParam.STRUCT.WAIT] = 100000;	//遅い攻撃ほど外れる (最大30%)
 		for (int j = enemy; j < enemy + GlobalParam.enemyPartyNum; j++) {
-			GlobalParam.otherState[j, 0] = 0;
+			GlobalParam.otherState[j, (int)GlobalParam.STATUSOTHER.STATUSTYPE] = 0;
 			GlobalParam.otherStateRegist[j] = 100;
 		}
 		for (int i = 0; i < 40; i++) {
@@ -88,7 +88,7 @@ public class BattleTests {
 		Play play = Saves.Battle(2, 0).Until(GlobalParam.STEP.BATTLE);
 		Assert.Equal(2f, Time.timeScale);
 		for (int i = GlobalParam.maxPartyNum; i < GlobalParam.maxPartyNum + GlobalParam.enemyPartyNum; i++) {
-			GlobalParam.BattleData[i, 3] *= 1000;	//戦闘が終わらないように
+			GlobalParam.BattleData[i, (int)GlobalParam.STRUCT.HP] *= 1000;	//戦闘が終わらないように
 		}
 		BattleViwe view = Play.Find<BattleViwe>();
 		play.Do("press BattleViwe.Skill1Button");
@@ -105,9 +105,9 @@ public class BattleTests {
 		Assert.Equal(2f, Time.timeScale);	//必殺技のあとも設定の速さ
 
 		PlayerPrefs.SetInt("AutoSkillFlg", 1);
-		GlobalParam.BattleData[1, 10] = 23;	//回復でない必殺技は自動で使う
-		GlobalParam.BattleData[1, 3] = GlobalParam.BattleData[1, 12];
-		GlobalParam.otherState[1, 0] = 0;
+		GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.SPSKILL1] = 23;	//回復でない必殺技は自動で使う
+		GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.HP] = GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.HP_MAX];
+		GlobalParam.otherState[1, (int)GlobalParam.STATUSOTHER.STATUSTYPE] = 0;
 		GlobalParam.nowTP[1] = GlobalParam.MaxTP[1];
 		play.Do("wait 0.5");
 		Assert.True(GlobalParam.nowTP[1] < GlobalParam.MaxTP[1]);
@@ -129,11 +129,11 @@ public class BattleTests {
 		BattleFanction.SetEXP(9);
 		Assert.Equal(0, PlayerPrefs.GetInt("unitLevel1"));
 		Assert.Equal("9", PlayerPrefs.GetString("unitEXP1"));
-		long atk = GlobalParam.BattleData[1, 1];
+		long atk = GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.ATK];
 		BattleFanction.SetEXP(1);
 		Assert.Equal(1, PlayerPrefs.GetInt("unitLevel1"));
 		Assert.Equal("0", PlayerPrefs.GetString("unitEXP1"));
-		Assert.True(GlobalParam.BattleData[1, 1] > atk);
+		Assert.True(GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.ATK] > atk);
 		// レベル1からは 10 + (10+2)*1*0.455 = 15
 		BattleFanction.SetEXP(14);
 		Assert.Equal(1, PlayerPrefs.GetInt("unitLevel1"));
@@ -149,11 +149,11 @@ public class BattleTests {
 	public void FallenMemberIsRevivedByAFeatherThenFalls() {
 		Saves.Battle(0, 0).Until(GlobalParam.STEP.MOVE);
 		Assert.Equal(1, GlobalParam.bloodNum);
-		GlobalParam.BattleData[1, 3] = 0;
+		GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.HP] = 0;
 		Assert.False(BattleFanction.DeadCheck(1, false, false));
-		Assert.Equal(GlobalParam.BattleData[1, 12] / 2, GlobalParam.BattleData[1, 3]);
+		Assert.Equal(GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.HP_MAX] / 2, GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.HP]);
 		Assert.Equal(0, GlobalParam.bloodNum);
-		GlobalParam.BattleData[1, 3] = 0;
+		GlobalParam.BattleData[1, (int)GlobalParam.STRUCT.HP] = 0;
 		Assert.True(BattleFanction.DeadCheck(1, false, false));
 	}
 }
